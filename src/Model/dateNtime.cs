@@ -1,0 +1,13 @@
+namespace POS.Model
+{
+    /// <summary>
+    /// Holds no data or behaviour, only an empty constructor.
+    /// </summary>
+    public class dateNtime
+    {
+        public dateNtime()
+        {
+                    
+        }
+    }
+}

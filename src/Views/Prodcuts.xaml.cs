@@ -1,0 +1,438 @@
+using MaterialDesignThemes.Wpf;
+using POS.Model;
+using POS.ViewWindows;
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Data;
+using System.Linq;
+using System.Threading.Tasks;
+using System.Windows;
+using System.Windows.Controls;
+
+namespace POS.Views
+{
+    /// <summary>
+    /// Interaction logic for Products.xaml
+    /// </summary>
+    public partial class Products : UserControl
+    {
+        /// <summary>
+        /// TotalPages is a double because it holds the result of Math.Ceiling.
+        /// </summary>
+        double TotalPages = 0;
+        int RecordsToLoad = 0;
+        private int CurrentPage = 1;
+        private int categoryId;
+        private int subCategoryId;
+
+        private ObservableCollection<Model.Product> clist { get; set; }
+        public Products(int categoryId,int subCategoryId)
+        {
+            InitializeComponent();
+            this.categoryId = categoryId;
+            this.subCategoryId = subCategoryId;
+            // The first entry of the rows-per-page list is preselected, and RecordsToLoad is
+            // parsed from its value.
+            RecordsPerPage.ItemsSource = new ListsForCb().RecordsPerPageDefaultList();
+            RecordsPerPage.SelectedIndex = 0;
+            this.RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
+            clist = new ObservableCollection<Model.Product>();
+            ListViewDetails.ItemsSource = clist;
+            // Delete stays disabled until at least one row is checked.
+            _multiRecordDelete.IsEnabled = false;
+            _delAllRecords.IsChecked = false;
+
+        }
+        private void UserControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            // The first load shows page 1 with no search text.
+            LoadAll(1, "",categoryId,subCategoryId);
+        }
+
+        //This is the method to load data to the data grid
+        async void LoadAll(int currentPage, string SearchParameter, int categoryId, int subCategoryId)
+        {
+            // Clearing the list before the awaits empties the grid while the loading bar is shown.
+            loadingIcon.Visibility = Visibility.Visible;
+            clist.Clear();
+            TotalPages = await getTotalPages(SearchParameter, categoryId, subCategoryId, RecordsPerPage.SelectedValue.ToString());
+            List<Model.Product> getRecords = await getAllRecords(currentPage, RecordsToLoad, SearchParameter, categoryId, subCategoryId);
+            await Task.Run(() =>
+            {
+                //to display each data in the list view
+                foreach (var div in getRecords)
+                {
+                    // clist is bound to the grid, so it must change on the UI thread. Adding each
+                    // row through the dispatcher at ContextIdle lets the grid fill in gradually
+                    // while the UI stays responsive.
+                    Dispatcher.Invoke(() => clist.Add(div), System.Windows.Threading.DispatcherPriority.ContextIdle);
+                }
+                
+            });
+            loadingIcon.Visibility = Visibility.Hidden;
+            ListViewDetails.Items.Refresh();
+            CurrentAndTotalPagesStatus.Text = currentPage.ToString() + " of " + TotalPages + " Pages";
+
+        }
+        //This is the task to return total number of pages
+        private async Task<double> getTotalPages(string sp, int catId, int subCatId, string rpp)
+        {
+            double vtr = 0.00;
+            await Task.Run(() =>
+            {
+                // The page count is the record count divided by rows per page, rounded up. For
+                // example, 45 records at 20 per page gives 2.25, which becomes 3 pages. No
+                // matching records gives 0 pages.
+                vtr = Math.Ceiling(new ProductsM().GetTotalNumberOfRecords(sp, catId, subCatId, "") / Convert.ToDouble(rpp));
+            });
+            return vtr;
+        }
+        //This is the task to return all records
+        private async Task<List<Model.Product>> getAllRecords(int cp, int rtl, string sp, int catId, int subCatId)
+        {
+            List<Model.Product> vtr = new List<Model.Product>();
+            await Task.Run(() =>
+            {
+                vtr = new ProductsM().AllRecords(cp, rtl, sp, catId, subCatId,"","");
+                // The list is sorted only after AllRecords has returned one page, so the
+                // newest-first order holds within a page, not across pages.
+                vtr = vtr.OrderByDescending(x => x.ID).ToList();
+            });
+            return vtr;
+        }
+        private void ListViewEmployeeDetails_SelectionChanged(object sender, SelectionChangedEventArgs e)
+        {
+
+        }
+        //This is the for the pagination button to shift to previous page
+        private void PaginationPreviousBtn_Click(object sender, RoutedEventArgs e)
+        {
+            // Previous stops at page 1.
+            if (this.CurrentPage != 1)
+            {
+                //to show loading icon
+                loadingIcon.Visibility = Visibility.Visible;
+                this.CurrentPage--;
+                LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
+            }
+        }
+        //This is the for the pagination button to shift to first page
+        private void PaginationFirstBtn_Click(object sender, RoutedEventArgs e)
+        {
+            //to show loading icon
+            loadingIcon.Visibility = Visibility.Visible;
+            this.CurrentPage = 1;
+            LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
+        }
+        //This is the for the pagination button to shift to last page
+        private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
+        {
+            //to show loading icon
+            loadingIcon.Visibility = Visibility.Visible;
+            // TotalPages is a whole number from Math.Ceiling, so the cast drops nothing. With no
+            // matching records it sets CurrentPage to 0.
+            this.CurrentPage = (int)TotalPages;
+            LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
+
+        }
+        //This is the for the pagination button to shift to next page
+        private void PaginationNexttBtn_Click(object sender, RoutedEventArgs e)
+        {
+            // When nothing matches, TotalPages is 0, so this check keeps Next from moving at all.
+            if (this.CurrentPage != TotalPages && CurrentPage < TotalPages)
+            {
+                //to show loading icon
+                loadingIcon.Visibility = Visibility.Visible;
+                this.CurrentPage++;
+                LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
+            }
+        }
+
+        async private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
+        {
+            // Permissions are fetched again on every click, so changes apply without reopening the
+            // screen.
+            if (new UsersM().GCUGP().DeletePermissionForProduct)
+            {
+                // With no rows checked, nothing happens and no message is shown.
+                if (clist.Count(s => s.IsSelected == true) > 0)
+                {
+                    // Deletes run off the UI thread, with one ProductsM.Delete call per checked
+                    // row. The grid is reloaded afterwards, which clears the checks, so the delete
+                    // button is disabled again.
+                    await Task.Run(() =>
+                    {
+
+                        //deleting all records from the database
+                        foreach (var selItem in clist)
+                        {
+                            if (selItem.IsSelected)
+                            {
+                                new ProductsM().Delete(Convert.ToInt32(selItem.ID));
+                            }
+
+                        }
+                    });
+                    //disabling buton delete all
+                    _multiRecordDelete.IsEnabled = false;
+                    //loading records after deletion
+                    LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
+                }
+            }
+            else
+            {
+                DialogBox.ShowMDDialogBox("Error Message", new CommonUE().accessErrorMsg, "Dashboard");
+            }
+
+        }
+
+        /// <summary>
+        /// The refresh keeps the current page but loads it with no search filter, even if the
+        /// search box still has text.
+        /// </summary>
+        private void _refreshDataGrid_Click(object sender, RoutedEventArgs e)
+        {
+            //to show loading icon
+            loadingIcon.Visibility = Visibility.Visible;
+            //loading data to the datagrid
+            LoadAll(CurrentPage, "", categoryId, subCategoryId);
+
+        }
+
+        private void _addRecord_Click(object sender, RoutedEventArgs e)
+        {
+            if (new UsersM().GCUGP().AddPermissionForProduct)
+            {
+                // An ID of 0 with flag 0 opens an empty window for a new product.
+                var res = new ProductWindow(0, 0);
+                res.ShowDialog();
+                LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
+            }
+            else
+            {
+                DialogBox.ShowMDDialogBox("Error Message", new CommonUE().accessErrorMsg, "Dashboard");
+            }
+        }
+
+        private void _searchRecords_Click(object sender, RoutedEventArgs e)
+        {
+            // The search goes back to page 1, since the filtered results may have fewer pages than
+            // the current page number.
+            CurrentPage = 1;
+            //to load the searched records 
+            LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
+        }
+
+        private void _delAllRecords_Click(object sender, RoutedEventArgs e)
+        {
+            // With an empty list, the header checkbox changes nothing and the delete button keeps
+            // its state.
+            if (clist.Count() > 0)
+            {
+                // IsChecked is a nullable bool, so only an explicit true selects every row.
+                if (_delAllRecords.IsChecked == true)
+                {
+                    //selecting all records
+                    foreach (var rec in clist)
+                    {
+                        rec.IsSelected = true;
+                    }
+                    //refreshing the datagrid to display changes to the user.
+                    ListViewDetails.Items.Refresh();
+                }
+                else
+                {
+                    //deselecting all records when the user uncheck the checkbox
+                    foreach (var rec in clist)
+                    {
+                        rec.IsSelected = false;
+                    }
+                    //refreshing the datagrid to display changes to the user.
+                    ListViewDetails.Items.Refresh();
+                }
+                //when all checkboxes are checked then the multi-delete button will be enabled
+                if (clist.Count(s => s.IsSelected == true) > 0)
+                {
+                    _multiRecordDelete.IsEnabled = true;
+                }
+                else
+                {
+                    //when checkboxes are not checked then the multi-delete button will be disabled
+                    _multiRecordDelete.IsEnabled = false;
+                }
+            }
+        }
+
+        /// <summary>
+        /// This runs on a row checkbox Click. The binding updates IsSelected as soon as IsChecked
+        /// changes, so the count already includes this click.
+        /// </summary>
+        private void _recordMultiDelChecker_Click(object sender, RoutedEventArgs e)
+        {
+            //when all checkboxes are checked then the multi-delete button will be enabled
+            if (clist.Count(s => s.IsSelected == true) > 0)
+            {
+                _multiRecordDelete.IsEnabled = true;
+            }
+            else
+            {
+                //when checkboxes are not checked then the multi-delete button will be disabled
+                _multiRecordDelete.IsEnabled = false;
+            }
+        }
+
+        private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
+        {
+            if (new UsersM().GCUGP().EditPermissionForProduct)
+            {
+                // Flag 1 opens the selected product for update. The copy handler passes the same
+                // ID with flag 0, so the result is saved as a new record.
+                if (ListViewDetails.SelectedItem is Model.Product employees)
+                {
+                    //unselecting all selected items in the datagrid to avoid errors when dataset is changed
+                    ListViewDetails.UnselectAll();
+
+                    //opening product window to save product details with a flag 1 to update records
+                    var res = new ProductWindow(Convert.ToInt32(employees.ID), 1);
+                    // ShowDialog blocks until the window closes, so the reload picks up whatever
+                    // was saved.
+                    res.ShowDialog();
+                    //loading all records
+                    LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
+                }
+                else
+                {
+                    DialogBox.ShowMDDialogBox("Error Message", "Unable to browse selected record.", "Dashboard");
+                }
+            }
+            else
+            {
+                DialogBox.ShowMDDialogBox("Error Message", new CommonUE().accessErrorMsg, "Dashboard");
+            }
+            
+        }
+
+        private void _viewSingleRecord_Click(object sender, RoutedEventArgs e)
+        {
+
+            // This is wired to a row's MouseDoubleClick and needs no permission, because the
+            // window is read-only.
+            if (ListViewDetails.SelectedItem is Model.Product employees)
+            {
+                //to check if the cell of currently selected item is the checkbox and don't open product read only window then
+                if (ListViewDetails.CurrentCell.Column.DisplayIndex == 0)
+                {
+                    ListViewDetails.UnselectAll();
+                }
+                else
+                {
+                    //opening product read only window
+                    var empReadWindow = new ProductReadWindow(Convert.ToInt32(employees.ID));
+                    empReadWindow.ShowDialog();
+
+                }
+
+            }
+        }
+
+        private void _copySingleRecord_Click(object sender, RoutedEventArgs e)
+        {
+            if (new UsersM().GCUGP().AddPermissionForProduct)
+            {
+                if (ListViewDetails.SelectedItem is Model.Product employees)
+                {
+                    //unselecting all selected items in the datagrid to avoid errors when dataset is changed
+                    ListViewDetails.UnselectAll();
+
+                    //opening product window with a flag 0 to save the details as a new record
+                    var res = new ProductWindow(Convert.ToInt32(employees.ID), 0);
+                    res.ShowDialog();
+                    //loading all records
+                    LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
+                }
+                else
+                {
+                    DialogBox.ShowMDDialogBox("Error Message", "Unable to browse selected record.", "Dashboard");
+                }
+            }
+            else
+            {
+                DialogBox.ShowMDDialogBox("Error Message", new CommonUE().accessErrorMsg, "Dashboard");
+            }
+        }
+
+        private async void _cloudSync_Click(object sender, RoutedEventArgs e)
+        {
+            string urlLive = "https://pos-cloud.example/api/Products/List";
+
+            string url = urlLive;
+            
+            // The cloud icon is swapped for a spinner while syncing. Every path below puts the
+            // icon back.
+            cloudSyncIco.Visibility = Visibility.Hidden;
+            cloudSyncIcoPI.Visibility = Visibility.Visible;
+
+            if (NetworkInterface.CheckInternetConnection())
+            {
+                HttpIntergration api = new HttpIntergration();
+
+                // Only this category's and subcategory's products are requested, using the IDs
+                // given to the constructor.
+                var getProducts = await api.GetRESTListByCatId<Model.Product>(url+"?categoryID="+categoryId+"&subCategoryID="+subCategoryId);
+                // A null result from the API shows the same message as having no connection.
+                if (getProducts != null)
+                {
+                    foreach (var item in getProducts)
+                    {
+                        Model.Product product = new Model.Product();
+                        // The server's ID is kept both in cloudId and in ID.
+                        product.cloudId = Convert.ToInt32(item.ID);
+                        product.ID = item.ID;
+                        product.Category = item.Category;
+                        product.SubCategory = item.SubCategory;
+
+                        product.Barcode = item.Barcode;
+                        product.Image = item.Image;
+                        product.Name = item.Name;
+
+                        product.Supplier = item.Supplier;
+                        product.Quantity = item.Quantity;
+                        product.StocksAlert = item.StocksAlert;
+
+                        product.Type = item.Type;
+                        product.CostAmt = item.CostAmt;
+                        product.SRP = item.SRP;
+
+                        product.ItemStatus = item.ItemStatus;
+                        product.StockMeasurement = item.StockMeasurement;
+                        product.StockSize = item.StockSize;
+                        product.StockWeight = item.StockWeight;
+                        product.Created = item.Created;
+                        product.Updated = item.Updated;
+
+                        // Save is called once for each product the service returns.
+                        new ProductsM().Save(product);
+                    }
+                    DialogBox.ShowMDDialogBox("Success Message", "Data successfuly sync.", "Dashboard");
+                    LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
+                }
+                else
+                {
+                    cloudSyncIco.Visibility = Visibility.Visible;
+                    cloudSyncIcoPI.Visibility = Visibility.Hidden;
+                    DialogBox.ShowMDDialogBox("Error Message", "No internet connection.", "Dashboard");
+                }
+            }
+            else
+            {
+                cloudSyncIco.Visibility = Visibility.Visible;
+                cloudSyncIcoPI.Visibility = Visibility.Hidden;
+                DialogBox.ShowMDDialogBox("Error Message", "No internet connection.", "Dashboard");
+            }
+
+            cloudSyncIco.Visibility = Visibility.Visible;
+            cloudSyncIcoPI.Visibility = Visibility.Hidden;
+        }
+    }
+}
