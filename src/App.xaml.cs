@@ -7,5 +7,11 @@ namespace POS
     /// </summary>
     public partial class App : Application
     {
+        protected override void OnStartup(StartupEventArgs e)
+        {
+            // Reads the log4net section of App.config (POS.exe.config): error.log beside the exe.
+            log4net.Config.XmlConfigurator.Configure();
+            base.OnStartup(e);
+        }
     }
 }

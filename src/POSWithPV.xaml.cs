@@ -1559,6 +1559,8 @@ namespace POS
                                 // the portal update calls. A null result skips submission and goes
                                 // straight to the print prompt.
                                 _pOSSaleOrder = new SalesM().AddSaleOrder(_pOSSaleOrder);
+                                if (_pOSSaleOrder != null)
+                                    new DatabaseFileVerification().updateRegistry(_pOSSaleOrder.OrderNum, _pOSSaleOrder);
                                 // A portal is used only when exactly one of the VMS, FBR and PRA
                                 // default flags is set on the premise. With none or several set,
                                 // the flow goes straight to the print prompt. In every branch the
@@ -2035,7 +2037,7 @@ namespace POS
                         {
                             _pOSSaleOrder.PraSaleRefNum = json["InvoiceNumber"];
                             _pOSSaleOrder.PraSaleDateAndTime = DateTime.Now.ToString("yyyy-MM-dd") + " " + DateTime.Now.ToString("HH:mm:ss tt");
-                            new SalesM().FBRSaleOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.PraSaleRefNum, _pOSSaleOrder.PraSaleDateAndTime);
+                            new SalesM().PRASaleOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.PraSaleRefNum, _pOSSaleOrder.PraSaleDateAndTime);
                             printConfirmationMessageBox();
                         }
                         else

@@ -1741,7 +1741,7 @@ namespace POS
                         else
                         {
                             UsersM uM = new UsersM();
-                            ModelAll.UserGroupPermission ugp = uM.GCUGP();
+                            UserRolePermissions ugp = uM.GCUGP();
                             if (ugp.AddPermissionForPosSale)
                             {
                                 mainGrid.IsEnabled = false;

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using POS.Model;
 using System.Windows.Threading;
 using System.Net.Http;
-using POS.View;
 using System.Web.Script.Serialization;
 namespace POS
 {

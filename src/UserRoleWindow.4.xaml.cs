@@ -1,8 +1,6 @@
 using System;
 using System.Windows.Controls;
 using MaterialDesignThemes.Wpf;
-using POS.ViewModels;
-using POS.Models;
 using System.Windows;
 using Xceed.Wpf.Toolkit;
 using System.Windows.Threading;

@@ -1,10 +1,7 @@
 using System.Windows;
 using System.Windows.Media.Animation;
 using FoxLearn.License;
-using OfflineLicence.Library.Helpers;
 using POS.Model;
-using POS.Util;
-using Material.Library.LocalDbHandler;
 using System.Windows.Controls;
 
 namespace POS

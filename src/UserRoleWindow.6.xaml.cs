@@ -1,14 +1,9 @@
 using System.Windows;
 using System.Windows.Controls;
-using POS.Domain;
 using log4net;
 using Xceed.Wpf.Toolkit;
 using Forms = System.Windows.Forms;
 using POS.Model;
-using POS.BLL;
-using POS.View;
-using POS.Util;
-using POS.Validations;
 
 namespace POS
 {

@@ -1,7 +1,5 @@
-using Brasato.ViewControllers.Context;
 using System.Windows;
 using System.Windows.Controls;
-using Brasato.ViewModels.Model;
 
 namespace POS
 {

@@ -1,5 +1,4 @@
 using POS.Model;
-using POS.Util;
 
 using System.Windows;
 using System.Windows.Controls;

@@ -1,164 +1,11 @@
-using POS.Util;
-using POS.Util.Logs;
-using POS.ViewModel;
 using System.Windows;
 using System.Windows.Controls;
-using POS.Data;
 using MaterialDesignThemes.Wpf;
 
 namespace POS
 {
     public partial class UserRoleWindow : Window
     {
-        /// <summary>
-        /// Every control field is assigned only in InitializeComponent, so all of them stay null
-        /// until the constructor has run it.
-        /// </summary>
-        internal Grid MainGrid;
-        internal Button _WinBtnClose;
-        internal TextBox UserRoleName;
-        internal ComboBox Status;
-        /// <summary>
-        /// This master box sits above all the per-area groups. Each group below has its own
-        /// select-all box and its own handler.
-        /// </summary>
-        internal CheckBox _AllPermissions;
-
-        internal CheckBox _AllPermissionsForBrands;
-        internal CheckBox _AddPermissionForBrand, _ViewPermissionForBrand, _EditPermissionForBrand, _DeletePermissionForBrand;
-
-        internal CheckBox _AllPermissionsForClouds;
-        internal CheckBox _AddPermissionForCloud, _ViewPermissionForCloud, _EditPermissionForCloud, _DeletePermissionForCloud;
-
-        internal CheckBox _AllPermissionsForCurrencies;
-        internal CheckBox _AddPermissionForCurrency, _ViewPermissionForCurrency, _EditPermissionForCurrency, _DeletePermissionForCurrency;
-
-        internal CheckBox _AllPermissionsForCustomers;
-        internal CheckBox _AddPermissionForCustomer, _ViewPermissionForCustomer, _EditPermissionForCustomer, _DeletePermissionForCustomer;
-
-        internal CheckBox _AllPermissionsForEmployees;
-        internal CheckBox _AddPermissionForEmployee, _ViewPermissionForEmployee, _EditPermissionForEmployee, _DeletePermissionForEmployee;
-
-        internal CheckBox _AllPermissionsForFBRs;
-        internal CheckBox _AddPermissionForFBR, _ViewPermissionForFBR, _EditPermissionForFBR, _DeletePermissionForFBR;
-
-        internal CheckBox _AllPermissionsForManufacturers;
-        internal CheckBox _AddPermissionForManufacturer, _ViewPermissionForManufacturer, _EditPermissionForManufacturer, _DeletePermissionForManufacturer;
-
-        internal CheckBox _AllPermissionsForOrderType;
-        internal CheckBox _AddPermissionForOrderType, _ViewPermissionForOrderType, _EditPermissionForOrderType, _DeletePermissionForOrderType;
-
-        internal CheckBox _AllPermissionsForPaymentMethod;
-        internal CheckBox _AddPermissionForPaymentMethod, _ViewPermissionForPaymentMethod, _EditPermissionForPaymentMethod, _DeletePermissionForPaymentMethod;
-
-        internal CheckBox _AllPermissionsForPremises;
-        internal CheckBox _AddPermissionForPremises, _ViewPermissionForPremises, _EditPermissionForPremises, _DeletePermissionForPremises;
-
-        internal CheckBox _AllPermissionsForPRAs;
-        internal CheckBox _AddPermissionForPRA, _ViewPermissionForPRA, _EditPermissionForPRA, _DeletePermissionForPRA;
-
-        internal CheckBox _AllPermissionsForPremisesSettings;
-        /// <summary>
-        /// Premises settings has a single update box with its own handler, not the
-        /// add/view/edit/delete set the other areas use.
-        /// </summary>
-        internal CheckBox _UpdatePermissionForPremises;
-
-        internal CheckBox _AllPermissionsForProductCategories;
-        internal CheckBox _AddPermissionForProductCategory, _ViewPermissionForProductCategory, _EditPermissionForProductCategory, _DeletePermissionForProductCategory;
-
-        internal CheckBox _AllPermissionsForProductSubCategories;
-        internal CheckBox _AddPermissionForProductSubCategory, _ViewPermissionForProductSubCategory, _EditPermissionForProductSubCategory, _DeletePermissionForProductSubCategory;
-
-        internal CheckBox _AllPermissionsForProducts;
-        internal CheckBox _AddPermissionForProduct, _ViewPermissionForProduct, _EditPermissionForProduct, _DeletePermissionForProduct;
-
-        internal CheckBox _AllPermissionsForPurchaseOrders;
-        internal CheckBox _AddPermissionForPurchaseOrder, _ViewPermissionForPurchaseOrder, _EditPermissionForPurchaseOrder, _DeletePermissionForPurchaseOrder;
-
-        internal CheckBox _AllPermissionsForStocks;
-        /// <summary>
-        /// Stock offers only a view permission, so its select-all box governs this one box.
-        /// </summary>
-        internal CheckBox _ViewPermissionForStock;
-
-        internal CheckBox _AllPermissionsForPosScreen;
-        internal CheckBox _AddPermissionForPosSale, _ViewPermissionForPosSale, _EditPermissionForPosSale, _DeletePermissionForPosSale;
-        /// <summary>
-        /// The screen-view box and the three product-search boxes are wired to the same handler as
-        /// the four sale boxes. That handler sees all nine boxes of the POS screen group.
-        /// </summary>
-        internal CheckBox _ViewPermissionForPosScreen;
-        internal CheckBox _ProductSearchViaKeywordPermissionForPosScreen, _ProductSearchViaSkuPermissionForPosScreen, _ProductSearchViaBarcodePermissionForPosScreen;
-
-        /// <summary>
-        /// This box has no leaf boxes directly under it. The monthly, daily and export groups that
-        /// follow carry their own select-all boxes.
-        /// </summary>
-        internal CheckBox _AllPermissionsForReports;
-
-        internal CheckBox _AllPermissionsForMonthlyReports;
-        /// <summary>
-        /// All 36 monthly and daily report boxes share one click handler. Only the sender tells
-        /// that handler which box was clicked.
-        /// </summary>
-        internal CheckBox _ViewPermissionForMItemWiseSaleReportView, _ViewPermissionForMOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForMShiftItemsWiseSaleReportView, _ViewPermissionForMShiftOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForMEmployeeItemsWiseSaleReportView, _ViewPermissionForMEmployeeOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForMCustomerItemsWiseSaleReportView, _ViewPermissionForMCustomerOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForMReturnedItemsWiseSaleReportView, _ViewPermissionForMReturnedOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForMDiscountItemsWiseSaleReportView, _ViewPermissionForMDiscountOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForMFreeItemsWiseSaleReportView, _ViewPermissionForMFreeOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForMFBRItemsWiseSaleReportView, _ViewPermissionForMFBROrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForMPRAItemsWiseSaleReportView, _ViewPermissionForMPRAOrderWiseSaleReportView;
-
-        internal CheckBox _AllPermissionsForDailyReports;
-        internal CheckBox _ViewPermissionForDItemWiseSaleReportView, _ViewPermissionForDOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForDShiftItemsWiseSaleReportView, _ViewPermissionForDShiftOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForDEmployeeItemsWiseSaleReportView, _ViewPermissionForDEmployeeOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForDCustomerItemsWiseSaleReportView, _ViewPermissionForDCustomerOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForDReturnedItemsWiseSaleReportView, _ViewPermissionForDReturnedOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForDDiscountItemsWiseSaleReportView, _ViewPermissionForDDiscountOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForDFreeItemsWiseSaleReportView, _ViewPermissionForDFreeOrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForDFBRItemsWiseSaleReportView, _ViewPermissionForDFBROrderWiseSaleReportView;
-        internal CheckBox _ViewPermissionForDPRAItemsWiseSaleReportView, _ViewPermissionForDPRAOrderWiseSaleReportView;
-
-        internal CheckBox _AllPermissionsForReportExport;
-        internal CheckBox _ExportPermissionForItemWiseExcelSaleReport, _ExportPermissionForOrderWiseExcelSaleReport;
-        internal CheckBox _ExportPermissionForItemWiseCsvSaleReport, _ExportPermissionForOrderWiseCsvSaleReport;
-
-        internal CheckBox _AllPermissionsForShifts;
-        internal CheckBox _AddPermissionForShift, _ViewPermissionForShift, _EditPermissionForShift, _DeletePermissionForShift;
-
-        internal CheckBox _AllPermissionsForTables;
-        internal CheckBox _AddPermissionForTable, _ViewPermissionForTable, _EditPermissionForTable, _DeletePermissionForTable;
-
-        internal CheckBox _AllPermissionsForTaxes;
-        internal CheckBox _AddPermissionForTax, _ViewPermissionForTax, _EditPermissionForTax, _DeletePermissionForTax;
-
-        internal CheckBox _AllPermissionsForUnits;
-        internal CheckBox _AddPermissionForUnit, _ViewPermissionForUnit, _EditPermissionForUnit, _DeletePermissionForUnit;
-
-        internal CheckBox _AllPermissionsForVendors;
-        internal CheckBox _AddPermissionForVendor, _ViewPermissionForVendor, _EditPermissionForVendor, _DeletePermissionForVendor;
-
-        internal CheckBox _AllPermissionsForUsers;
-        internal CheckBox _AddPermissionForUser, _ViewPermissionForUser, _EditPermissionForUser, _DeletePermissionForUser;
-
-        internal CheckBox _AllPermissionsForUserRoles;
-        internal CheckBox _AddPermissionForUserRole, _ViewPermissionForUserRole, _EditPermissionForUserRole, _DeletePermissionForUserRole;
-
-        internal CheckBox _AllPermissionsForVMSs;
-        internal CheckBox _AddPermissionForVMS, _ViewPermissionForVMS, _EditPermissionForVMS, _DeletePermissionForVMS;
-
-        internal CheckBox _AllPermissionsForRHCT;
-        internal CheckBox _AddPermissionForRHCT, _ViewPermissionForRHCT, _EditPermissionForRHCT, _DeletePermissionForRHCT;
-
-        internal CheckBox _AllPermissionsForRFCT;
-        internal CheckBox _AddPermissionForRFCT, _ViewPermissionForRFCT, _EditPermissionForRFCT, _DeletePermissionForRFCT;
-
-        internal Button _SaveBtn;
-
         /// <summary>
         /// The layout is built entirely in code here, so any new box must be created and wired in
         /// InitializeComponent.
@@ -197,11 +44,11 @@ namespace POS
             _EditPermissionForBrand = AddCheckBox(panel, _PermissionsForBrand_Click);
             _DeletePermissionForBrand = AddCheckBox(panel, _PermissionsForBrand_Click);
 
-            _AllPermissionsForClouds = AddCheckBox(panel, _AllPermissionsForCustomers_Click);
-            _AddPermissionForCloud = AddCheckBox(panel, _PermissionsForCustomer_Click);
-            _ViewPermissionForCloud = AddCheckBox(panel, _PermissionsForCustomer_Click);
-            _EditPermissionForCloud = AddCheckBox(panel, _PermissionsForCustomer_Click);
-            _DeletePermissionForCloud = AddCheckBox(panel, _PermissionsForCustomer_Click);
+            _AllPermissionsForClouds = AddCheckBox(panel, _AllPermissionsForClouds_Click);
+            _AddPermissionForCloud = AddCheckBox(panel, _PermissionsForCloud_Click);
+            _ViewPermissionForCloud = AddCheckBox(panel, _PermissionsForCloud_Click);
+            _EditPermissionForCloud = AddCheckBox(panel, _PermissionsForCloud_Click);
+            _DeletePermissionForCloud = AddCheckBox(panel, _PermissionsForCloud_Click);
 
             _AllPermissionsForCurrencies = AddCheckBox(panel, _AllPermissionsForCurrencies_Click);
             _AddPermissionForCurrency = AddCheckBox(panel, _PermissionsForCurrency_Click);
@@ -413,6 +260,7 @@ namespace POS
             MainGrid.Children.Add(scrollViewer);
 
             var dialogHost = new DialogHost();
+            dialogHost.Identifier = "UserRole";
             dialogHost.DialogClosing += DialogHost_DialogClosing;
             MainGrid.Children.Add(dialogHost);
 

@@ -1,7 +1,6 @@
 using FoxLearn.License;
 using MaterialDesignThemes.Wpf;
 using POS.Model;
-using POS.View;
 using System;
 using System.Windows;
 using System.Windows.Controls;

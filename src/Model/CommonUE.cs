@@ -23,6 +23,14 @@ namespace POS.Model
             set { }
         }
 
+        /// <summary>
+        /// Folder of the report files (HTML and PDF), one sub-folder per sale date.
+        /// </summary>
+        public String R_RFilesPath
+        {
+            get { return AppDomain.CurrentDomain.BaseDirectory + "Reports"; }
+        }
+
         public CommonUE()
         {
 

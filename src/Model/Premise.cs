@@ -1,4 +1,3 @@
-using POS.View;
 using System;
 
 namespace POS.Model

@@ -1,4 +1,3 @@
-using POS.View;
 using System;
 using System.Collections.Generic;
 using System.Linq;

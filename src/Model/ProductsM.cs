@@ -378,7 +378,7 @@ namespace POS.Model
                         // image here is a different file from the one SelectSingleRecord uses.
                         classList.Add(new Product
                         {
-                                    ID = dataReader["_p_id"].ToString(),
+                                    ID = (string.IsNullOrEmpty(AllSearchParameters) ? dataReader["t.p_id"] : dataReader["p_id"]).ToString(),
                             CategoryName = dataReader["pc_name"].ToString(),
                             SubCategoryName = dataReader["psc_name"].ToString(),
                             Type = dataReader["P_type"].ToString(),
@@ -738,7 +738,7 @@ namespace POS.Model
         /// UPC. Any other combination builds no query. The result is null when no query is built or
         /// no row matches.
         /// </summary>
-        public Product SelectSingleRecord(int id,  string SKU, string UPC)
+        public Product SelectSingleRecord(int id,  string SKU = null, string UPC = null)
         {
             Product item = null;
             OleDbCommand command = new OleDbCommand();

@@ -1,4 +1,3 @@
-using POS.UserControlBody;
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
@@ -110,6 +109,7 @@ namespace POS.Model
                     {
                         while (oResult.Read())
                         {
+                            list.Add(new Shift { ID = oResult["t.shift_id"].ToString(), PremisesId = oResult["shift_pmId"].ToString(), PremisesName = oResult["Pm_name"].ToString(), FullName = oResult["title"].ToString(), StartTime = oResult["start_timing"].ToString(), StartTimePrd = oResult["start_timingPrd"].ToString(), EndTime = oResult["end_timing"].ToString(), EndTimePrd = oResult["end_timingPrd"].ToString(), DateOptions = oResult["date_option"].ToString(), _Status = oResult["shift_status"].ToString().Equals("1") ? "Inactive / Disable" : "Active / Enable", _Date = oResult["Date"].ToString(), _Time = oResult["Time"].ToString(), _Year = oResult["Year"].ToString(), IsSelected = false });
                         }
                     }
                 }

@@ -1,8 +1,6 @@
-using POS.Classes;
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
-using POS.UserExtend;
 
 namespace POS.Model
 {

@@ -1,4 +1,3 @@
-using POS.Classes;
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;

@@ -1,6 +1,5 @@
 using FoxLearn.License;
 using log4net;
-using POS.Data;
 using System;
 using System.Collections.Generic;
 using System.Data;

@@ -106,7 +106,7 @@ namespace POS.PrintingSvc
         /// "EmployeeId" in the WPF application properties and a settings record for that employee's
         /// premises.
         /// </summary>
-        public void PrintReport(List<POSSaleOrder> OrderList, string ReportType, string ReportTypeAdditionalParam, string ReportTypeAdditionalParamKeyName, string ReportTypeAdditionalParamKeyValue, string ReportFromDate, string ReportToDate, bool printSummaryOnly)
+        public void PrintReport(List<POSSaleOrder> OrderList, string ReportType, string ReportTypeAdditionalParam, string ReportTypeAdditionalParamKeyName, string ReportTypeAdditionalParamKeyValue, string ReportFromDate, string ReportToDate, bool printSummaryOnly = false)
         {
             orderList = OrderList;
             reportType = ReportType;

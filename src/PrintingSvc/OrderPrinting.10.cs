@@ -17,7 +17,7 @@ namespace POS.PrintingSvc
         /// </summary>
         public void CreateReceiptForKitchen50mm(object sender, System.Drawing.Printing.PrintPageEventArgs e)
         {
-            PremisesM getPremises = new PremisesM().SelectSingleRecord(Convert.ToInt32(pOSSaleOrder.PremisesId));
+            Premise getPremises = new PremisesM().SelectSingleRecord(Convert.ToInt32(pOSSaleOrder.PremisesId));
 
             Graphics graphics = e.Graphics;
             int TopMargin = 3;

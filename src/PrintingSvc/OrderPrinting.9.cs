@@ -159,10 +159,10 @@ namespace POS.PrintingSvc
             //Table Items
             foreach (PosSaleOrderProducts posSaleProduct in pOSSaleOrder.ProductsList)
             {
-                ProductsM productsM = new ProductsM();
+                Product productsM;
                 // There is one product lookup per order line, so a ticket for n lines makes n
                 // calls. The looked-up record is used only for the cookable check.
-                productsM = productsM.SelectSingleRecord(Convert.ToInt32(posSaleProduct.ProductId), null, null);
+                productsM = new ProductsM().SelectSingleRecord(Convert.ToInt32(posSaleProduct.ProductId), null, null);
 
                 // Only products whose CookableProduct is exactly "Yes" reach the kitchen ticket.
                 // The comparison is case-sensitive, so "yes" or "YES" are left off, and a null
@@ -412,8 +412,8 @@ namespace POS.PrintingSvc
             //Table Items
             foreach (PosSaleOrderProducts posSaleProduct in pOSSaleOrder.ProductsList)
             {
-                ProductsM productsM = new ProductsM();
-                productsM = productsM.SelectSingleRecord(Convert.ToInt32(posSaleProduct.ProductId), null, null);
+                Product productsM;
+                productsM = new ProductsM().SelectSingleRecord(Convert.ToInt32(posSaleProduct.ProductId), null, null);
 
                 if (productsM.CookableProduct.Equals("Yes"))
                 {
@@ -650,8 +650,8 @@ namespace POS.PrintingSvc
             //Table Items
             foreach (PosSaleOrderProducts posSaleProduct in pOSSaleOrder.ProductsList)
             {
-                ProductsM productsM = new ProductsM();
-                productsM = productsM.SelectSingleRecord(Convert.ToInt32(posSaleProduct.ProductId), null, null);
+                Product productsM;
+                productsM = new ProductsM().SelectSingleRecord(Convert.ToInt32(posSaleProduct.ProductId), null, null);
 
                 if (productsM.CookableProduct.Equals("Yes"))
                 {

@@ -1,6 +1,5 @@
 using FoxLearn.License;
 using POS.Model;
-using POS.Properties;
 using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;

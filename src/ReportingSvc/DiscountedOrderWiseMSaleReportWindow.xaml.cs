@@ -35,14 +35,14 @@ namespace POS.ReportingSvc
             commonUE.ApplyImgIcon(this);
 
             ListsForCb listsForCb = new ListsForCb();
-            List<MonthTb> months = listsForCb.MonthsDefaultList("Select a From Month");
+            List<ListsForCb> months = listsForCb.MonthsDefaultList("Select a From Month");
             fromMonth.ItemsSource = months;
-            List<YearTb> fYears = listsForCb.YearsDefaultList("Select a From Year");
+            List<ListsForCb> fYears = listsForCb.YearsDefaultList("Select a From Year");
             fromYear.ItemsSource = fYears;
 
-            List<MonthTb> tMonths = listsForCb.MonthsDefaultList("Select a To Month");
+            List<ListsForCb> tMonths = listsForCb.MonthsDefaultList("Select a To Month");
             toMonth.ItemsSource = tMonths;
-            List<YearTb> tYears = listsForCb.YearsDefaultList("Select a To Year");
+            List<ListsForCb> tYears = listsForCb.YearsDefaultList("Select a To Year");
             toYear.ItemsSource = tYears;
 
             fromMonth.SelectedIndex = 0;

@@ -57,7 +57,7 @@ namespace POS.ReportingSvc
             string ReportTypeAdditionalParamKeyValue,
             string ReportFromDate,
             string ReportToDate,
-            bool viewSummaryOnly)
+            bool viewSummaryOnly = false)
         {
             InitializeComponent();
             CommonUE cueObj = new CommonUE();

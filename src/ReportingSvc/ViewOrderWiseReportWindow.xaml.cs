@@ -791,25 +791,25 @@ namespace POS.ReportingSvc
 
                     } else
                     {
-                        DialogBox.ShowMDDialogBox(DialogTitle: "Error Message", DialogMessage: "Something went wrong please contact your system administrator or Please Try again.", ctrl: "ViewListItems");
+                        DialogBox.ShowMDDialogBox(title: "Error Message", message: "Something went wrong please contact your system administrator or Please Try again.", identifier: "ViewListItems");
                         return;
                     }
 
                     workBook.Close(Type.Missing, Type.Missing, Type.Missing);
                     excel.Quit();
-                    DialogBox.ShowMDDialogBox(DialogTitle: "Message", DialogMessage: "File Exported Successfully.", ctrl: "ViewListItems");
+                    DialogBox.ShowMDDialogBox(title: "Message", message: "File Exported Successfully.", identifier: "ViewListItems");
 
                 }
                 else
                 {
-                    DialogBox.ShowMDDialogBox(DialogTitle: "Error Message", DialogMessage: "Unable To Export File, Please Try again.", ctrl: "ViewListItems");
+                    DialogBox.ShowMDDialogBox(title: "Error Message", message: "Unable To Export File, Please Try again.", identifier: "ViewListItems");
                 }
             }
             catch (Exception ex)
             {
                 // Any failure, including a missing premises or logo, shows this generic message,
                 // and the exception details are not shown.
-                DialogBox.ShowMDDialogBox(DialogTitle: "Error Message", DialogMessage: "Something went wrong please contact your system administrator or Please Try again.", ctrl: "ViewListItems");
+                DialogBox.ShowMDDialogBox(title: "Error Message", message: "Something went wrong please contact your system administrator or Please Try again.", identifier: "ViewListItems");
             }
 
         }

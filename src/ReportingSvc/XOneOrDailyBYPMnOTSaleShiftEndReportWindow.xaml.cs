@@ -1,4 +1,3 @@
-using POS.ADO;
 using POS.Model;
 using System;
 using System.Collections.Generic;

@@ -1,4 +1,3 @@
-using POS.ADO;
 using POS.Model;
 using POS.PrintingSvc;
 using System;

@@ -55,10 +55,10 @@ namespace POS.Views
             _delAllRecords.IsChecked = false;
            
             //1. Get Total Pages
-            TotalPages = Math.Ceiling(new OrderTypesM().GetTotalNumberOfRecords(SearchParameter) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
+            TotalPages = Math.Ceiling(new OrderTypesM().GetTotalNumberOfRecords(SearchParameter, null) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
 
             //2. Get Record
-            clist = new OrderTypesM().AllRecords(currentPage, RecordsToLoad, SearchParameter);
+            clist = new OrderTypesM().AllRecords(currentPage, RecordsToLoad, SearchParameter, null);
             ListViewPaymentMethodDetails.ItemsSource = clist;
             // Reads like "2 of 3 Pages"; with no matches it shows the requested page "of 0".
             CurrentAndTotalPagesStatus.Text = currentPage.ToString() + " of " + TotalPages.ToString() + " Pages";

@@ -364,75 +364,9 @@ namespace POS.Views
 
         private async void _cloudSync_Click(object sender, RoutedEventArgs e)
         {
-            string urlLive = "https://pos-cloud.example/api/Products/List";
-
-            string url = urlLive;
-            
-            // The cloud icon is swapped for a spinner while syncing. Every path below puts the
-            // icon back.
-            cloudSyncIco.Visibility = Visibility.Hidden;
-            cloudSyncIcoPI.Visibility = Visibility.Visible;
-
-            if (NetworkInterface.CheckInternetConnection())
-            {
-                HttpIntergration api = new HttpIntergration();
-
-                // Only this category's and subcategory's products are requested, using the IDs
-                // given to the constructor.
-                var getProducts = await api.GetRESTListByCatId<Model.Product>(url+"?categoryID="+categoryId+"&subCategoryID="+subCategoryId);
-                // A null result from the API shows the same message as having no connection.
-                if (getProducts != null)
-                {
-                    foreach (var item in getProducts)
-                    {
-                        Model.Product product = new Model.Product();
-                        // The server's ID is kept both in cloudId and in ID.
-                        product.cloudId = Convert.ToInt32(item.ID);
-                        product.ID = item.ID;
-                        product.Category = item.Category;
-                        product.SubCategory = item.SubCategory;
-
-                        product.Barcode = item.Barcode;
-                        product.Image = item.Image;
-                        product.Name = item.Name;
-
-                        product.Supplier = item.Supplier;
-                        product.Quantity = item.Quantity;
-                        product.StocksAlert = item.StocksAlert;
-
-                        product.Type = item.Type;
-                        product.CostAmt = item.CostAmt;
-                        product.SRP = item.SRP;
-
-                        product.ItemStatus = item.ItemStatus;
-                        product.StockMeasurement = item.StockMeasurement;
-                        product.StockSize = item.StockSize;
-                        product.StockWeight = item.StockWeight;
-                        product.Created = item.Created;
-                        product.Updated = item.Updated;
-
-                        // Save is called once for each product the service returns.
-                        new ProductsM().Save(product);
-                    }
-                    DialogBox.ShowMDDialogBox("Success Message", "Data successfuly sync.", "Dashboard");
-                    LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
-                }
-                else
-                {
-                    cloudSyncIco.Visibility = Visibility.Visible;
-                    cloudSyncIcoPI.Visibility = Visibility.Hidden;
-                    DialogBox.ShowMDDialogBox("Error Message", "No internet connection.", "Dashboard");
-                }
-            }
-            else
-            {
-                cloudSyncIco.Visibility = Visibility.Visible;
-                cloudSyncIcoPI.Visibility = Visibility.Hidden;
-                DialogBox.ShowMDDialogBox("Error Message", "No internet connection.", "Dashboard");
-            }
-
-            cloudSyncIco.Visibility = Visibility.Visible;
-            cloudSyncIcoPI.Visibility = Visibility.Hidden;
+            // Runs the GCloud product sync (Products.7), then reloads the grid.
+            await OnlineProducts();
+            LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
         }
     }
 }

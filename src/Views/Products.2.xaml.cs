@@ -1,8 +1,4 @@
 using POS.Model;
-using POS.Util;
-using POS.View.product;
-using POS.View.Windows;
-using POS.View.windows;
 using System;
 using System.Runtime.CompilerServices;
 using System.Windows;

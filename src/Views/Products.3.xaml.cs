@@ -3,13 +3,7 @@ using System.Net.NetworkInformation;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
-using POS.Class;
-using POS.DAL;
 using POS.Model;
-using POS.Properties;
-using POS.View;
-using POS.View.Products;
-using POS.ViewModel;
 
 namespace POS.Views
 {

@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows;
 using System.Windows.Controls;
 using POS.Model;
-using POS.Properties;
 using Mi = MaterialDesignThemes.Wpf;
 using Microsoft.CSharp.RuntimeBinder;
 using System.Linq;

@@ -1,7 +1,5 @@
 using FoxLearn.License;
-using POS.Helper;
 using POS.Model;
-using POS.View_Model;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -11,6 +9,8 @@ using System.Net.Http.Headers;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using CompanyProfile = POS.Model.Premise;
+using CloudProfile = POS.Model.GCloud;
 
 namespace POS.Views
 {
@@ -32,14 +32,14 @@ namespace POS.Views
             // Reads from the database off the UI thread, so the spinner keeps turning.
             await Task.Run(() =>
             {
-                companyProfile = DbOperation.GetObject<CompanyProfile>();
+                companyProfile = new PremisesM().SelectSingleRecord(Convert.ToInt32(new ContactsM().SelectSingleContact(Convert.ToInt32(Application.Current.Properties["EmployeeId"])).PremisesId));
             });
             if (companyProfile.isCloudEnabled)
             {
                 CloudProfile CloudProfile = null;
                 await Task.Run(() =>
                 {
-                    CloudProfile = DbOperation.GetObject<CloudProfile>();
+                    CloudProfile = new GCloudsM().SelectSingleRecord(Convert.ToInt32(companyProfile.CloudId));
 
                 });
                 Dictionary<string, object> jsonObject = new Dictionary<string, object>()
@@ -56,12 +56,12 @@ namespace POS.Views
                 string token = "";
                 await Task.Run(() =>
                 {
-                    token = co.GetToken(jsonObject, CloudProfile);
+                    token = co.getToken(jsonObject, "/oauth/token", null, CloudProfile);
                 });
                 // An empty token means login failed, and no product request is sent.
                 if (!string.IsNullOrEmpty(token))
                 {
-                    var productPage = await co.CloudHttpGetReq("/connector/api/product", token, CloudProfile);
+                    dynamic productPage = await co.CloudHttpGetReq("/connector/api/product", token, CloudProfile);
                     if (checkDataExists(co, productPage))
                     {
                         decimal total = productPage["meta"]["total"];
@@ -121,6 +121,40 @@ namespace POS.Views
             window.mainGrid.IsEnabled = true;
             cloudSyncIco.Visibility = Visibility.Visible;
             cloudSyncIcoPI.Visibility = Visibility.Collapsed;
+        }
+
+        /// <summary>
+        /// Stores one page of cloud products. A product whose SKU is not found locally is added;
+        /// one found is updated only when its cloud updated_at is later than the local one. The
+        /// caller pages through the cloud and sums the counts.
+        /// </summary>
+        private async Task<IDictionary<string, int>> DownloadCloudProducts(CloudOnlineOps co, dynamic productPage)
+        {
+            IDictionary<string, int> counts = new Dictionary<string, int>() { { "Added", 0 }, { "Updated", 0 } };
+            await Task.Run(() =>
+            {
+                foreach (dynamic product in productPage["data"])
+                {
+                    // The field as text, or null when the cloud leaves it out or empty.
+                    Func<string, string> val = k => co.doesPropertyExist(product, k) && !string.IsNullOrWhiteSpace(Convert.ToString(product[k])) ? Convert.ToString(product[k]) : null;
+                    string sku = val("sku") ?? val("id"), now = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"), stamp = val("updated_at") ?? val("created_at") ?? now;
+                    Model.Product local = new ProductsM().SelectSingleRecord(0, sku);
+                    // A local copy as new as the cloud one is kept. The cloud's updated_at is stored as the
+                    // local one, so an unchanged product is not updated again.
+                    if (local != null && !string.IsNullOrWhiteSpace(local.UpdatedAt) && !compareDates(stamp, local.UpdatedAt)) continue;
+                    Model.Product p = new Model.Product()
+                    {
+                        ID = local?.ID, CategoryId = GetCatId(product), SubCategoryId = GetSubCatId(product), UnitId = GetUnitId(product), BrandId = GetBrandId(product),
+                        Type = "Good / Item", FullName = val("name"), Sku = sku, SalePrice = val("sale_price") ?? "0", PurchasePrice = val("purchase_price") ?? "0",
+                        Dimensions = " ", Weight = " ", UPC = " ", MPN = " ", EAN = " ", ISBN = " ", SalePriceDesc = " ", PurchasePriceDesc = " ", TaxLabels = "", _Image = " ",
+                        ReturnableProduct = "False", CookableProduct = "False", CheckPriceVar = "False", CheckProductInStock = "False", ShowSubCatCon = "False", CustomStyling = "False", CustomPicStyling = "False",
+                        OpeningStock = "0", OpeningStockValue = "0", ReorderValue = "0", CustomBtnBgColor = "0", CustomBtnBrdColor = "0", CustomBtnTxtColor = "0", priceVariances = new List<PriceVariance>(),
+                        _Status = "2", _Date = DateTime.Now.ToString("MM/dd/yyyy"), _Time = DateTime.Now.ToString("HH:mm:ss"), _Year = DateTime.Now.ToString("yyyy"), CreatedAt = val("created_at") ?? now, UpdatedAt = stamp
+                    };
+                    if (local == null ? new ProductsM().Insert(p) : new ProductsM().Update(p)) counts[local == null ? "Added" : "Updated"]++;
+                }
+            });
+            return counts;
         }
     }
 }

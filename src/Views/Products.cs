@@ -1,12 +1,10 @@
 using System.Windows;
 using System.Windows.Controls;
-using POS.Classes;
 using POS.Model;
 using System.Net.NetworkInformation;
 using log4net;
 using Microsoft.Win32;
 using Xceed.Wpf.Toolkit;
-using POS.ModelView;
 using MaterialDesignThemes.Wpf;
 
 namespace POS.Views

@@ -1,18 +1,11 @@
-using POS.Files;
-using POS.Language;
 using POS.Model;
-using POS.Util;
 using System.Xml.Serialization;
 using System.Windows;
 using System.Windows.Controls;
-using POS.Views.SubWindows;
 using MaterialDesignThemes.Wpf;
-using POS.Views.View;
 using System.Xaml;
 using Microsoft.Win32;
-using POS.Views.SubUser_Controls;
 using System.Net.NetworkInformation;
-using POS.Views.SubWindows.page_Model;
 
 
 namespace POS.Views

@@ -2,11 +2,9 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
 using Xceed.Wpf.Toolkit;
-using POS.Classes;
 using POS.Model;
 using log4net;
 using Microsoft.Win32;
-using POS.ModelView;
 
 namespace POS.Views
 {
@@ -29,7 +27,7 @@ namespace POS.Views
             totalManufacturers.Text = new ManufacturersM().GetTotalNumberOfManufacturers("").ToString();
             totalUnits.Text = new UnitsM().GetTotalNumberOfRecords("").ToString();
             totalBrands.Text = new BrandsM().GetTotalNumberOfRecords("").ToString();
-            totalTaxes.Text = new TaxesM().GetTotalNumberOfRecords("").ToString();
+            totalTaxes.Text = new TaxesM().GetTotalNumberOfRecords("", null).ToString();
             totalCurrencies.Text = new CurrenciesM().GetTotalNumberOfRecords("").ToString();
 
             // Collapsed, unlike Hidden, takes the tile out of the WrapPanel layout, so the visible

@@ -145,7 +145,7 @@ namespace POS.Views
 
                 if (product != null)
                 {
-                    ProductWindow db = new ProductWindow(Convert.ToInt32(product.ID));
+                    ProductWindow db = new ProductWindow(Convert.ToInt32(product.ID), 1);
                     db.ShowDialog();
                 }
                 else

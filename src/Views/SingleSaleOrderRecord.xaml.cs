@@ -150,7 +150,7 @@ namespace POS.Views
             if (sr != null)
             {
                 // The label marks the printout as a reprint.
-                new OrderPrinting().PrintReceipt(sr, settings.CustomerInvPrintOpt, settings.CustomerInvPaperSize, settings.NameOfCustomerInvPrinter, "Duplicate Invoice");
+                new OrderPrinting().PrintReceipt(sr, settings.CustomerInvPrintOpt, settings.CustomerInvPaperSize, settings.NameOfCustomerInvPrinter, "Duplicate Invoice", false);
             }
         }
 

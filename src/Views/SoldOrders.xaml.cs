@@ -136,9 +136,11 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            new PurchaseOrderWindow(0).ShowDialog();
+            // A new sale is made on the POS screen the dashboard opens, chosen by the same setting.
+            if (EmployeeSettings().EnablePOSWithPV.Equals("True")) new POSWithPV().ShowDialog(); else new Pos().ShowDialog();
             LoadAll(CurrentPage, _SearchBox.Text, SaleDate.Text);
         }
+        private Model.Setting EmployeeSettings() => new Model.SettingsM().SelectSingleAppSetting(Convert.ToInt32(new Model.ContactsM().SelectSingleContact(Convert.ToInt32(Application.Current.Properties["EmployeeId"])).PremisesId));
         private void _searchRecords_Click(object sender, RoutedEventArgs e)
         {
             // A new search may return fewer pages, so it starts again at page 1.
@@ -178,11 +180,15 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            Model.PurchaseOrder p = (Model.PurchaseOrder)ListViewDetails.SelectedItem;
+            Model.POSSaleOrder p = ((FrameworkElement)sender).DataContext as Model.POSSaleOrder;
             if (p != null)
             {
                 ListViewDetails.UnselectAll();
-                new PurchaseOrderWindow(Convert.ToInt32(p.ID)).ShowDialog();
+                // An existing sale is reprinted or refunded in the old-order window, opened on this order.
+                var w = new PrintOrReturnOldOrderWindow(EmployeeSettings());
+                w._OrderNumber.Text = p.OrderNum;
+                w.Loaded += (o, a) => w._SearchBtn.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
+                w.ShowDialog();
                 LoadAll(CurrentPage, _SearchBox.Text, SaleDate.Text);
                 return;
             }
