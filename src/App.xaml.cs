@@ -11,6 +11,8 @@ namespace POS
         {
             // Reads the log4net section of App.config (POS.exe.config): error.log beside the exe.
             log4net.Config.XmlConfigurator.Configure();
+            // At first start the database comes into being from metadata.sql.
+            new Model.DbConn().CreateDatabaseIfMissing();
             base.OnStartup(e);
         }
     }

@@ -42,6 +42,34 @@ namespace POS.Model
             return @"Provider=Microsoft.Jet.Oledb.4.0; Data Source=" + ( !string.IsNullOrEmpty(_DbPath) && (_DbPath.Length > 5) ? _DbPath : AppDomain.CurrentDomain.BaseDirectory + "metadata.mdb") + ";Jet OLEDB:Database Password=DB_PASSWORD_PLACEHOLDER";
         }
 
+        /// <summary>
+        /// Creates the database file that ConnectionString names when it does not exist: an empty
+        /// Jet database through ADOX, then each line of metadata.sql beside the exe as one statement.
+        /// </summary>
+        public void CreateDatabaseIfMissing()
+        {
+            string connString = ConnectionString();
+            try
+            {
+                if (File.Exists(new OleDbConnectionStringBuilder(connString).DataSource))
+                    return;
+                dynamic catalog = Activator.CreateInstance(Type.GetTypeFromProgID("ADOX.Catalog"));
+                catalog.Create(connString);
+                catalog.ActiveConnection.Close();
+                using (OleDbConnection SqlConn = new OleDbConnection(connString))
+                {
+                    SqlConn.Open();
+                    foreach (string statement in File.ReadAllLines(AppDomain.CurrentDomain.BaseDirectory + "metadata.sql"))
+                        if (statement.Trim().Length > 0)
+                            new OleDbCommand(statement.Trim().TrimEnd(';'), SqlConn).ExecuteNonQuery();
+                }
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, "Database Creation Error", MessageBoxButton.OK, MessageBoxImage.Error);
+            }
+        }
+
         public Boolean CheckServerConn()
         {
             try
