@@ -102,7 +102,7 @@ namespace POS
                                                                Encoding.UTF8, "application/json");
                 HttpClient client;
                 WebRequestHandler handler;
-                GetClientAndHandler(out handler, out client, "https://pos-service.example");
+                GetClientAndHandler(out handler, out client, System.Configuration.ConfigurationManager.AppSettings["PasswordResetServiceAddress"]);
                 HttpResponseMessage mailResponse = client.PostAsync("/pos/passwordreset.php", newJsonData).Result;
                 if (mailResponse.StatusCode == System.Net.HttpStatusCode.OK)
                 {

@@ -103,7 +103,15 @@ namespace POS.Views
         }
         private void ListViewEmployeeDetails_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-
+            // Opens the selected product in the dashboard's side panel, as the Premises view does.
+            if (ListViewDetails.SelectedItem is Model.Product item && ListViewDetails.CurrentCell.Column?.DisplayIndex != 0)
+            {
+                var mw = Window.GetWindow(this) as DashboardWindow;
+                mw.GridMain.ColumnDefinitions[1].Width = new GridLength(250, GridUnitType.Pixel);
+                SingleProductRecord ed = new SingleProductRecord();
+                mw.MultiUsersControlsLoader1.DataContext = ed;
+                ed.RecordId = Convert.ToInt32(item.ID);
+            }
         }
         //This is the for the pagination button to shift to previous page
         private void PaginationPreviousBtn_Click(object sender, RoutedEventArgs e)
