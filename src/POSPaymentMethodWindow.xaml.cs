@@ -226,7 +226,7 @@ namespace POS
             }
             else if (SelectedValue==0)
             {
-                SplitPaymentWith.ItemsSource = new ListsForCb().PMDefaultList(0).Select(o => o._Value.Equals("0")).ToList();
+                SplitPaymentWith.ItemsSource = new ListsForCb().PMDefaultList(0).Where(o => o._Value.Equals("0")).ToList();
                 SplitPaymentWith.SelectedIndex = 0;
                 // Hidden rather than Collapsed, so the layout keeps the combo box's space. While
                 // it is hidden, Save sends "0" for it.
