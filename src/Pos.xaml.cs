@@ -2150,71 +2150,9 @@ namespace POS
         {
             try
             {
-                VMSsM vsM = new VMSsM();
-
-                VMS vformain = vsM.SelectSingleRecord(Convert.ToInt32(new PremisesM().SelectSingleRecord(Convert.ToInt32(_pOSSaleOrder.PremisesId)).VMSId));
-
-                VMSOrderModel vMSOrder = new VMSOrderModel();
-
-                vMSOrder.DateAndTimeOfIssue = _pOSSaleOrder._DateAndTime;
-                vMSOrder.Cashier = _pOSSaleOrder.EmployeeTin;
-                vMSOrder.BD = _pOSSaleOrder.CustomerTinNtn;
-                vMSOrder.BuyerCostCenterId = "";
-                vMSOrder.IT = "Normal";
-                vMSOrder.TT = "Sale";
-                vMSOrder.PaymentType = "Cash";
-                vMSOrder.InvoiceNumber = _pOSSaleOrder.OrderNum;
-                vMSOrder.ReferentDocumentNumber = "";
-                vMSOrder.ReferentDocumentDateAndTime = _pOSSaleOrder._DateAndTime;
-                vMSOrder.PAC = vformain.PAC;
-                vMSOrder.Options = new VMSOptions { OmitQRCodeGen = "1", OmitTextualRepresentation = "1" };
-
-
-                List<VMSProductList> prd = new List<VMSProductList>();
-                foreach (PosSaleOrderProducts ps in _pOSSaleOrder.ProductsList)
+                if (SubmitVMSSale(_pOSSaleOrder))
                 {
-                    VMSProductList vid = new VMSProductList();
-                    vid.Name = ps.ProductName;
-                    vid.Quantity = ps.Quantity;
-                    vid.UnitPrice = ps.PricePerUnit;
-                    // An empty TaxLabels value gives "" from addTaxLabels, and splitting "" yields
-                    // one empty label rather than none.
-                    vid.Labels = addTaxLabels(ps.TaxLabels).Split(',').ToArray();
-
-                    // The line amount here is taken before any order discount.
-                    vid.TotalAmount = ps.Quantity * ps.PricePerUnit;
-
-                    prd.Add(vid);
-                }
-
-                vMSOrder.Items = prd;
-
-                vMSOrder.Hash = "";
-
-                VMSOnlineInvoiceSubmission sbmtvmsonlnusingvmsservice = new VMSOnlineInvoiceSubmission();
-
-                dynamic response = sbmtvmsonlnusingvmsservice.SubmitInvoice(vMSOrder, vformain);
-
-
-                if (response != null && doesPropertyExist(response, "IN") && doesPropertyExist(response, "VerificationUrl"))
-                {
-
-
-                    _pOSSaleOrder.VmsSaleRefNum = response["IN"];
-                    _pOSSaleOrder.VmsDateAndTime = response["DT"];
-                    _pOSSaleOrder.VmsInvoiceCounter = response["IC"];
-                    _pOSSaleOrder.SalePostedAt = response["VerificationUrl"];
-
-                    SalesM sM = new SalesM();
-
-                    // The portal reference is stored against the saved order's ID.
-                    sM.VMSSaleOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.VmsSaleRefNum, _pOSSaleOrder.VmsDateAndTime, _pOSSaleOrder.VmsInvoiceCounter, _pOSSaleOrder.SalePostedAt);
-
-
-
                     printConfirmationMessageBox();
-
-
                 }
                 else
                 {
@@ -2239,12 +2177,83 @@ namespace POS
         }
 
         /// <summary>
+        /// Builds the VMS invoice of the order, submits it and stores the reply on the order. True
+        /// only when the portal accepted it. Exceptions pass to the caller, which shows the error.
+        /// </summary>
+        internal static bool SubmitVMSSale(POSSaleOrder _pOSSaleOrder)
+        {
+            VMSsM vsM = new VMSsM();
+
+            VMS vformain = vsM.SelectSingleRecord(Convert.ToInt32(new PremisesM().SelectSingleRecord(Convert.ToInt32(_pOSSaleOrder.PremisesId)).VMSId));
+
+            VMSOrderModel vMSOrder = new VMSOrderModel();
+
+            vMSOrder.DateAndTimeOfIssue = _pOSSaleOrder._DateAndTime;
+            vMSOrder.Cashier = _pOSSaleOrder.EmployeeTin;
+            vMSOrder.BD = _pOSSaleOrder.CustomerTinNtn;
+            vMSOrder.BuyerCostCenterId = "";
+            vMSOrder.IT = "Normal";
+            vMSOrder.TT = "Sale";
+            vMSOrder.PaymentType = "Cash";
+            vMSOrder.InvoiceNumber = _pOSSaleOrder.OrderNum;
+            vMSOrder.ReferentDocumentNumber = "";
+            vMSOrder.ReferentDocumentDateAndTime = _pOSSaleOrder._DateAndTime;
+            vMSOrder.PAC = vformain.PAC;
+            vMSOrder.Options = new VMSOptions { OmitQRCodeGen = "1", OmitTextualRepresentation = "1" };
+
+
+            List<VMSProductList> prd = new List<VMSProductList>();
+            foreach (PosSaleOrderProducts ps in _pOSSaleOrder.ProductsList)
+            {
+                VMSProductList vid = new VMSProductList();
+                vid.Name = ps.ProductName;
+                vid.Quantity = ps.Quantity;
+                vid.UnitPrice = ps.PricePerUnit;
+                // An empty TaxLabels value gives "" from addTaxLabels, and splitting "" yields
+                // one empty label rather than none.
+                vid.Labels = addTaxLabels(ps.TaxLabels).Split(',').ToArray();
+
+                // The line amount here is taken before any order discount.
+                vid.TotalAmount = ps.Quantity * ps.PricePerUnit;
+
+                prd.Add(vid);
+            }
+
+            vMSOrder.Items = prd;
+
+            vMSOrder.Hash = "";
+
+            VMSOnlineInvoiceSubmission sbmtvmsonlnusingvmsservice = new VMSOnlineInvoiceSubmission();
+
+            dynamic response = sbmtvmsonlnusingvmsservice.SubmitInvoice(vMSOrder, vformain);
+
+
+            if (response != null && doesPropertyExist(response, "IN") && doesPropertyExist(response, "VerificationUrl"))
+            {
+
+
+                _pOSSaleOrder.VmsSaleRefNum = response["IN"];
+                _pOSSaleOrder.VmsDateAndTime = response["DT"];
+                _pOSSaleOrder.VmsInvoiceCounter = response["IC"];
+                _pOSSaleOrder.SalePostedAt = response["VerificationUrl"];
+
+                SalesM sM = new SalesM();
+
+                // The portal reference is stored against the saved order's ID.
+                sM.VMSSaleOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.VmsSaleRefNum, _pOSSaleOrder.VmsDateAndTime, _pOSSaleOrder.VmsInvoiceCounter, _pOSSaleOrder.SalePostedAt);
+
+                return true;
+            }
+            return false;
+        }
+
+        /// <summary>
         /// This turns comma-separated tax ids into their comma-separated labels in the same order,
         /// for example "3,7" into the labels of taxes 3 and 7. Null or empty input gives "". A
         /// non-numeric id throws FormatException, which the caller's catch turns into the
         /// submission error.
         /// </summary>
-        string addTaxLabels(string tl)
+        static string addTaxLabels(string tl)
         {
             string result = "";
 
@@ -2320,109 +2329,9 @@ namespace POS
             {
              
 
-                FBRsM fbrM = new FBRsM();
-
-                FBR fbrformain = fbrM.SelectSingleRecord(Convert.ToInt32(new PremisesM().SelectSingleRecord(Convert.ToInt32(_pOSSaleOrder.PremisesId)).FBRId));
-
-
-                if (fbrformain != null)
+                if (SubmitFBRSale(_pOSSaleOrder))
                 {
-                    // Portal totals are worked out from the saved lines and the order's discount
-                    // percent. For example, lines of 2 × 100 and 1 × 50 give 250, a 10 discount
-                    // gives 25 off and 225 final, and a TaxPercentage of 16 gives 36 tax.
-                    double totalBillAmount = _pOSSaleOrder.ProductsList.Sum(x => (x.Quantity * x.PricePerUnit));
-                    double discountVal = (_pOSSaleOrder.Discount / 100) * totalBillAmount;
-                    double finalBillAmount = totalBillAmount - (discountVal);
-
-
-                    FbrInvTml fbrinvtml = new FbrInvTml();
-                    fbrinvtml.InvoiceNumber = "";
-                    fbrinvtml.POSID = fbrformain.POSID;
-                    fbrinvtml.USIN = _pOSSaleOrder.OrderNum;
-                    fbrinvtml.DateTime = _pOSSaleOrder._DateAndTime;
-
-                    fbrinvtml.TotalBillAmount = totalBillAmount;
-                    // This is the number of lines, not the sum of quantities; the example above
-                    // sends 2.
-                    fbrinvtml.TotalQuantity = _pOSSaleOrder.ProductsList.Count();
-                    fbrinvtml.TotalSaleValue = finalBillAmount;
-                    fbrinvtml.TotalTaxCharged = ((_pOSSaleOrder.TaxPercentage / 100) * finalBillAmount);
-                    fbrinvtml.Discount = discountVal;
-                    fbrinvtml.FurtherTax = 0;
-                    fbrinvtml.PaymentMode = new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.FirstPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA + ((_pOSSaleOrder.SecondPaymentMethodTypeID > 0) ? new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.SecondPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA : 0);
-                    fbrinvtml.RefUSIN = null;
-                    fbrinvtml.InvoiceType = 1;
-
-                    
-                    List<ITFFbrInvTml> ilist = new List<ITFFbrInvTml>();
-
-                    foreach (PosSaleOrderProducts ps in _pOSSaleOrder.ProductsList)
-                    {
-
-
-
-                        ITFFbrInvTml itf = new ITFFbrInvTml();
-                        itf.ItemName = ps.ProductName;
-                        itf.ItemCode = ps.ProductCode;
-                        itf.Quantity = ps.Quantity;
-                        itf.PCTCode = "00000000";
-                        itf.TaxRate = _pOSSaleOrder.TaxPercentage;
-
-                        double saleValue = ps.Quantity * ps.PricePerUnit;
-                        double discountVal_s = (_pOSSaleOrder.Discount / 100) * saleValue;
-                        itf.SaleValue = saleValue - ( discountVal_s);
-                        itf.TotalAmount = saleValue;
-                        // Tax is charged per line on the discounted line value. With the same rate
-                        // and discount, the line taxes add up to the header's TotalTaxCharged
-                        // (28.8 + 7.2 = 36 in the example).
-                        itf.TaxCharged = ((_pOSSaleOrder.TaxPercentage / 100) * (saleValue - (discountVal_s)));
-                        itf.Discount = discountVal_s;
-                        itf.FurtherTax = 0;
-                        itf.InvoiceType = 1;
-                        itf.RefUSIN = null;
-                        ilist.Add(itf);
-
-                    }
-
-                    fbrinvtml.Items = ilist;
-
-                    FBROnlineInvoiceSubmission fbrOis = new FBROnlineInvoiceSubmission();
-
-                    dynamic response = fbrOis.SubmitInvoice(fbrinvtml, fbrformain);
-
-
-                    if (response != null && doesPropertyExist(response, "InvoiceNumber") && doesPropertyExist(response, "Code"))
-                    {
-                        // Only a Code of "100" is taken as accepted. Convert.ToString lets Code
-                        // arrive as either a number or a string.
-                        if (Convert.ToString(response["Code"]).Equals("100"))
-                        {
-                            _pOSSaleOrder.FbrSaleRefNum = response["InvoiceNumber"];
-
-                            // The stored time is the clock when the portal answered, not the
-                            // order's _DateAndTime.
-                            _pOSSaleOrder.FbrSaleDateAndTime = System.DateTime.Now.ToString("yyyy-MM-dd") + " " + System.DateTime.Now.ToString("HH:mm:ss tt");
-
-
-
-                            SalesM sM = new SalesM();
-                            sM.FBRSaleOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.FbrSaleRefNum, _pOSSaleOrder.FbrSaleDateAndTime);
-
-                            printConfirmationMessageBox();
-                        }
-                        else
-                        {
-                            mainGrid.IsEnabled = false;
-                            DialogBox.ShowMDDialogBox("FBR Online Invoice Submission Error Message", " Sorry, Unable to submit this Invoice to Fbr Online Portal, May be Service is unavailable or configuration is not correct.  ", "ErrorFBROnlineInvoiceSubmitConfirmation");
-                        }
-                    }
-                    else
-                    {
-                        mainGrid.IsEnabled = false;
-                        DialogBox.ShowMDDialogBox("FBR Online Invoice Submission Error Message", " Sorry, Unable to submit this Invoice to Fbr Online Portal, May be Service is unavailable or configuration is not correct. ", "ErrorFBROnlineInvoiceSubmitConfirmation");
-
-                    }
-
+                    printConfirmationMessageBox();
                 }
                 else
                 {
@@ -2441,6 +2350,106 @@ namespace POS
 
 
         }
+        /// <summary>
+        /// Builds the FBR invoice of the order, submits it and stores the reply on the order. True
+        /// only when the portal accepted it. Exceptions pass to the caller, which shows the error.
+        /// </summary>
+        internal static bool SubmitFBRSale(POSSaleOrder _pOSSaleOrder)
+        {
+            FBRsM fbrM = new FBRsM();
+
+            FBR fbrformain = fbrM.SelectSingleRecord(Convert.ToInt32(new PremisesM().SelectSingleRecord(Convert.ToInt32(_pOSSaleOrder.PremisesId)).FBRId));
+
+
+            if (fbrformain != null)
+            {
+                // Portal totals are worked out from the saved lines and the order's discount
+                // percent. For example, lines of 2 × 100 and 1 × 50 give 250, a 10 discount
+                // gives 25 off and 225 final, and a TaxPercentage of 16 gives 36 tax.
+                double totalBillAmount = _pOSSaleOrder.ProductsList.Sum(x => (x.Quantity * x.PricePerUnit));
+                double discountVal = (_pOSSaleOrder.Discount / 100) * totalBillAmount;
+                double finalBillAmount = totalBillAmount - (discountVal);
+
+
+                FbrInvTml fbrinvtml = new FbrInvTml();
+                fbrinvtml.InvoiceNumber = "";
+                fbrinvtml.POSID = fbrformain.POSID;
+                fbrinvtml.USIN = _pOSSaleOrder.OrderNum;
+                fbrinvtml.DateTime = _pOSSaleOrder._DateAndTime;
+
+                fbrinvtml.TotalBillAmount = totalBillAmount;
+                // This is the number of lines, not the sum of quantities; the example above
+                // sends 2.
+                fbrinvtml.TotalQuantity = _pOSSaleOrder.ProductsList.Count();
+                fbrinvtml.TotalSaleValue = finalBillAmount;
+                fbrinvtml.TotalTaxCharged = ((_pOSSaleOrder.TaxPercentage / 100) * finalBillAmount);
+                fbrinvtml.Discount = discountVal;
+                fbrinvtml.FurtherTax = 0;
+                fbrinvtml.PaymentMode = new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.FirstPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA + ((_pOSSaleOrder.SecondPaymentMethodTypeID > 0) ? new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.SecondPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA : 0);
+                fbrinvtml.RefUSIN = null;
+                fbrinvtml.InvoiceType = 1;
+
+                    
+                List<ITFFbrInvTml> ilist = new List<ITFFbrInvTml>();
+
+                foreach (PosSaleOrderProducts ps in _pOSSaleOrder.ProductsList)
+                {
+
+
+
+                    ITFFbrInvTml itf = new ITFFbrInvTml();
+                    itf.ItemName = ps.ProductName;
+                    itf.ItemCode = ps.ProductCode;
+                    itf.Quantity = ps.Quantity;
+                    itf.PCTCode = "00000000";
+                    itf.TaxRate = _pOSSaleOrder.TaxPercentage;
+
+                    double saleValue = ps.Quantity * ps.PricePerUnit;
+                    double discountVal_s = (_pOSSaleOrder.Discount / 100) * saleValue;
+                    itf.SaleValue = saleValue - ( discountVal_s);
+                    itf.TotalAmount = saleValue;
+                    // Tax is charged per line on the discounted line value. With the same rate
+                    // and discount, the line taxes add up to the header's TotalTaxCharged
+                    // (28.8 + 7.2 = 36 in the example).
+                    itf.TaxCharged = ((_pOSSaleOrder.TaxPercentage / 100) * (saleValue - (discountVal_s)));
+                    itf.Discount = discountVal_s;
+                    itf.FurtherTax = 0;
+                    itf.InvoiceType = 1;
+                    itf.RefUSIN = null;
+                    ilist.Add(itf);
+
+                }
+
+                fbrinvtml.Items = ilist;
+
+                FBROnlineInvoiceSubmission fbrOis = new FBROnlineInvoiceSubmission();
+
+                dynamic response = fbrOis.SubmitInvoice(fbrinvtml, fbrformain);
+
+
+                if (response != null && doesPropertyExist(response, "InvoiceNumber") && doesPropertyExist(response, "Code"))
+                {
+                    // Only a Code of "100" is taken as accepted. Convert.ToString lets Code
+                    // arrive as either a number or a string.
+                    if (Convert.ToString(response["Code"]).Equals("100"))
+                    {
+                        _pOSSaleOrder.FbrSaleRefNum = response["InvoiceNumber"];
+
+                        // The stored time is the clock when the portal answered, not the
+                        // order's _DateAndTime.
+                        _pOSSaleOrder.FbrSaleDateAndTime = System.DateTime.Now.ToString("yyyy-MM-dd") + " " + System.DateTime.Now.ToString("HH:mm:ss tt");
+
+
+
+                        SalesM sM = new SalesM();
+                        sM.FBRSaleOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.FbrSaleRefNum, _pOSSaleOrder.FbrSaleDateAndTime);
+
+                        return true;
+                    }
+                }
+            }
+            return false;
+        }
         private void _acceptPRAOnlineSubmit_Click(object sender, RoutedEventArgs e)
         {
           
@@ -2453,99 +2462,9 @@ namespace POS
                
 
 
-                PRAsM praM = new PRAsM();
-
-                PRA praformain = praM.SelectSingleRecord(Convert.ToInt32(new PremisesM().SelectSingleRecord(Convert.ToInt32(_pOSSaleOrder.PremisesId)).PRAId));
-
-
-                if (praformain != null)
+                if (SubmitPRASale(_pOSSaleOrder))
                 {
-                    double totalBillAmount = _pOSSaleOrder.ProductsList.Sum(x => (x.Quantity * x.PricePerUnit));
-                    double discountVal = (_pOSSaleOrder.Discount / 100) * totalBillAmount;
-                    double finalBillAmount = totalBillAmount - (discountVal);
-
-
-                    PraInvTml fbrinvtml = new PraInvTml();
-                    fbrinvtml.InvoiceNumber = "";
-                    fbrinvtml.POSID = praformain.POSID;
-                    fbrinvtml.USIN = _pOSSaleOrder.OrderNum;
-                    fbrinvtml.DateTime = _pOSSaleOrder._DateAndTime;
-
-
-                    fbrinvtml.TotalBillAmount = totalBillAmount;
-                    fbrinvtml.TotalQuantity = _pOSSaleOrder.ProductsList.Count();
-                    fbrinvtml.TotalSaleValue = finalBillAmount;
-                    fbrinvtml.TotalTaxCharged = ((_pOSSaleOrder.TaxPercentage / 100) * finalBillAmount);
-                    fbrinvtml.Discount = discountVal;
-                    fbrinvtml.FurtherTax = 0;
-                    fbrinvtml.PaymentMode = new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.FirstPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA + ((_pOSSaleOrder.SecondPaymentMethodTypeID > 0) ? new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.SecondPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA : 0);
-                    fbrinvtml.RefUSIN = null;
-                    fbrinvtml.InvoiceType = 1;
-
-
-
-                    List<ITFPraInvTml> ilist = new List<ITFPraInvTml>();
-
-                    foreach (PosSaleOrderProducts ps in _pOSSaleOrder.ProductsList)
-                    {
-
-
-
-                        ITFPraInvTml itf = new ITFPraInvTml();
-                        itf.ItemName = ps.ProductName;
-                        itf.ItemCode = ps.ProductCode;
-                        itf.Quantity = ps.Quantity;
-                        itf.PCTCode = "00000000";
-                        itf.TaxRate = _pOSSaleOrder.TaxPercentage;
-                        double saleValue = ps.Quantity * ps.PricePerUnit;
-
-                        double discountVal_s = (_pOSSaleOrder.Discount / 100) * saleValue;
-                        itf.SaleValue = saleValue - (discountVal_s);
-                        itf.TotalAmount = saleValue;
-                        itf.TaxCharged = ((_pOSSaleOrder.TaxPercentage / 100) * (saleValue - (discountVal_s)));
-                        itf.Discount = discountVal_s;
-                        itf.FurtherTax = 0;
-                        itf.InvoiceType = 1;
-                        itf.RefUSIN = null;
-                        ilist.Add(itf);
-
-                    }
-
-                    fbrinvtml.Items = ilist;
-
-                    PRAOnlineInvoiceSubmission fbrOis = new PRAOnlineInvoiceSubmission();
-
-                    dynamic response = fbrOis.SubmitInvoice(fbrinvtml, praformain);
-
-
-                    if (response != null && doesPropertyExist(response, "InvoiceNumber") && doesPropertyExist(response, "Code"))
-                    {
-                        if (Convert.ToString(response["Code"]).Equals("100"))
-                        {
-                            _pOSSaleOrder.PraSaleRefNum = response["InvoiceNumber"];
-
-                            _pOSSaleOrder.PraSaleDateAndTime = System.DateTime.Now.ToString("yyyy-MM-dd") + " " + System.DateTime.Now.ToString("HH:mm:ss tt");
-
-
-
-                            SalesM sM = new SalesM();
-                            sM.PRASaleOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.PraSaleRefNum, _pOSSaleOrder.PraSaleDateAndTime);
-
-                            printConfirmationMessageBox();
-                        }
-                        else
-                        {
-                            mainGrid.IsEnabled = false;
-                            DialogBox.ShowMDDialogBox("PRA Online Invoice Submission Error Message", " Sorry, Unable to submit this Invoice to PRA Online Portal, May be Service is unavailable or configuration is not correct.  ", "ErrorPRAOnlineInvoiceSubmitConfirmation");
-                        }
-                    }
-                    else
-                    {
-                        mainGrid.IsEnabled = false;
-                        DialogBox.ShowMDDialogBox("PRA Online Invoice Submission Error Message", " Sorry, Unable to submit this Invoice to PRA Online Portal, May be Service is unavailable or configuration is not correct. ", "ErrorPRAOnlineInvoiceSubmitConfirmation");
-
-                    }
-
+                    printConfirmationMessageBox();
                 }
                 else
                 {
@@ -2561,6 +2480,96 @@ namespace POS
                 DialogBox.ShowMDDialogBox("PRA Online Invoice Submission Error Message", " Sorry, Unable to submit this Invoice to PRA Online Portal, May be Service is unavailable or configuration is not correct. ", "ErrorPRAOnlineInvoiceSubmitConfirmation");
 
             }
+        }
+        /// <summary>
+        /// Builds the PRA invoice of the order, submits it and stores the reply on the order. True
+        /// only when the portal accepted it. Exceptions pass to the caller, which shows the error.
+        /// </summary>
+        internal static bool SubmitPRASale(POSSaleOrder _pOSSaleOrder)
+        {
+            PRAsM praM = new PRAsM();
+
+            PRA praformain = praM.SelectSingleRecord(Convert.ToInt32(new PremisesM().SelectSingleRecord(Convert.ToInt32(_pOSSaleOrder.PremisesId)).PRAId));
+
+
+            if (praformain != null)
+            {
+                double totalBillAmount = _pOSSaleOrder.ProductsList.Sum(x => (x.Quantity * x.PricePerUnit));
+                double discountVal = (_pOSSaleOrder.Discount / 100) * totalBillAmount;
+                double finalBillAmount = totalBillAmount - (discountVal);
+
+
+                PraInvTml fbrinvtml = new PraInvTml();
+                fbrinvtml.InvoiceNumber = "";
+                fbrinvtml.POSID = praformain.POSID;
+                fbrinvtml.USIN = _pOSSaleOrder.OrderNum;
+                fbrinvtml.DateTime = _pOSSaleOrder._DateAndTime;
+
+
+                fbrinvtml.TotalBillAmount = totalBillAmount;
+                fbrinvtml.TotalQuantity = _pOSSaleOrder.ProductsList.Count();
+                fbrinvtml.TotalSaleValue = finalBillAmount;
+                fbrinvtml.TotalTaxCharged = ((_pOSSaleOrder.TaxPercentage / 100) * finalBillAmount);
+                fbrinvtml.Discount = discountVal;
+                fbrinvtml.FurtherTax = 0;
+                fbrinvtml.PaymentMode = new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.FirstPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA + ((_pOSSaleOrder.SecondPaymentMethodTypeID > 0) ? new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.SecondPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA : 0);
+                fbrinvtml.RefUSIN = null;
+                fbrinvtml.InvoiceType = 1;
+
+
+
+                List<ITFPraInvTml> ilist = new List<ITFPraInvTml>();
+
+                foreach (PosSaleOrderProducts ps in _pOSSaleOrder.ProductsList)
+                {
+
+
+
+                    ITFPraInvTml itf = new ITFPraInvTml();
+                    itf.ItemName = ps.ProductName;
+                    itf.ItemCode = ps.ProductCode;
+                    itf.Quantity = ps.Quantity;
+                    itf.PCTCode = "00000000";
+                    itf.TaxRate = _pOSSaleOrder.TaxPercentage;
+                    double saleValue = ps.Quantity * ps.PricePerUnit;
+
+                    double discountVal_s = (_pOSSaleOrder.Discount / 100) * saleValue;
+                    itf.SaleValue = saleValue - (discountVal_s);
+                    itf.TotalAmount = saleValue;
+                    itf.TaxCharged = ((_pOSSaleOrder.TaxPercentage / 100) * (saleValue - (discountVal_s)));
+                    itf.Discount = discountVal_s;
+                    itf.FurtherTax = 0;
+                    itf.InvoiceType = 1;
+                    itf.RefUSIN = null;
+                    ilist.Add(itf);
+
+                }
+
+                fbrinvtml.Items = ilist;
+
+                PRAOnlineInvoiceSubmission fbrOis = new PRAOnlineInvoiceSubmission();
+
+                dynamic response = fbrOis.SubmitInvoice(fbrinvtml, praformain);
+
+
+                if (response != null && doesPropertyExist(response, "InvoiceNumber") && doesPropertyExist(response, "Code"))
+                {
+                    if (Convert.ToString(response["Code"]).Equals("100"))
+                    {
+                        _pOSSaleOrder.PraSaleRefNum = response["InvoiceNumber"];
+
+                        _pOSSaleOrder.PraSaleDateAndTime = System.DateTime.Now.ToString("yyyy-MM-dd") + " " + System.DateTime.Now.ToString("HH:mm:ss tt");
+
+
+
+                        SalesM sM = new SalesM();
+                        sM.PRASaleOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.PraSaleRefNum, _pOSSaleOrder.PraSaleDateAndTime);
+
+                        return true;
+                    }
+                }
+            }
+            return false;
         }
         private void DialogHost_DialogClosing_1(object sender, DialogClosingEventArgs eventArgs)
         {

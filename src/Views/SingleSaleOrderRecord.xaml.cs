@@ -15,6 +15,7 @@ namespace POS.Views
     /// </summary>
     public partial class SingleSaleOrderRecord : UserControl
     {
+        private static readonly log4net.ILog log = log4net.LogManager.GetLogger(typeof(SingleSaleOrderRecord));
         public int RecordId;
         /// <summary>
         /// Stays null until the queued load runs. Printing checks for this.
@@ -156,6 +157,39 @@ namespace POS.Views
 
         private void _submitSaleOrderOnline_Click(object sender, RoutedEventArgs e)
         {
+            if (sr == null) return;
+            Premise p = new PremisesM().SelectSingleRecord(Convert.ToInt32(sr.PremisesId));
+            // As in the POS, the portal is the one of the order's premises when exactly one of the
+            // three flags is set. No flag, or more than one, submits nothing.
+            string portal = (p == null) ? null
+                : (p.isVmsDefaultISF && !p.isFbrDefaultISF && !p.isPraDefaultISF) ? "VMS"
+                : (p.isFbrDefaultISF && !p.isVmsDefaultISF && !p.isPraDefaultISF) ? "FBR"
+                : (p.isPraDefaultISF && !p.isVmsDefaultISF && !p.isFbrDefaultISF) ? "PRA" : null;
+            if (portal == null)
+            {
+                DialogBox.ShowMDDialogBox("Error Message", "No default online portal is set for the premises of this sale order.", "Dashboard");
+                return;
+            }
+            // A reference other than "0" means the sale was already accepted by the portal.
+            string refNum = (portal == "VMS") ? sr.VmsSaleRefNum : (portal == "FBR") ? sr.FbrSaleRefNum : sr.PraSaleRefNum;
+            if (!string.IsNullOrEmpty(refNum) && !refNum.Equals("0"))
+            {
+                DialogBox.ShowMDDialogBox(portal + " Online Invoice Submission Message", "This Invoice is already submitted to " + portal + " Online Portal.", "Dashboard");
+                return;
+            }
+            bool submitted = false;
+            try
+            {
+                submitted = (portal == "VMS") ? Pos.SubmitVMSSale(sr) : (portal == "FBR") ? Pos.SubmitFBRSale(sr) : Pos.SubmitPRASale(sr);
+            }
+            catch (Exception x)
+            {
+                log.Info(x);
+            }
+            if (submitted)
+                DialogBox.ShowMDDialogBox(portal + " Online Invoice Submission Message", "This Invoice has been submitted to " + portal + " Online Portal successfully.", "Dashboard");
+            else
+                DialogBox.ShowMDDialogBox(portal + " Online Invoice Submission Error Message", " Sorry, Unable to submit this Invoice to " + portal + " Online Portal, May be Service is unavailable or configuration is not correct. ", "Dashboard");
         }
 
         private void _copySaleOrderNumber_Click(object sender, RoutedEventArgs e)
