@@ -1745,8 +1745,49 @@ namespace POS
         {
             try
             {
-                if (Pos.SubmitVMSSale(_pOSSaleOrder))
+                // Portal settings are read again through the order's premises, because this method
+                // also runs from the confirmation dialog after the pay handler has returned.
+                VMS _vms = new VMSsM().SelectSingleRecord(Convert.ToInt32(new PremisesM().SelectSingleRecord(Convert.ToInt32(_pOSSaleOrder.PremisesId)).VMSId));
+                VMSOrderModel _invoice = new VMSOrderModel();
+                _invoice.DateAndTimeOfIssue = _pOSSaleOrder._DateAndTime;
+                _invoice.Cashier = _pOSSaleOrder.EmployeeTin;
+                _invoice.BD = _pOSSaleOrder.CustomerTinNtn;
+                _invoice.BuyerCostCenterId = "";
+                _invoice.IT = "Normal";
+                _invoice.TT = "Sale";
+                _invoice.PaymentType = "Cash";
+                _invoice.InvoiceNumber = _pOSSaleOrder.OrderNum;
+                _invoice.ReferentDocumentNumber = "";
+                _invoice.ReferentDocumentDateAndTime = _pOSSaleOrder._DateAndTime;
+                _invoice.PAC = _vms.PAC;
+                _invoice.Options = new VMSOptions() { OmitQRCodeGen = "1", OmitTextualRepresentation = "1" };
+                List<VMSProductList> _addPL = new List<VMSProductList>();
+                foreach (PosSaleOrderProducts pd in _pOSSaleOrder.ProductsList)
                 {
+                    VMSProductList _p = new VMSProductList();
+                    _p.Name = pd.ProductName;
+                    _p.Quantity = pd.Quantity;
+                    _p.UnitPrice = pd.PricePerUnit;
+                    // TaxLabels holds tax IDs separated by commas, and they are replaced by those
+                    // taxes' labels. For example, "2,5" becomes the labels of taxes 2 and 5.
+                    _p.Labels = addTaxLabels(pd.TaxLabels).Split(',').ToArray();
+                    _p.TotalAmount = pd.Quantity * pd.PricePerUnit;
+                    _addPL.Add(_p);
+                }
+                _invoice.Items = _addPL;
+                _invoice.Hash = "";
+                dynamic json = new VMSOnlineInvoiceSubmission().SubmitInvoice(_invoice, _vms);
+
+                // The reply counts as accepted only when it carries both IN and VerificationUrl.
+                // IN, DT, IC and VerificationUrl are saved on the order before the print prompt. A
+                // failed submission keeps the "0" values set when the order was created.
+                if (json != null && doesPropertyExist(json, "IN") && doesPropertyExist(json, "VerificationUrl"))
+                {
+                    _pOSSaleOrder.VmsSaleRefNum = json["IN"];
+                    _pOSSaleOrder.VmsDateAndTime = json["DT"];
+                    _pOSSaleOrder.VmsInvoiceCounter = json["IC"];
+                    _pOSSaleOrder.SalePostedAt = json["VerificationUrl"];
+                    new SalesM().VMSSaleOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.VmsSaleRefNum, _pOSSaleOrder.VmsDateAndTime, _pOSSaleOrder.VmsInvoiceCounter, _pOSSaleOrder.SalePostedAt);
                     printConfirmationMessageBox();
                 }
                 else
@@ -1765,6 +1806,45 @@ namespace POS
                 DialogBox.ShowMDDialogBox("VMS Online Invoice Submission Error Message",
                         " Sorry, Unable to submit this Invoice to VMS Online Portal, May be Service is unavailable or configuration is not correct. ",
                         "ErrorVMSOnlineInvoiceSubmitConfirmation");
+            }
+
+        }
+
+        /// <summary>
+        /// Null or empty input gives an empty result. Each part must parse as an integer, or
+        /// Convert.ToInt32 throws and the caller's catch shows the submission error.
+        /// </summary>
+        private string addTaxLabels(string tl)
+        {
+            string labels = "";
+            if (!string.IsNullOrEmpty(tl))
+            {
+                List<string> tls = tl.Split(',').ToList();
+                List<string> array = new List<string>();
+                foreach (var t in tls)
+                {
+                    int index = Convert.ToInt32(t);
+                    array.Add(new TaxesM().SelectSingleRecord(index).Label);
+                }
+                labels = String.Join(",", array.ToArray());
+            }
+            return labels;
+        }
+
+        /// <summary>
+        /// This relies on the indexer throwing KeyNotFoundException for a missing key, as
+        /// Dictionary does. Any other exception passes on to the caller.
+        /// </summary>
+        public static bool doesPropertyExist(dynamic obj, string name)
+        {
+            try
+            {
+                object value = obj[name];
+                return true;
+            }
+            catch (KeyNotFoundException ex)
+            {
+                return false;
             }
 
         }
@@ -1801,9 +1881,85 @@ namespace POS
         {
             try
             {
-                if (Pos.SubmitFBRSale(_pOSSaleOrder))
+                FBR _fbr = new FBRsM().SelectSingleRecord(Convert.ToInt32(new PremisesM().SelectSingleRecord(Convert.ToInt32(_pOSSaleOrder.PremisesId)).FBRId));
+                if (_fbr != null)
                 {
-                    printConfirmationMessageBox();
+                    // Example: lines of 2 x 100 and 1 x 50 give a bill of 250. A 10 percent
+                    // discount is 25, so the sale value is 225. With TaxPercentage 16 the tax is
+                    // 36. Tax is charged on the value after discount.
+                    double totalBillAmount = _pOSSaleOrder.ProductsList.Sum(x => x.Quantity * x.PricePerUnit);
+                    double discount = (((double)_pOSSaleOrder.Discount / 100) * totalBillAmount);
+                    double totalSaleValue = totalBillAmount - discount;
+                    FbrInvTml _invoice = new FbrInvTml();
+                    _invoice.InvoiceNumber = "";
+                    _invoice.POSID = _fbr.POSID;
+                    _invoice.USIN = _pOSSaleOrder.OrderNum;
+                    _invoice.DateTime = _pOSSaleOrder._DateAndTime;
+                    _invoice.TotalBillAmount = totalBillAmount;
+                    // TotalQuantity is the number of lines, not the sum of units.
+                    _invoice.TotalQuantity = _pOSSaleOrder.ProductsList.Count;
+                    _invoice.TotalSaleValue = totalSaleValue;
+                    _invoice.TotalTaxCharged = ((double)_pOSSaleOrder.TaxPercentage / 100) * totalSaleValue;
+                    _invoice.Discount = discount;
+                    _invoice.FurtherTax = 0;
+                    // PaymentMode adds the second method's code to the first method's code when a
+                    // second method was used, and adds 0 otherwise.
+                    _invoice.PaymentMode = new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.FirstPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA
+                                + ((_pOSSaleOrder.SecondPaymentMethodTypeID > 0) ? new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.SecondPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA : 0);
+                    _invoice.RefUSIN = null;
+                    _invoice.InvoiceType = 1;
+                    List<ITFFbrInvTml> _addPL = new List<ITFFbrInvTml>();
+                    foreach (PosSaleOrderProducts pd in _pOSSaleOrder.ProductsList)
+                    {
+                        ITFFbrInvTml _p = new ITFFbrInvTml();
+                        _p.ItemName = pd.ProductName;
+                        _p.ItemCode = pd.ProductCode;
+                        _p.Quantity = pd.Quantity;
+                        _p.PCTCode = "00000000";
+                        _p.TaxRate = _pOSSaleOrder.TaxPercentage;
+                        // Each line follows the same rules. 2 x 100 is 200, a 10 percent discount
+                        // is 20, the sale value is 180, and tax at 16 percent is 28.8.
+                        double totalAmount = pd.Quantity * pd.PricePerUnit;
+                        double discountPI = (((double)_pOSSaleOrder.Discount / 100) * totalAmount);
+                        _p.SaleValue = totalAmount - discountPI;
+                        _p.TotalAmount = totalAmount;
+                        _p.TaxCharged = ((double)_pOSSaleOrder.TaxPercentage / 100) * (totalAmount - discountPI);
+                        _p.Discount = discountPI;
+                        _p.FurtherTax = 0;
+                        _p.InvoiceType = 1;
+                        _p.RefUSIN = null;
+                        _addPL.Add(_p);
+                    }
+                    _invoice.Items = _addPL;
+                    dynamic json = new FBROnlineInvoiceSubmission().SubmitInvoice(_invoice, _fbr);
+                    if (json != null && doesPropertyExist(json, "InvoiceNumber") && doesPropertyExist(json, "Code"))
+                    {
+                        // Only Code "100" counts as accepted. Any other code shows the error
+                        // dialog.
+                        if (Convert.ToString(json["Code"]).Equals("100"))
+                        {
+                            _pOSSaleOrder.FbrSaleRefNum = json["InvoiceNumber"];
+                            // The portal time saved here is the local clock when the reply
+                            // arrives.
+                            _pOSSaleOrder.FbrSaleDateAndTime = DateTime.Now.ToString("yyyy-MM-dd") + " " + DateTime.Now.ToString("HH:mm:ss tt");
+                            new SalesM().FBRSaleOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.FbrSaleRefNum, _pOSSaleOrder.FbrSaleDateAndTime);
+                            printConfirmationMessageBox();
+                        }
+                        else
+                        {
+                            mainGrid.IsEnabled = false;
+                            DialogBox.ShowMDDialogBox("FBR Online Invoice Submission Error Message",
+                                   " Sorry, Unable to submit this Invoice to Fbr Online Portal, May be Service is unavailable or configuration is not correct.  ",
+                                   "ErrorFBROnlineInvoiceSubmitConfirmation");
+                        }
+                    }
+                    else
+                    {
+                        mainGrid.IsEnabled = false;
+                        DialogBox.ShowMDDialogBox("FBR Online Invoice Submission Error Message",
+                               " Sorry, Unable to submit this Invoice to Fbr Online Portal, May be Service is unavailable or configuration is not correct. ",
+                               "ErrorFBROnlineInvoiceSubmitConfirmation");
+                    }
                 }
                 else
                 {
@@ -1832,9 +1988,73 @@ namespace POS
         {
             try
             {
-                if (Pos.SubmitPRASale(_pOSSaleOrder))
+                PRA _pra = new PRAsM().SelectSingleRecord(Convert.ToInt32(new PremisesM().SelectSingleRecord(Convert.ToInt32(_pOSSaleOrder.PremisesId)).PRAId));
+                if (_pra != null)
                 {
-                    printConfirmationMessageBox();
+                    double totalBillAmount = _pOSSaleOrder.ProductsList.Sum(x => x.Quantity * x.PricePerUnit);
+                    double discount = (((double)_pOSSaleOrder.Discount / 100) * totalBillAmount);
+                    double totalSaleValue = totalBillAmount - discount;
+                    PraInvTml _invoice = new PraInvTml();
+                    _invoice.InvoiceNumber = "";
+                    _invoice.POSID = _pra.POSID;
+                    _invoice.USIN = _pOSSaleOrder.OrderNum;
+                    _invoice.DateTime = _pOSSaleOrder._DateAndTime;
+                    _invoice.TotalBillAmount = totalBillAmount;
+                    _invoice.TotalQuantity = _pOSSaleOrder.ProductsList.Count;
+                    _invoice.TotalSaleValue = totalSaleValue;
+                    _invoice.TotalTaxCharged = ((double)_pOSSaleOrder.TaxPercentage / 100) * totalSaleValue;
+                    _invoice.Discount = discount;
+                    _invoice.FurtherTax = 0;
+                    _invoice.PaymentMode = new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.FirstPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA
+                                + ((_pOSSaleOrder.SecondPaymentMethodTypeID > 0) ? new PaymentMethodsM().SelectSingleRecord(_pOSSaleOrder.SecondPaymentMethodTypeID).PaymentMethodTypeForFBRnPRA : 0);
+                    _invoice.RefUSIN = null;
+                    _invoice.InvoiceType = 1;
+                    List<ITFPraInvTml> _addPL = new List<ITFPraInvTml>();
+                    foreach (PosSaleOrderProducts pd in _pOSSaleOrder.ProductsList)
+                    {
+                        ITFPraInvTml _p = new ITFPraInvTml();
+                        _p.ItemName = pd.ProductName;
+                        _p.ItemCode = pd.ProductCode;
+                        _p.Quantity = pd.Quantity;
+                        _p.PCTCode = "00000000";
+                        _p.TaxRate = _pOSSaleOrder.TaxPercentage;
+                        double totalAmount = pd.Quantity * pd.PricePerUnit;
+                        double discountPI = (((double)_pOSSaleOrder.Discount / 100) * totalAmount);
+                        _p.SaleValue = totalAmount - discountPI;
+                        _p.TotalAmount = totalAmount;
+                        _p.TaxCharged = ((double)_pOSSaleOrder.TaxPercentage / 100) * (totalAmount - discountPI);
+                        _p.Discount = discountPI;
+                        _p.FurtherTax = 0;
+                        _p.InvoiceType = 1;
+                        _p.RefUSIN = null;
+                        _addPL.Add(_p);
+                    }
+                    _invoice.Items = _addPL;
+                    dynamic json = new PRAOnlineInvoiceSubmission().SubmitInvoice(_invoice, _pra);
+                    if (json != null && doesPropertyExist(json, "InvoiceNumber") && doesPropertyExist(json, "Code"))
+                    {
+                        if (Convert.ToString(json["Code"]).Equals("100"))
+                        {
+                            _pOSSaleOrder.PraSaleRefNum = json["InvoiceNumber"];
+                            _pOSSaleOrder.PraSaleDateAndTime = DateTime.Now.ToString("yyyy-MM-dd") + " " + DateTime.Now.ToString("HH:mm:ss tt");
+                            new SalesM().PRASaleOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.PraSaleRefNum, _pOSSaleOrder.PraSaleDateAndTime);
+                            printConfirmationMessageBox();
+                        }
+                        else
+                        {
+                            mainGrid.IsEnabled = false;
+                            DialogBox.ShowMDDialogBox("PRA Online Invoice Submission Error Message",
+                                   " Sorry, Unable to submit this Invoice to PRA Online Portal, May be Service is unavailable or configuration is not correct.  ",
+                                   "ErrorPRAOnlineInvoiceSubmitConfirmation");
+                        }
+                    }
+                    else
+                    {
+                        mainGrid.IsEnabled = false;
+                        DialogBox.ShowMDDialogBox("PRA Online Invoice Submission Error Message",
+                               " Sorry, Unable to submit this Invoice to PRA Online Portal, May be Service is unavailable or configuration is not correct. ",
+                               "ErrorPRAOnlineInvoiceSubmitConfirmation");
+                    }
                 }
                 else
                 {
