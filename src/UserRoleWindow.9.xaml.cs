@@ -33,7 +33,7 @@ namespace POS
             UserRoleName = new TextBox();
             panel.Children.Add(UserRoleName);
 
-            Status = new ComboBox();
+            Status = new ComboBox { DisplayMemberPath = "DisplayText", SelectedValuePath = "_Value" };
             panel.Children.Add(Status);
 
             _AllPermissions = AddCheckBox(panel, _AllPermissions_Click);
