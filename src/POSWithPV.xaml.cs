@@ -1663,7 +1663,7 @@ namespace POS
         {
             // mainGrid stays disabled while the modal window is open.
             mainGrid.IsEnabled = false;
-            PrintOrReturnOldOrderWindow printOrReturnOldOrderWindow = new PrintOrReturnOldOrderWindow(null);
+            PrintOrReturnOldOrderWindow printOrReturnOldOrderWindow = new PrintOrReturnOldOrderWindow(_posSettings);
             printOrReturnOldOrderWindow.ShowDialog();
             mainGrid.IsEnabled = true;
         }
@@ -1671,7 +1671,7 @@ namespace POS
         private void ReturnOldOrder_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
         {
             mainGrid.IsEnabled = false;
-            PrintOrReturnOldOrderWindow printOrReturnOldOrderWindow = new PrintOrReturnOldOrderWindow(null);
+            PrintOrReturnOldOrderWindow printOrReturnOldOrderWindow = new PrintOrReturnOldOrderWindow(_posSettings);
             printOrReturnOldOrderWindow.ShowDialog();
             mainGrid.IsEnabled = true;
         }
@@ -1713,7 +1713,7 @@ namespace POS
                     {
                         new OrderPrinting().PrintReceipt(_pOSSaleOrder,
                                                          _posSettings.KitchenInvPrintOpt,
-                                                         _posSettings.CustomerInvPaperSize,
+                                                         _posSettings.KitchenInvPaperSize,
                                                          _posSettings.NameOfKitchenInvPrinter,
                                                          "Kitchen Invoice", true);
                     }

@@ -354,11 +354,11 @@ namespace POS
                 // shows the error dialog.
                 if (Convert.ToString(FBROnlineInvoiceSubmission["Code"]).Equals("100"))
                 {
-                    _pOSSaleOrder.FbrSaleRefNum = (string)FBROnlineInvoiceSubmission["InvoiceNumber"];
+                    _pOSSaleOrder.FbrRefundRefNum = (string)FBROnlineInvoiceSubmission["InvoiceNumber"];
                     // "HH" with "tt" gives a 24-hour time followed by AM/PM, such as "14:05:09
                     // PM".
-                    _pOSSaleOrder.FbrSaleDateAndTime = DateTime.Now.ToString("yyyy-MM-dd") + " " + DateTime.Now.ToString("HH:mm:ss tt");
-                    new POS.Model.SalesM().FBRRefundOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.FbrSaleRefNum, _pOSSaleOrder.FbrSaleDateAndTime);
+                    _pOSSaleOrder.FbrRefundDateAndTime = DateTime.Now.ToString("yyyy-MM-dd") + " " + DateTime.Now.ToString("HH:mm:ss tt");
+                    new POS.Model.SalesM().FBRRefundOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.FbrRefundRefNum, _pOSSaleOrder.FbrRefundDateAndTime);
                     printConfirmationMessageBox();
                     return;
                 }
@@ -426,9 +426,9 @@ namespace POS
                 // As with FBR, only code "100" is treated as accepted.
                 if (Convert.ToString(PRAOnlineInvoiceSubmission["Code"]).Equals("100"))
                 {
-                    _pOSSaleOrder.PraSaleRefNum = (string)PRAOnlineInvoiceSubmission["InvoiceNumber"];
-                    _pOSSaleOrder.PraSaleDateAndTime = DateTime.Now.ToString("yyyy-MM-dd") + " " + DateTime.Now.ToString("HH:mm:ss tt");
-                    new POS.Model.SalesM().PRARefundOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.PraSaleRefNum, _pOSSaleOrder.PraSaleDateAndTime);
+                    _pOSSaleOrder.PraRefundRefNum = (string)PRAOnlineInvoiceSubmission["InvoiceNumber"];
+                    _pOSSaleOrder.PraRefundDateAndTime = DateTime.Now.ToString("yyyy-MM-dd") + " " + DateTime.Now.ToString("HH:mm:ss tt");
+                    new POS.Model.SalesM().PRARefundOrderUpdate(_pOSSaleOrder.ID, _pOSSaleOrder.PraRefundRefNum, _pOSSaleOrder.PraRefundDateAndTime);
                     printConfirmationMessageBox();
                     return;
                 }

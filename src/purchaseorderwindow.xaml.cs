@@ -134,7 +134,7 @@ namespace POS
                 objUpdateProductOfPurchaseOrderWindow.ShowDialog();
                 theSPRecord.IsSelected = false;
                 theSPRecord.ProductName = objUpdateProductOfPurchaseOrderWindow.ProductName;
-                theSPRecord.ID = objUpdateProductOfPurchaseOrderWindow.ProductId;
+                theSPRecord.ProductId = objUpdateProductOfPurchaseOrderWindow.ProductId;
                 theSPRecord.Quantity = Math.Round(objUpdateProductOfPurchaseOrderWindow.Quantity, 2);
                 theSPRecord.PricePerUnit = Math.Round(objUpdateProductOfPurchaseOrderWindow.PricePerUnit, 2);
                 // The total is recomputed from the rounded values: 2.5 × 3.999 gives price 4.00

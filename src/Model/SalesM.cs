@@ -1046,6 +1046,8 @@ namespace POS.Model
                             ProductsList = SingleRecordDetail(dr["so_id"].ToString()),
                             OrderNum = dr["OrderNum"].ToString(),
                             OrderTypeName = dr["OrderTypeName"].ToString(),
+                            FirstPaymentMethodTypeID = Convert.ToInt32(dr["PrimaryPaymentMethodID"]),
+                            SecondPaymentMethodTypeID = Convert.ToInt32(dr["SecondaryPaymentMethodID"]),
                             PrimaryPaymentMethodName = dr["PrimaryPaymentMethodName"].ToString(),
                             SecondaryPaymentMethodName = dr["SecondaryPaymentMethodName"].ToString(),
                             Discount = Convert.ToDouble(dr["Discount"].ToString()),

@@ -620,7 +620,6 @@ namespace POS.PrintingSvc
                 // still printed and counted by order type below.
                 if(order.isSold == 1)
                 {
-                    taxTotalAmount += (OrderTotal * (order.TaxPercentage / 100));
                     // The branch is chosen by which payment method IDs are positive: first only,
                     // second only, or both. An order with neither ID positive adds nothing to
                     // pmList, yet its products were already added to grossAmountOfParams.

@@ -764,7 +764,7 @@ namespace POS.ReportingSvc
                         
                     }
 
-                    cellRange = (Microsoft.Office.Interop.Excel.Range)workSheet.Range[workSheet.Cells[1, 1], workSheet.Cells[rowcount, orderList.Count]];
+                    cellRange = (Microsoft.Office.Interop.Excel.Range)workSheet.Range[workSheet.Cells[1, 1], workSheet.Cells[rowcount, 4]];
                     cellRange.EntireColumn.AutoFit();
 
                     // The logo is centred after AutoFit because AutoFit changes the column widths

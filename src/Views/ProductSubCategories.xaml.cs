@@ -42,7 +42,7 @@ namespace POS.Views
 
             // For example, 45 matching records at 10 per page gives 4.5, rounded up to 5 pages;
             // with no matches this is 0 and the status reads "1 of 0 Pages".
-            TotalPages = Math.Ceiling(new ProductSubCategoryM().GetTotalNumberOfRecords(SearchParameter, 0) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
+            TotalPages = Math.Ceiling(new ProductSubCategoryM().GetTotalNumberOfRecords(SearchParameter, categoryId) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new ProductSubCategoryM().AllRecords(currentPage, RecordsToLoad, SearchParameter, categoryId);
             ListViewDetails.ItemsSource = clist;
             CurrentAndTotalPagesStatus.Text = currentPage.ToString() + " of " + TotalPages.ToString() + " Pages";
@@ -88,7 +88,7 @@ namespace POS.Views
 
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().DeletePermissionForProductCategory)
+            if (new UsersM().GCUGP().DeletePermissionForProductSubCategory)
             {
                 // When nothing is ticked, the click does nothing and shows no message.
                 if (clist.Count(s => s.IsSelected) > 0)
@@ -120,7 +120,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForProductCategory)
+            if (new UsersM().GCUGP().AddPermissionForProductSubCategory)
             {
                 // ID 0 opens the window for a new record; edit passes the existing ID.
                 var prow = new ProductSubCategoryWindow(0);
@@ -188,7 +188,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForProductCategory)
+            if (new UsersM().GCUGP().EditPermissionForProductSubCategory)
             {
                 // This relies on the click having selected the row that holds the button.
                 var item = (ProductSubCategory)ListViewDetails.SelectedItem;
