@@ -31,11 +31,8 @@ namespace POS.Licensing
 
     public class KeyManager
     {
-        private readonly string identifier;
-
         public KeyManager(string identifier)
         {
-            this.identifier = identifier;
         }
 
         /// <summary>
@@ -65,7 +62,6 @@ namespace POS.Licensing
         {
             string[] lines = File.ReadAllLines(fileName);
             licenseInfo.ProductKey = lines.Length > 0 ? lines[0] : "";
-            licenseInfo.FullName = lines.Length > 1 ? lines[1] : "";
             return true;
         }
     }

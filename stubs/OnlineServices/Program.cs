@@ -64,7 +64,7 @@ namespace OnlineServices
             Console.WriteLine("  POST " + b + "/<any>/oauth/token         cloud token");
             Console.WriteLine("  GET  " + b + "/<any>/connector/api/product?page=N   cloud products (Bearer)");
             Console.WriteLine("  POST " + b + "/pos/passwordreset.php     password reset mail");
-            Console.WriteLine("Products: " + catalogue.Path + " (" + catalogue.Current().Length + "), credentials: " + Path.GetFullPath(credentialsPath));
+            Console.WriteLine("Products: " + catalogue.Path + " (" + catalogue.Products.Length + "), credentials: " + Path.GetFullPath(credentialsPath));
 
             while (listener.IsListening)
             {
@@ -77,12 +77,11 @@ namespace OnlineServices
         }
     }
 
-    /// <summary>Cloud client and user credentials, token lifetime and optional VMS PAC list.</summary>
+    /// <summary>Cloud client and user credentials.</summary>
     sealed class Config
     {
         public string ClientId, ClientSecret, Username, Password;
-        public int TokenLifetimeSeconds = 3600;
-        public HashSet<string> VmsPacs = new HashSet<string>(StringComparer.Ordinal);
+        public const int TokenLifetimeSeconds = 3600;
 
         public static Config Load(string path)
         {
@@ -97,112 +96,26 @@ namespace OnlineServices
             };
             foreach (var kv in new[] { ("client_id", c.ClientId), ("client_secret", c.ClientSecret), ("username", c.Username), ("password", c.Password) })
                 if (string.IsNullOrEmpty(kv.Item2)) throw new InvalidDataException(path + ": \"" + kv.Item1 + "\" is missing or empty");
-            if (o.ContainsKey("token_lifetime_seconds"))
-            {
-                double t;
-                if (!Json.Number(o, "token_lifetime_seconds", out t) || t < 1 || t > 86400 * 30 || t != Math.Floor(t))
-                    throw new InvalidDataException(path + ": token_lifetime_seconds must be a whole number of seconds");
-                c.TokenLifetimeSeconds = (int)t;
-            }
-            object pacs;
-            if (o.TryGetValue("vms_pacs", out pacs) && pacs != null)
-            {
-                var arr = pacs as object[];
-                if (arr == null || arr.Any(p => !(p is string) || ((string)p).Length == 0))
-                    throw new InvalidDataException(path + ": vms_pacs must be an array of non-empty strings");
-                foreach (string p in arr) c.VmsPacs.Add(p);
-            }
             return c;
         }
     }
 
     /// <summary>
-    /// The products served to the cloud sync, read from a JSON file (an array, or an object with a
-    /// "data" array). The file is read again when it changes; a bad edit keeps the last good list.
+    /// The products served to the cloud sync, read at start from a JSON file (an array, or an
+    /// object with a "data" array).
     /// </summary>
     sealed class Catalogue
     {
         public readonly string Path;
-        readonly object gate = new object();
-        object[] products;
-        DateTime stamp;
+        public readonly object[] Products;
 
         public Catalogue(string path)
         {
             Path = System.IO.Path.GetFullPath(path);
-            products = Read(out stamp);
-        }
-
-        public object[] Current()
-        {
-            lock (gate)
-            {
-                try
-                {
-                    if (File.GetLastWriteTimeUtc(Path) != stamp)
-                    {
-                        products = Read(out stamp);
-                        Console.WriteLine("products reloaded: " + products.Length);
-                    }
-                }
-                catch (Exception ex)
-                {
-                    stamp = File.Exists(Path) ? File.GetLastWriteTimeUtc(Path) : stamp;
-                    Console.WriteLine("products file not reloaded, keeping the previous list: " + ex.Message);
-                }
-                return products;
-            }
-        }
-
-        object[] Read(out DateTime when)
-        {
-            when = File.GetLastWriteTimeUtc(Path);
-            var js = new JavaScriptSerializer { MaxJsonLength = int.MaxValue };
-            object root = js.DeserializeObject(File.ReadAllText(Path));
-            object[] list = root as object[];
-            var rootObj = root as Dictionary<string, object>;
-            object data;
-            if (list == null && rootObj != null && rootObj.TryGetValue("data", out data)) list = data as object[];
-            if (list == null) throw new InvalidDataException(Path + ": expected an array of products or {\"data\": [...]}");
-
-            var ids = new HashSet<double>();
-            for (int i = 0; i < list.Length; i++)
-            {
-                string where = Path + ": product #" + (i + 1) + ": ";
-                var p = list[i] as Dictionary<string, object>;
-                if (p == null) throw new InvalidDataException(where + "not an object");
-                double id;
-                if (!Json.Number(p, "id", out id) || id != Math.Floor(id) || id < 1) throw new InvalidDataException(where + "\"id\" must be a positive whole number");
-                if (!ids.Add(id)) throw new InvalidDataException(where + "duplicate id " + id);
-                if (string.IsNullOrWhiteSpace(Json.Text(p, "name"))) throw new InvalidDataException(where + "\"name\" is missing");
-                foreach (string key in new[] { "created_at", "updated_at" })
-                {
-                    // The client compares these with ParseExact("yyyy-MM-dd HH:mm:ss").
-                    DateTime d;
-                    if (p.ContainsKey(key) && !DateTime.TryParseExact(Json.Text(p, key), "yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture, DateTimeStyles.None, out d))
-                        throw new InvalidDataException(where + "\"" + key + "\" must be \"yyyy-MM-dd HH:mm:ss\"");
-                }
-                // Nested objects the client reads by key; each may be null (no brand, no unit...).
-                var nested = new Dictionary<string, string[]>
-                {
-                    { "brand", new[] { "name" } },
-                    { "unit", new[] { "actual_name", "short_name" } },
-                    { "category", new[] { "name", "short_code", "description" } },
-                    { "sub_category", new[] { "name", "short_code", "description" } },
-                };
-                foreach (var n in nested)
-                {
-                    object v;
-                    if (!p.TryGetValue(n.Key, out v)) throw new InvalidDataException(where + "\"" + n.Key + "\" is missing (use null for none)");
-                    if (v == null) continue;
-                    var sub = v as Dictionary<string, object>;
-                    if (sub == null) throw new InvalidDataException(where + "\"" + n.Key + "\" must be an object or null");
-                    foreach (string k in n.Value)
-                        if (!sub.ContainsKey(k) || (k != "description" && string.IsNullOrWhiteSpace(Json.Text(sub, k))))
-                            throw new InvalidDataException(where + "\"" + n.Key + "." + k + "\" is missing");
-                }
-            }
-            return list;
+            object root = new JavaScriptSerializer { MaxJsonLength = int.MaxValue }.DeserializeObject(File.ReadAllText(Path));
+            object data = null;
+            Products = root as object[] ?? ((root as Dictionary<string, object>)?.TryGetValue("data", out data) == true ? data as object[] : null);
+            if (Products == null) throw new InvalidDataException(Path + ": expected an array of products or {\"data\": [...]}");
         }
     }
 

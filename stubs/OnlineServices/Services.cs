@@ -27,7 +27,6 @@ namespace OnlineServices
         readonly Vms vms = new Vms();
         readonly object tokenGate = new object();
         readonly Dictionary<string, Grant> accessTokens = new Dictionary<string, Grant>(StringComparer.Ordinal);
-        readonly Dictionary<string, Grant> refreshTokens = new Dictionary<string, Grant>(StringComparer.Ordinal);
         readonly object resetGate = new object();
         readonly Dictionary<string, string> resetCodes = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
 
@@ -265,8 +264,6 @@ namespace OnlineServices
             string pac = Json.Text(inv, "PAC");
             if (string.IsNullOrEmpty(pac) || !Regex.IsMatch(pac, "^[A-Za-z0-9]{1,32}$"))
                 return new Reply(401, Json.Obj("Message", "PAC (the device access code) is missing or malformed", "Errors", new[] { "PAC" }));
-            if (config.VmsPacs.Count > 0 && !config.VmsPacs.Contains(pac))
-                return new Reply(401, Json.Obj("Message", "PAC " + pac + " is not registered", "Errors", new[] { "PAC" }));
 
             var errors = new List<string>();
             DateTime issued;
@@ -383,64 +380,27 @@ namespace OnlineServices
             return diff == 0;
         }
 
-        /// <summary>JSON (what the program sends) or a form-encoded body (what OAuth tools send).</summary>
-        static Dictionary<string, object> ReadTokenRequest(HttpListenerRequest req, out string error)
-        {
-            string body = ReadBody(req);
-            if (!body.TrimStart().StartsWith("{", StringComparison.Ordinal)
-                && (req.ContentType ?? "").StartsWith("application/x-www-form-urlencoded", StringComparison.OrdinalIgnoreCase))
-            {
-                error = null;
-                var d = new Dictionary<string, object>();
-                foreach (var part in body.Split('&'))
-                {
-                    if (part.Length == 0) continue;
-                    int eq = part.IndexOf('=');
-                    string k = Uri.UnescapeDataString((eq < 0 ? part : part.Substring(0, eq)).Replace('+', ' '));
-                    string v = eq < 0 ? "" : Uri.UnescapeDataString(part.Substring(eq + 1).Replace('+', ' '));
-                    d[k] = v;
-                }
-                return d;
-            }
-            return Json.ParseObject(body, out error);
-        }
-
         Reply Token(HttpListenerRequest req)
         {
             string error;
-            var r = ReadTokenRequest(req, out error);
+            var r = Json.ParseObject(ReadBody(req), out error);
             if (r == null) return new Reply(400, Json.Obj("error", "invalid_request", "message", error));
             string grant = Json.Text(r, "grant_type");
-            if (grant != "password" && grant != "refresh_token")
-                return new Reply(400, Json.Obj("error", "unsupported_grant_type", "message", "grant_type must be \"password\" or \"refresh_token\""));
+            if (grant != "password")
+                return new Reply(400, Json.Obj("error", "unsupported_grant_type", "message", "grant_type must be \"password\""));
             if (!SameSecret(Json.Text(r, "client_id"), config.ClientId) | !SameSecret(Json.Text(r, "client_secret"), config.ClientSecret))
                 return new Reply(401, Json.Obj("error", "invalid_client", "message", "Client authentication failed.")).With("WWW-Authenticate", "Bearer");
 
             lock (tokenGate)
             {
                 Purge(accessTokens);
-                Purge(refreshTokens);
-                string user;
-                if (grant == "password")
-                {
-                    user = Json.Text(r, "username");
-                    if (!SameSecret(user, config.Username) | !SameSecret(Json.Text(r, "password"), config.Password))
-                        return new Reply(401, Json.Obj("error", "invalid_grant", "message", "The user credentials were incorrect.")).With("WWW-Authenticate", "Bearer");
-                }
-                else
-                {
-                    string old = Json.Text(r, "refresh_token");
-                    Grant g;
-                    if (old == null || !refreshTokens.TryGetValue(old, out g))
-                        return new Reply(401, Json.Obj("error", "invalid_grant", "message", "The refresh token is invalid or expired.")).With("WWW-Authenticate", "Bearer");
-                    refreshTokens.Remove(old);     // a refresh token is used once
-                    user = g.Username;
-                }
+                string user = Json.Text(r, "username");
+                if (!SameSecret(user, config.Username) | !SameSecret(Json.Text(r, "password"), config.Password))
+                    return new Reply(401, Json.Obj("error", "invalid_grant", "message", "The user credentials were incorrect.")).With("WWW-Authenticate", "Bearer");
                 string access = NewToken(), refresh = NewToken();
-                accessTokens[access] = new Grant { Username = user, ExpiresUtc = DateTime.UtcNow.AddSeconds(config.TokenLifetimeSeconds) };
-                refreshTokens[refresh] = new Grant { Username = user, ExpiresUtc = DateTime.UtcNow.AddDays(30) };
-                Console.WriteLine("cloud token issued to " + user + " (" + grant + "), valid " + config.TokenLifetimeSeconds + " s");
-                return new Reply(200, Json.Obj("token_type", "Bearer", "expires_in", config.TokenLifetimeSeconds, "access_token", access, "refresh_token", refresh));
+                accessTokens[access] = new Grant { Username = user, ExpiresUtc = DateTime.UtcNow.AddSeconds(Config.TokenLifetimeSeconds) };
+                Console.WriteLine("cloud token issued to " + user + ", valid " + Config.TokenLifetimeSeconds + " s");
+                return new Reply(200, Json.Obj("token_type", "Bearer", "expires_in", Config.TokenLifetimeSeconds, "access_token", access, "refresh_token", refresh));
             }
         }
 
@@ -470,7 +430,7 @@ namespace OnlineServices
             if (pageText != null && (!int.TryParse(pageText, NumberStyles.None, CultureInfo.InvariantCulture, out page) || page < 1))
                 return new Reply(400, Json.Obj("error", "invalid_page", "message", "page must be a whole number from 1"));
 
-            object[] all = catalogue.Current();
+            object[] all = catalogue.Products;
             int total = all.Length;
             int lastPage = Math.Max(1, (total + PerPage - 1) / PerPage);
             var data = all.Skip((int)Math.Min(int.MaxValue, (long)(page - 1) * PerPage)).Take(PerPage).ToArray();

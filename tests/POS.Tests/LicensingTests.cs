@@ -11,8 +11,7 @@ using Xunit;
 namespace POS.Tests
 {
     /// <summary>
-    /// The licensing encryptors (key and IV derived from a secret) and the Base32 form in which
-    /// DatabaseFileVerification keeps the last order number in the user's registry.
+    /// The licensing encryptors (key and IV derived from a secret).
     /// </summary>
     public class LicensingTests
     {
@@ -50,30 +49,6 @@ namespace POS.Tests
         {
             Assert.All(new[] { "DES", "TripleDES", "Rijndael" }, a => Assert.Null(Make(a, "k", AlgorithmKeyType.SHA256).Transform(data, TransformType.Encrypt)));
         }
-
-        [Theory]
-        [InlineData("7")]
-        [InlineData("42")]
-        [InlineData("100")]
-        [InlineData("1001")]
-        [InlineData("00042")]
-        [InlineData("INV-000123")]
-        [InlineData("S-2024-05-31-9999")]
-        public void OrderNumberSurvivesBase32AsDatabaseFileVerificationStoresIt(string orderNumber)
-        {
-            string stored = Base32.ToBase32String(Encoding.ASCII.GetBytes(orderNumber), false);
-            Assert.Matches("^[A-Z2-7]+$", stored);
-            Assert.Equal(orderNumber, Encoding.ASCII.GetString(Base32.FromBase32String(stored)));
-            Assert.Equal(orderNumber, Encoding.ASCII.GetString(Base32.FromBase32String(Base32.ToBase32String(Encoding.ASCII.GetBytes(orderNumber), true).ToLowerInvariant())));
-        }
-
-        [Fact]
-        public void Base32KnownValuesAndABadCharacter()
-        {
-            Assert.Equal("MZXW6YTBOI", Base32.ToBase32String(Encoding.ASCII.GetBytes("foobar"), false));
-            Assert.Equal("MZXW6YQ=", Base32.ToBase32String(Encoding.ASCII.GetBytes("foob"), true));
-            Assert.Throws<FormatException>(() => Base32.FromBase32String("MZXW1"));
-        }
     }
 
     /// <summary>
@@ -83,7 +58,8 @@ namespace POS.Tests
     [Collection("Registry")]
     public class DatabaseFileVerificationTests : IDisposable
     {
-        private const string KeyPath = @"SOFTWARE\EvvorixSolutionPOSSoftware\dbverify";
+        // The program's own key path, read from DatabaseFileVerification.
+        private static readonly string KeyPath = (string)typeof(DatabaseFileVerification).GetField("keyPath", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(new DatabaseFileVerification());
 
         public DatabaseFileVerificationTests()
         {
