@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Threading;
 
@@ -30,16 +31,18 @@ namespace MaterialDesignThemes.Wpf
     }
 
     /// <summary>
-    /// Shows a dialog over its own Content. The dialog is opened with <see cref="Show"/> by
+    /// Shows a dialog in a popup over its own Content. The dialog is opened with <see cref="Show"/> by
     /// Identifier and closed with <see cref="CloseDialogCommand"/> from inside the dialog, or by
     /// clicking the dim overlay when CloseOnClickAway is true.
     /// </summary>
     [TemplatePart(Name = OverlayPartName, Type = typeof(UIElement))]
+    [TemplatePart(Name = PopupPartName, Type = typeof(Popup))]
     [TemplatePart(Name = DialogPartName, Type = typeof(UIElement))]
     [TemplatePart(Name = DialogContentPartName, Type = typeof(ContentPresenter))]
     public class DialogHost : ContentControl
     {
         private const string OverlayPartName = "PART_Overlay";
+        private const string PopupPartName = "PART_Popup";
         private const string DialogPartName = "PART_Dialog";
         private const string DialogContentPartName = "PART_DialogContent";
 
@@ -58,6 +61,7 @@ namespace MaterialDesignThemes.Wpf
             nameof(DialogContentTemplate), typeof(DataTemplate), typeof(DialogHost), new PropertyMetadata(null));
 
         private UIElement _overlay;
+        private Popup _popup;
         private UIElement _dialog;
         private ContentPresenter _dialogContent;
         private bool _isOpen;
@@ -132,6 +136,7 @@ namespace MaterialDesignThemes.Wpf
 
             base.OnApplyTemplate();
             _overlay = GetTemplateChild(OverlayPartName) as UIElement;
+            _popup = GetTemplateChild(PopupPartName) as Popup;
             _dialog = GetTemplateChild(DialogPartName) as UIElement;
             _dialogContent = GetTemplateChild(DialogContentPartName) as ContentPresenter;
             if (_overlay != null)
@@ -211,6 +216,11 @@ namespace MaterialDesignThemes.Wpf
             if (_dialogContent != null)
             {
                 _dialogContent.Content = _openContent;
+            }
+
+            if (_popup != null)
+            {
+                _popup.IsOpen = _isOpen;
             }
         }
     }
