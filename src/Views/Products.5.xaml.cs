@@ -29,7 +29,7 @@ namespace POS.Views
                 }
                 else
                 {
-                    new ProductSubCategoryM().Insert(null,
+                    new ProductSubCategoryM().Insert(GetCatId(product).ToString(),
                         product["sub_category"]["name"],
                         product["sub_category"]["short_code"],
                         product["sub_category"]["description"],
