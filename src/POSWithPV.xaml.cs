@@ -1216,6 +1216,9 @@ namespace POS
                         Quantity = 1,
                         TaxLabels = p.TaxLabels,
                         TotalPrice = price,
+                        isTaxable = p.isTaxable,
+                        isTaxIncludedInPrice = p.isTaxIncluded,
+                        TaxPercentage = p.TaxPercentage,
                         TaxId = p.TaxId.ToString(),
                         PriceVariances = p.priceVariances,
                         SaleNote = "",
@@ -1492,6 +1495,9 @@ namespace POS
                                                                                                     posOrderTypeWindow._orderTypeID,
                                                                                                     _ps_, TaxIdOfPos,
                                                                                                     showIndividualTaxes, null);
+                            // The discount chosen on this screen is charged and saved; the amount box keeps the focus.
+                            poSOrderFinalizingWindow.discountTextbox.Text = discountTextbox.Text;
+                            poSOrderFinalizingWindow.amountReceivedFromClientViaPPM.Focus();
                             poSOrderFinalizingWindow.ShowDialog();
                             // mainGrid is re-enabled here so the result messages below can disable
                             // it again.
@@ -1684,7 +1690,7 @@ namespace POS
                 // Customer receipts print only when EnableCustomerReceipt equals "True" exactly.
                 if (_posSettings.EnableCustomerReceipt.Equals("True"))
                 {
-                    for (int i = 0; i <= _posSettings.NumberOfCustomerReceipts; i++)
+                    for (int i = 0; i < _posSettings.NumberOfCustomerReceipts; i++)
                     {
                         new OrderPrinting().PrintReceipt(_pOSSaleOrder,
                                                          _posSettings.CustomerInvPrintOpt,
@@ -1709,7 +1715,7 @@ namespace POS
 
                 if (_posSettings.EnableKitchenReceipt.Equals("True") & productsToPrepareExists)
                 {
-                    for (int i = 0; i <= _posSettings.NumberOfKitchenReceipts; i++)
+                    for (int i = 0; i < _posSettings.NumberOfKitchenReceipts; i++)
                     {
                         new OrderPrinting().PrintReceipt(_pOSSaleOrder,
                                                          _posSettings.KitchenInvPrintOpt,

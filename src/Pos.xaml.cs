@@ -1392,7 +1392,7 @@ namespace POS
                             isTaxable = p.isTaxable,
                             isTaxIncludedInPrice = p.isTaxIncluded,
                             TaxPercentage = p.TaxPercentage,
-                            TaxAmount = (p.isTaxable) ? Convert.ToDouble(p.SalePrice) * (p.TaxPercentage / 100) : 0,
+                            TaxAmount = (p.isTaxable) ? Convert.ToDouble(p.SalePrice) * (quantity) * (p.TaxPercentage / 100) : 0,
                             PriceVarianceName = "",
                             PriceVarianceBP = "Hidden",
                             TaxId = p.TaxId.ToString(),
@@ -1413,7 +1413,7 @@ namespace POS
                                 isTaxable = p.isTaxable,
                                 isTaxIncludedInPrice = p.isTaxIncluded,
                                 TaxPercentage = p.TaxPercentage,
-                                TaxAmount = (p.isTaxable) ? Convert.ToDouble(p.SalePrice) * (p.TaxPercentage / 100) : 0,
+                                TaxAmount = (p.isTaxable) ? Convert.ToDouble(p.SalePrice) * (quantity) * (p.TaxPercentage / 100) : 0,
                                 PriceVarianceName = "",
                                 PriceVarianceBP = "Hidden",
                                 TaxId = p.TaxId.ToString(),
@@ -1446,7 +1446,7 @@ namespace POS
                                 isTaxable = p.isTaxable,
                                 isTaxIncludedInPrice = p.isTaxIncluded,
                                 TaxPercentage = p.TaxPercentage,
-                                TaxAmount = (p.isTaxable) ? Convert.ToDouble(p.SalePrice) * (p.TaxPercentage / 100) : 0,
+                                TaxAmount = (p.isTaxable) ? Convert.ToDouble(priceVariance.SellPrice) * (quantity) * (p.TaxPercentage / 100) : 0,
                                 PriceVarianceId = priceVariance.ID,
                                 PriceVarianceName = priceVariance.FullName.Length > 12 ? priceVariance.FullName.Substring(0, 12) : priceVariance.FullName,
                                 PriceVarianceBP = "Visible",
@@ -1468,7 +1468,7 @@ namespace POS
                                     isTaxable = p.isTaxable,
                                     isTaxIncludedInPrice = p.isTaxIncluded,
                                     TaxPercentage = p.TaxPercentage,
-                                    TaxAmount = (p.isTaxable) ? Convert.ToDouble(p.SalePrice) * (p.TaxPercentage / 100) : 0,
+                                    TaxAmount = (p.isTaxable) ? Convert.ToDouble(priceVariance.SellPrice) * (quantity) * (p.TaxPercentage / 100) : 0,
                                     PriceVarianceName = "",
                                     PriceVarianceBP = "Hidden",
                                     TaxId = p.TaxId.ToString(),
@@ -1799,6 +1799,9 @@ namespace POS
                                             // saved order takes its lines from pOFOW.ps, not from
                                             // _ps_.
                                             POSOrderFinalizingWindow pOFOW = new POSOrderFinalizingWindow(TotalPriceOfSale, pOPTW._paymentMethodID, ListOfCustomers.Text, pOTW._orderTypeID, _ps_, TaxIdOfPos, BoolForCheckTaxTypeWindowTriggerable, CustomerScreenWindow);
+                                            // The discount chosen on this screen is charged and saved; the amount box keeps the focus.
+                                            pOFOW.discountTextbox.Text = discountTextbox.Text;
+                                            pOFOW.amountReceivedFromClientViaPPM.Focus();
                                             pOFOW.ShowDialog();
 
                                             mainGrid.IsEnabled = true;

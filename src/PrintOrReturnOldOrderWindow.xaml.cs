@@ -534,6 +534,8 @@ namespace POS
                 // Setting isSold to 0 makes a second return attempt refuse and turns the invoice
                 // type to returned.
                 _pOSSaleOrder.isSold = 0;
+                // loadData adds each line's tax into its TotalPrice, so the order is read again first.
+                _pOSSaleOrder = new POS.Model.SalesM().SelectSingleFullDetailRecord(Convert.ToInt32(_pOSSaleOrder.ID), null);
                 loadData();
                 var PremisesM = new POS.Model.PremisesM();
                 Model.Premise premise = PremisesM.SelectSingleRecord(Convert.ToInt32(_pOSSaleOrder.PremisesId));
