@@ -111,8 +111,11 @@ namespace POS.ReportingSvc
             {
                 // The query gets the dd/MM/yyyy text and the selected shift's value, not its
                 // display text.
-                List<POSSaleOrder> dfl = new SalesM().SelectShiftOrdersOnlyDateWise(
-                        this.ReportStartDate.Text, this.ReportEndDate.Text, Shifts.SelectedValue.ToString());
+                List<POSSaleOrder> dfl = new List<POSSaleOrder>();
+                foreach (string date in new CommonUE().GetDateListBtwRange(startDateOffsetValue, endDateOffsetValue))
+                {
+                    dfl.AddRange(new SalesM().SelectShiftOrdersOnlyDateWise(date, date, Shifts.SelectedValue.ToString()));
+                }
                 if (dfl.Count > 0)
                 {
                     this.dfl = dfl;

@@ -137,9 +137,12 @@ namespace POS.ReportingSvc
                 }
                 else
                 {
-                    // The query must see the day/month/year strings before they are overwritten
-                    // below.
-                    List<POSSaleOrder> dvList = new SalesM().SelectShiftOrdersOnlyDateWise(fromDate, toDate, Shifts.SelectedValue.ToString());
+                    // One query a day, with that day's dd/MM/yyyy text as both ends.
+                    List<POSSaleOrder> dvList = new List<POSSaleOrder>();
+                    foreach (string date in new CommonUE().GetDateListBtwRange(startDateTimeOffsetValue, endDateTimeOffsetValue))
+                    {
+                        dvList.AddRange(new SalesM().SelectShiftOrdersOnlyDateWise(date, date, Shifts.SelectedValue.ToString()));
+                    }
                     if (dvList.Count > 0)
                     {
                         // Only on success are fromDate and toDate replaced by the month text plus

@@ -92,8 +92,12 @@ namespace POS.ReportingSvc
             }
             else
             {
-                // The query receives the dd/MM/yyyy text written by the calendar handlers.
-                List<POSSaleOrder> dvList = new SalesM().SelectShiftOrdersOnlyDateWise(ReportStartDate.Text, ReportEndDate.Text, Shifts.SelectedValue.ToString());
+                // One query a day, with that day's dd/MM/yyyy text as both ends.
+                List<POSSaleOrder> dvList = new List<POSSaleOrder>();
+                foreach (string date in new CommonUE().GetDateListBtwRange(startDateOffsetValue, endDateOffsetValue))
+                {
+                    dvList.AddRange(new SalesM().SelectShiftOrdersOnlyDateWise(date, date, Shifts.SelectedValue.ToString()));
+                }
                 if (dvList.Count > 0)
                 {
                     dfl = dvList;

@@ -132,9 +132,12 @@ namespace POS.ReportingSvc
                 }
                 else
                 {
-                    // The query needs the day/month/year strings, so it must run before they are
-                    // replaced.
-                    List<POSSaleOrder> dvList = new SalesM().SelectShiftOrdersOnlyDateWise(fromDate, toDate, Shifts.SelectedValue.ToString());
+                    // One query a day, with that day's dd/MM/yyyy text as both ends.
+                    List<POSSaleOrder> dvList = new List<POSSaleOrder>();
+                    foreach (string date in new CommonUE().GetDateListBtwRange(startDateTimeOffsetValue, endDateTimeOffsetValue))
+                    {
+                        dvList.AddRange(new SalesM().SelectShiftOrdersOnlyDateWise(date, date, Shifts.SelectedValue.ToString()));
+                    }
                     if (dvList.Count > 0)
                     {
                         // After a hit, these become the month text plus "-" plus the year, used as
