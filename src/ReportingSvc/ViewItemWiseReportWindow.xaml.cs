@@ -222,7 +222,7 @@ namespace POS.ReportingSvc
                     }
 
                     //load excel app
-                    excel = Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"))) as Microsoft.Office.Interop.Excel.Application;
+                    excel = new Microsoft.Office.Interop.Excel.Application();
                     // The save dialog has already asked about overwriting, so Excel's own prompts
                     // are turned off. SaveAs then replaces an existing file without a second
                     // question.
