@@ -121,12 +121,11 @@ namespace POS.ReportingSvc
             {
                 // The range runs from the first day of the from month to the last day of the to
                 // month. For example, to month 2 and year 2024 give DaysInMonth 29, so toDate is
-                // "29/" + month + "/2024". Parse reads these with the current culture, so a
-                // day-first culture is assumed.
+                // "29/" + month + "/2024", read day first as the other monthly reports read them.
                 fromDate = "01/" + fromMonth.SelectedValue + "/" + fromYear.SelectedValue;
                 toDate = DateTime.DaysInMonth(Convert.ToInt32(toYear.SelectedValue), Convert.ToInt32(toMonth.SelectedValue)) + "/" + toMonth.SelectedValue + "/" + toYear.SelectedValue;
-                startDateTimeOffsetValue = DateTimeOffset.Parse(fromDate);
-                endDateTimeOffsetValue = DateTimeOffset.Parse(toDate);
+                startDateTimeOffsetValue = DateTimeOffset.ParseExact(fromDate, "dd/MM/yyyy", null);
+                endDateTimeOffsetValue = DateTimeOffset.ParseExact(toDate, "dd/MM/yyyy", null);
                 // The same month and year pass, because the end is that month's last day.
                 if (endDateTimeOffsetValue.ToUnixTimeMilliseconds() < startDateTimeOffsetValue.ToUnixTimeMilliseconds())
                 {

@@ -116,12 +116,12 @@ namespace POS.ReportingSvc
             else
             {
                 // The span covers whole months, from day 01 of the from month to DaysInMonth of
-                // the to month. For example, to month 4 of any year gives 30. The strings are day
-                // first and parsed with the current culture.
+                // the to month. For example, to month 4 of any year gives 30. The strings are read
+                // day first.
                 fromDate = "01/" + fromMonth.SelectedValue + "/" + fromYear.SelectedValue;
                 toDate = DateTime.DaysInMonth(Convert.ToInt32(toYear.SelectedValue), Convert.ToInt32(toMonth.SelectedValue)) + "/" + toMonth.SelectedValue + "/" + toYear.SelectedValue;
-                startDateTimeOffsetValue = DateTimeOffset.Parse(fromDate);
-                endDateTimeOffsetValue = DateTimeOffset.Parse(toDate);
+                startDateTimeOffsetValue = DateTimeOffset.ParseExact(fromDate, "dd/MM/yyyy", null);
+                endDateTimeOffsetValue = DateTimeOffset.ParseExact(toDate, "dd/MM/yyyy", null);
                 // Equal months pass, because the end date is the last day of the month.
                 if (endDateTimeOffsetValue.ToUnixTimeMilliseconds() < startDateTimeOffsetValue.ToUnixTimeMilliseconds())
                 {
