@@ -284,11 +284,12 @@ namespace POS {
                     {
                         // Each variant keeps its stored ID so that a later removal can queue it
                         // for deletion.
+                        // A copy's variants get ID 0, so saving inserts them under the copy.
                         foreach(var pvi in sr.priceVariances)
                         {
                             pvList.Add(new PriceVariance()
                             {
-                                ID = pvi.ID,
+                                ID = prodCopyCondition == 1 ? pvi.ID : 0,
                                 FullName = pvi.FullName,
                                 PurchasePrice = pvi.PurchasePrice,
                                 SellPrice = pvi.SellPrice,
