@@ -21,6 +21,7 @@ namespace POS
         /// </summary>
         private string ProductCategoryImage { get; set; }
         private int RecordID { get; set; }
+        private string OriginalHsn { get; set; }
         /// <summary>
         /// BBGC, BBC and BTC hold colours as six hex digits RRGGBB, with no "#" and no alpha. The
         /// picker handlers or a loaded record fill them, and Save refuses while any is empty.
@@ -63,6 +64,7 @@ namespace POS
                     RecordID = id;
                     ProductCategoryName.Text = sr.ProductCategoryName;
                     ProductCategoryHSNCode.Text = sr.ProductCategoryHsnCode;
+                    OriginalHsn = sr.ProductCategoryHsnCode;
                     ProductCategoryDesc.Text = sr.ProductCategoryDescription;
                     //--
                     try
@@ -126,7 +128,7 @@ namespace POS
                 return;
             }
             //--
-            if (new ProductsCategoryM().CheckProductCategoryHSNCodeAlreadyExists(ProductCategoryHSNCode.Text))
+            if ((RecordID == 0 || ProductCategoryHSNCode.Text != OriginalHsn) && new ProductsCategoryM().CheckProductCategoryHSNCodeAlreadyExists(ProductCategoryHSNCode.Text))
             {
                 _SaveBtn.IsEnabled = false;
                 ProductCategoryHSNCode.Focus();
