@@ -165,8 +165,10 @@ namespace POS.Model
                  " psc_id FROM ProductSubCategoryView  where c_id = " + categoryId.ToString() + " ORDER BY psc_id ASC ) AS foo ORDER BY psc_id DESC ) AS bar INNER JOIN ProductSubCategoryView AS t ON bar.psc_id = t.psc_id ORDER BY bar.psc_id;";
                 }
             }
-            else if (!string.IsNullOrEmpty(SearchParameters) && !SearchParameters.Equals("") && categoryId == 0)
+            else
             {
+                // As in GetTotalNumberOfRecords, search text filters every category and categoryId
+                // plays no part.
                 // Every placeholder gets the same %text% contains-pattern. Because binding is
                 // positional, all seven must be supplied even though they repeat.
                 mySqlCommand.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " psc_id FROM ( SELECT TOP " +
