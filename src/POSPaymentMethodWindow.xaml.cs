@@ -60,6 +60,7 @@ namespace POS
                         SplitPaymentFrom.SelectedIndex = 0;
                     }
                     DefaultPaymentMethod.IsChecked = Convert.ToBoolean(_PaymentMethod.DefaultMethod);
+                    DefaultCashInHandPaymentMethod.IsChecked = Convert.ToBoolean(_PaymentMethod.DefaultCashInHandPaymentMethod);
                     // If no status text matches, the index is -1 and the status combo box is left
                     // empty.
                     int statusIndex = new ListsForCb().StatusDefaultList().FindIndex(a => a.DisplayText == _PaymentMethod._Status);
