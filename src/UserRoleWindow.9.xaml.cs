@@ -27,6 +27,7 @@ namespace POS
             var panel = new StackPanel();
 
             _WinBtnClose = new Button();
+            _WinBtnClose.Content = "X";
             _WinBtnClose.Click += _WinBtnClose_Click;
             panel.Children.Add(_WinBtnClose);
 
@@ -252,7 +253,12 @@ namespace POS
             _EditPermissionForRFCT = AddCheckBox(panel, _PermissionsForRFCT_Click);
             _DeletePermissionForRFCT = AddCheckBox(panel, _PermissionsForRFCT_Click);
 
+            // Each permission box shows the name of the field it is kept in, less the leading "_".
+            foreach (var field in typeof(UserRoleWindow).GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
+                if (field.GetValue(this) is CheckBox box) box.Content = field.Name.TrimStart('_');
+
             _SaveBtn = new Button();
+            _SaveBtn.Content = "Save";
             _SaveBtn.Click += _SaveBtn_Click;
             panel.Children.Add(_SaveBtn);
 
