@@ -27,6 +27,8 @@ namespace POS {
             new CommonUE().ApplyImgIcon(this);
         }
 
+        private void _WinBtnClose_Click(object sender, RoutedEventArgs e) { Close(); }
+
         /// <summary>
         /// Loads records of type 1 into the header grid. The same 1 is passed to the edit and view
         /// windows for header rows. Without view permission the grid gets no ItemsSource and hlist

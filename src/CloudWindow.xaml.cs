@@ -72,6 +72,8 @@ namespace POS
             }
         }
 
+        private void _WinBtnClose_Click(object sender, RoutedEventArgs e) { Close(); }
+
         /// <summary>
         /// e.Text holds only the characters just typed, not the whole box. With "12" in the box,
         /// "." is accepted. With "12.5", another "." is rejected.

@@ -57,6 +57,8 @@ namespace POS
             }
         }
 
+        private void _WinBtnClose_Click(object sender, RoutedEventArgs e) { Close(); }
+
         private void POSID_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             // Only the typed fragment is tested, not the whole text, so each keystroke may add

@@ -49,6 +49,8 @@ namespace POS
             }
         }
 
+        private void _WinBtnClose_Click(object sender, RoutedEventArgs e) { Close(); }
+
         private int RecordID { get; set; }
         private int alarmCounter = 1;
         private void POSID_PreviewTextInput(object sender, TextCompositionEventArgs e)

@@ -66,6 +66,8 @@ namespace POS
             new CommonUE().ApplyImgIcon(this);
         }
 
+        private void _WinBtnClose_Click(object sender, RoutedEventArgs e) { Close(); }
+
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
             if (string.IsNullOrEmpty(CustomText.Text))

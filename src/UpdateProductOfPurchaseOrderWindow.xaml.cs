@@ -40,6 +40,8 @@ namespace POS
             ProductReceiveStatus.IsChecked = Prodreceivestatus;
         }
 
+        private void _WinBtnClose_Click(object sender, RoutedEventArgs e) { Close(); }
+
         private void ProductQuantity_PreviewTextInput(object sender, TextCompositionEventArgs e)
         {
             // Refuses any input holding characters other than digits and points. Several points

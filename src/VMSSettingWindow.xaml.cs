@@ -41,6 +41,8 @@ namespace POS
             }
         }
 
+        private void _WinBtnClose_Click(object sender, RoutedEventArgs e) { Close(); }
+
         private void DialogHost_DialogClosing(object sender, DialogClosingEventArgs eventArgs)
         {
             _SaveBtn.IsEnabled = true;

@@ -24,5 +24,7 @@ namespace POS
             }
             new CommonUE().ApplyImgIcon(this);
         }
+
+        private void _WinBtnClose_Click(object sender, RoutedEventArgs e) { Close(); }
     }
 }
