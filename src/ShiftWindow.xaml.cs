@@ -3,6 +3,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
+using System.Globalization;
 
 namespace POS
 {
@@ -44,9 +45,9 @@ namespace POS
                     this.Premises.SelectedValue = sr.PremisesId;
                     this.ShiftName.Text = sr.FullName;
                     this.ShiftStartTime.Text = sr.StartTime + " " + sr.StartTimePrd;
-                    this.startDateTimeOffsetValue = DateTimeOffset.Parse(DateTime.Now.ToString("MM/dd/yyyy") + " " + sr.StartTime + " " + sr.StartTimePrd);
+                    this.startDateTimeOffsetValue = DateTimeOffset.Parse(DateTime.Now.ToString("MM/dd/yyyy") + " " + sr.StartTime + " " + sr.StartTimePrd, CultureInfo.InvariantCulture);
                     this.ShiftEndTime.Text = sr.EndTime + " " + sr.EndTimePrd;
-                    this.endDateTimeOffsetValue = DateTimeOffset.Parse(DateTime.Now.ToString("MM/dd/yyyy") + " " + sr.EndTime + " " + sr.EndTimePrd);
+                    this.endDateTimeOffsetValue = DateTimeOffset.Parse(DateTime.Now.ToString("MM/dd/yyyy") + " " + sr.EndTime + " " + sr.EndTimePrd, CultureInfo.InvariantCulture);
                     this.setDateOptions.SelectedValue = sr.DateOptions;
                     // The status is matched by its display text. An unknown text gives -1, which
                     // leaves the combo box with no selection.
@@ -218,7 +219,7 @@ namespace POS
         private void StartTimePopUp_DialogClosing(object sender, MaterialDesignThemes.Wpf.DialogClosingEventArgs eventArgs)
         {
             // DlContent comes back as "MM/dd/yyyy hh:mm tt", and only its time part is shown.
-            startDateTimeOffsetValue = DateTimeOffset.Parse(startTimeObj.DlContent);
+            startDateTimeOffsetValue = DateTimeOffset.Parse(startTimeObj.DlContent, CultureInfo.InvariantCulture);
             this.ShiftStartTime.Text = startDateTimeOffsetValue.ToString("hh:mm tt");
             this._SaveBtn.IsEnabled = true;
         }
@@ -253,7 +254,7 @@ namespace POS
 
         private void EndTimePopUp_DialogClosing(object sender, MaterialDesignThemes.Wpf.DialogClosingEventArgs eventArgs)
         {
-            endDateTimeOffsetValue = DateTimeOffset.Parse(endTimeObj.DlContent);
+            endDateTimeOffsetValue = DateTimeOffset.Parse(endTimeObj.DlContent, CultureInfo.InvariantCulture);
             this.ShiftEndTime.Text = endDateTimeOffsetValue.ToString("hh:mm tt");
             this._SaveBtn.IsEnabled = true;
         }

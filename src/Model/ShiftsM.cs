@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.OleDb;
+using System.Globalization;
 
 namespace POS.Model
 {
@@ -333,11 +334,11 @@ namespace POS.Model
                             string start_timing = reader["start_timing"].ToString() + " " + reader["start_timingPrd"].ToString();
                             string end_timing = reader["end_timing"].ToString() + " " + reader["end_timingPrd"].ToString();
                             // Stored times are placed on today's date, so "09:00" with "AM"
-                            // becomes "MM/dd/yyyy 09:00 AM". Parse reads this with the current
-                            // culture, which must therefore read the month first. A time it cannot
-                            // read throws FormatException and ends the search.
-                            DateTimeOffset epochStartTiming = DateTimeOffset.Parse(System.DateTime.Now.ToString("MM/dd/yyyy") + " " + start_timing);
-                            DateTimeOffset epochEndTiming = DateTimeOffset.Parse(System.DateTime.Now.ToString("MM/dd/yyyy") + " " + end_timing);
+                            // becomes "MM/dd/yyyy 09:00 AM". Parse reads this with the invariant
+                            // culture, which reads the month first whatever the session's culture.
+                            // A time it cannot read throws FormatException and ends the search.
+                            DateTimeOffset epochStartTiming = DateTimeOffset.Parse(System.DateTime.Now.ToString("MM/dd/yyyy") + " " + start_timing, CultureInfo.InvariantCulture);
+                            DateTimeOffset epochEndTiming = DateTimeOffset.Parse(System.DateTime.Now.ToString("MM/dd/yyyy") + " " + end_timing, CultureInfo.InvariantCulture);
                             // Both ends are inclusive, so 09:00 AM to 05:00 PM matches at exactly
                             // 5:00 PM. A shift ending earlier than it starts, such as 10:00 PM to
                             // 06:00 AM, never matches, because both ends fall on today's date.

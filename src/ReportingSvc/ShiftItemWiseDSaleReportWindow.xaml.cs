@@ -5,6 +5,7 @@ using POS.PrintingSvc;
 using System;
 using System.Collections.Generic;
 using System.Windows;
+using System.Globalization;
 
 namespace POS.ReportingSvc
 {
@@ -174,14 +175,14 @@ namespace POS.ReportingSvc
         {
             // The text boxes are read-only, so these closing handlers are the only place the dates
             // are set. The text shows the picked date as dd/MM/yyyy.
-            this.endDateOffsetValue = DateTimeOffset.Parse(endDateObj.DlContent);
+            this.endDateOffsetValue = DateTimeOffset.Parse(endDateObj.DlContent, CultureInfo.InvariantCulture);
             this.ReportEndDate.Text = endDateOffsetValue.ToString("dd/MM/yyyy");
             this.enableAllButtons();
         }
 
         private void StartDateCalendar_DialogClosing(object sender, DialogClosingEventArgs eventArgs)
         {
-            this.startDateOffsetValue = DateTimeOffset.Parse(startDateObj.DlContent);
+            this.startDateOffsetValue = DateTimeOffset.Parse(startDateObj.DlContent, CultureInfo.InvariantCulture);
             this.ReportStartDate.Text = startDateOffsetValue.ToString("dd/MM/yyyy");
             this.enableAllButtons();
         }

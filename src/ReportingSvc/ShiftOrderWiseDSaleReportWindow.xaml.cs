@@ -6,6 +6,7 @@ using POS.Model;
 using POS.PrintingSvc;
 using MaterialDesignThemes.Wpf;
 using DateTimeOffset = System.DateTimeOffset;
+using System.Globalization;
 
 namespace POS.ReportingSvc
 {
@@ -148,14 +149,14 @@ namespace POS.ReportingSvc
         {
             // The offset and the text box are set together, so a non-empty text box means the
             // offset is current.
-            endDateOffsetValue = DateTimeOffset.Parse(endDateObj.DlContent);
+            endDateOffsetValue = DateTimeOffset.Parse(endDateObj.DlContent, CultureInfo.InvariantCulture);
             ReportEndDate.Text = endDateOffsetValue.ToString("dd/MM/yyyy");
             enableAllButtons();
         }
 
         private void StartDateCalendar_DialogClosing(object sender, MaterialDesignThemes.Wpf.DialogClosingEventArgs eventArgs)
         {
-            startDateOffsetValue = DateTimeOffset.Parse(startDateObj.DlContent);
+            startDateOffsetValue = DateTimeOffset.Parse(startDateObj.DlContent, CultureInfo.InvariantCulture);
             ReportStartDate.Text = startDateOffsetValue.ToString("dd/MM/yyyy");
             enableAllButtons();
         }

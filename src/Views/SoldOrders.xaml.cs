@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Globalization;
 
 namespace POS.Views
 {
@@ -231,7 +232,7 @@ namespace POS.Views
         {
             // Click runs before the button's close command, so the chosen date is read before
             // DialogClosing re-enables the page.
-            saleDateOffsetValue = DateTimeOffset.Parse(saleDateObj.DlContent);
+            saleDateOffsetValue = DateTimeOffset.Parse(saleDateObj.DlContent, CultureInfo.InvariantCulture);
             SaleDate.Text = saleDateOffsetValue.ToString("dd/MM/yyyy");
             //Update the icons on the sale date view
             _saleDateIcon.Kind = PackIconKind.CalendarMonth;
