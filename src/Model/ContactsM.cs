@@ -169,7 +169,8 @@ namespace POS.Model
         /// <summary>
         /// Builds a paging query from nested TOP clauses. The inner query takes the first
         /// CurrentPage*RecordsToLoad ids in ascending order. The middle query keeps the last
-        /// RecordsToLoad of those by reversing the order. The outer join fetches the full rows and
+        /// RecordsToLoad of those (only the remaining ones on a short last page) by reversing the
+        /// order. The outer join fetches the full rows and
         /// puts them back in ascending order. Example: page 3 with 10 per page takes the first 30
         /// ids, keeps positions 21 to 30, and returns them ascending. Page 1 is simply the first
         /// RecordsToLoad ids.
@@ -177,11 +178,13 @@ namespace POS.Model
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters, string ContactsType)
         {
             OleDbCommand cmd = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfContacts(SearchParameters, ContactsType) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 // The TOP counts are written into the SQL text rather than bound as parameters.
                 // Both are ints, so only their digits enter the string.
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + (RecordsToLoad.ToString()) + " contact_id " +
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + (take.ToString()) + " contact_id " +
                    "FROM ( SELECT TOP " + ((CurrentPage * RecordsToLoad).ToString()) + " contact_id " +
                                "FROM ContactsView  where contact_type = @contactType ORDER BY contact_id ASC ) AS foo ORDER BY contact_id DESC ) AS bar " +
                    "INNER JOIN ContactsView AS t ON bar.contact_id = t.contact_id ORDER BY bar.contact_id;";
@@ -192,7 +195,7 @@ namespace POS.Model
             }
             else
             {
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + (RecordsToLoad.ToString()) + " contact_id " +
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + (take.ToString()) + " contact_id " +
                     "FROM ( SELECT TOP " + ((CurrentPage * RecordsToLoad).ToString()) + " contact_id FROM ContactsView where (pm_name like @premisesName " +
                    "or c_salutation like @salutation or First_name like @firstName or Middle_name like @middleName or " +
                    " Last_name like @lastName or Designation like @designation or cntct_num like @contactNum or optnl_cntct_num like @optlContactNum " +
