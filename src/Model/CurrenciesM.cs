@@ -97,13 +97,15 @@ namespace POS.Model
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, String SearchParameters)
         {
             OleDbCommand sqlCmd = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             // A null or empty search lists every row.
             if (String.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 // Example: page 3 with 10 per page takes TOP 30 ids, keeps the highest 10, then
-                // joins back and sorts ascending. With 25 rows in total, page 3 returns ids 16 to
-                // 25 in position order, which repeats rows from page 2.
-                sqlCmd.CommandText = @"SELECT * FROM ( SELECT TOP " + RecordsToLoad + " c_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " c_id FROM Currencies " +
+                // joins back and sorts ascending. With 25 rows in total, page 3 keeps only the
+                // highest 5, ids 21 to 25 in position order.
+                sqlCmd.CommandText = @"SELECT * FROM ( SELECT TOP " + take + " c_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " c_id FROM Currencies " +
                       "  ORDER BY c_id ASC ) AS foo ORDER BY c_id DESC ) AS bar INNER JOIN Currencies AS t ON bar.c_id = t.c_id "
                       + "ORDER BY bar.c_id;";
             }
@@ -111,7 +113,7 @@ namespace POS.Model
             {
                 // The same term is matched as a substring against five columns, and a row matches
                 // if any one of them does.
-                sqlCmd.CommandText = @"SELECT * FROM ( SELECT TOP " + RecordsToLoad + " c_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad)
+                sqlCmd.CommandText = @"SELECT * FROM ( SELECT TOP " + take + " c_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad)
                     + " c_id FROM Currencies where C_fullName like @fullName or  C_Sign like @CurrencySign or  Date like @Date or Time like @Time or Year like @Year " +
                       " ORDER BY c_id ASC ) AS foo ORDER BY c_id DESC )  AS bar INNER JOIN Currencies AS t ON bar.c_id = t.c_id "
                       + "ORDER BY bar.c_id;";
