@@ -21,7 +21,7 @@ namespace POS.Model
             {
                 if (File.Exists(dbPath))
                 {
-                    _DbPath = File.ReadAllText(dbPath);
+                    _DbPath = File.ReadAllText(dbPath).Trim();
                 }
                 else
                 {
@@ -37,7 +37,7 @@ namespace POS.Model
             {
                 MessageBox.Show(ex.Message, "Database Connection Error", MessageBoxButton.OK, MessageBoxImage.Error);
             }
-            // Config.ini text is used only if it is longer than 5 characters, and the whole file
+            // Config.ini text is used only if it is longer than 5 characters, and the trimmed file
             // text is taken as the path. The Jet 4.0 provider runs only in 32-bit processes.
             return @"Provider=Microsoft.Jet.Oledb.4.0; Data Source=" + ( !string.IsNullOrEmpty(_DbPath) && (_DbPath.Length > 5) ? _DbPath : AppDomain.CurrentDomain.BaseDirectory + "metadata.mdb") + ";Jet OLEDB:Database Password=DB_PASSWORD_PLACEHOLDER";
         }
@@ -74,11 +74,13 @@ namespace POS.Model
         {
             try
             {
-                OleDbConnection SqlConn = new OleDbConnection();
-                SqlConn.ConnectionString = ConnectionString();
-                if (SqlConn.State != System.Data.ConnectionState.Open)
-                    SqlConn.Open();
-                return true;
+                using (OleDbConnection SqlConn = new OleDbConnection())
+                {
+                    SqlConn.ConnectionString = ConnectionString();
+                    if (SqlConn.State != System.Data.ConnectionState.Open)
+                        SqlConn.Open();
+                    return true;
+                }
             }
             catch (Exception)
             {
@@ -94,15 +96,17 @@ namespace POS.Model
             DataTable DT = new DataTable();
             try
             {
-                OleDbConnection SqlConn = new OleDbConnection();
-                OleDbCommand cmd = new OleDbCommand();
-                SqlConn.ConnectionString = ConnectionString();
-                if (SqlConn.State != System.Data.ConnectionState.Open)
-                    SqlConn.Open();
-                cmd.Connection = SqlConn;
-                cmd.CommandText = "SELECT * FROM dbo_Pos_Employees";
-                OleDbDataAdapter da = new OleDbDataAdapter(cmd);
-                da.Fill(DT);
+                using (OleDbConnection SqlConn = new OleDbConnection())
+                using (OleDbCommand cmd = new OleDbCommand())
+                {
+                    SqlConn.ConnectionString = ConnectionString();
+                    if (SqlConn.State != System.Data.ConnectionState.Open)
+                        SqlConn.Open();
+                    cmd.Connection = SqlConn;
+                    cmd.CommandText = "SELECT * FROM dbo_Pos_Employees";
+                    OleDbDataAdapter da = new OleDbDataAdapter(cmd);
+                    da.Fill(DT);
+                }
             }
             catch (Exception)
             {
