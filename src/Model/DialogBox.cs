@@ -67,9 +67,9 @@ namespace POS.Model
                         DlContent = message
                     };
                     DialogBoxHost dbhc = new DialogBoxHost(dcontent);
-                    // The name is unique only to the second. RegisterName rejects a name already
+                    // A random suffix keeps the name unique per host. RegisterName rejects a name already
                     // registered on w.
-                    String DHostName = "db_" + DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss");
+                    String DHostName = "db_" + DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss") + "_" + Guid.NewGuid().ToString("N");
                     DialogHost dialogHost = new DialogHost();
                     dialogHost.CloseOnClickAway = true;
                     dialogHost.Name = DHostName;
