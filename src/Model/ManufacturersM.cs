@@ -111,15 +111,18 @@ namespace POS.Model
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters)
         {
             OleDbCommand cmd = new OleDbCommand();
+            // The middle TOP takes only the rows left for this page, so a short last page holds no earlier rows.
+            int remaining = (int)GetTotalNumberOfManufacturers(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             // A null or empty search runs the unfiltered query with no parameters.
             if (String.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " m_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " m_id FROM Manufacturers "
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " m_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " m_id FROM Manufacturers "
                     + "  ORDER BY m_id ASC ) AS foo ORDER BY m_id DESC ) AS bar INNER JOIN Manufacturers AS t ON bar.m_id = t.m_id ORDER BY bar.m_id;";
             }
             else
             {
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " m_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " m_id FROM Manufacturers"
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " m_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " m_id FROM Manufacturers"
                     + " where M_fullName like @fullName or "
                     + " Date like @Date or Time like @Time or Year like @Year "
                     + " ORDER BY m_id ASC ) AS foo ORDER BY m_id DESC )  AS bar INNER JOIN Manufacturers AS t ON bar.m_id = t.m_id ORDER BY bar.m_id;";
