@@ -108,22 +108,24 @@ namespace POS.Model
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters, bool? activeStatus)
         {
             OleDbCommand cmd = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters, activeStatus) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             if (String.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 // The status clause comes from getRecordStatus and is appended only when
                 // activeStatus has a value.
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " ot_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " ot_id FROM OrderTypes "
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " ot_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " ot_id FROM OrderTypes "
                     + (activeStatus.HasValue ? " where " + new CommonUE().getRecordStatus("ot_Status", activeStatus) : "")
                     + "  ORDER BY ot_id ASC ) AS foo ORDER BY ot_id DESC ) AS bar INNER JOIN OrderTypes AS t ON bar.ot_id = t.ot_id ORDER BY bar.ot_id;";
             }
             else
             {
                 // In the search branch the status clause is joined to the four text matches with
-                // OR.
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " ot_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " ot_id FROM OrderTypes"
-                    + " where ot_fullName like @fullName or "
-                    + " _Date like @Date or _Time like @Time or _Year like @Year "
-                                        + (activeStatus.HasValue ? " or " + new CommonUE().getRecordStatus("ot_Status", activeStatus) : "")
+                // AND.
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " ot_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " ot_id FROM OrderTypes"
+                    + " where (ot_fullName like @fullName or "
+                    + " _Date like @Date or _Time like @Time or _Year like @Year) "
+                                        + (activeStatus.HasValue ? " and " + new CommonUE().getRecordStatus("ot_Status", activeStatus) : "")
                     + " ORDER BY ot_id ASC ) AS foo ORDER BY ot_id DESC )  AS bar INNER JOIN OrderTypes AS t ON bar.ot_id = t.ot_id ORDER BY bar.ot_id;";
                 // The four values are positional and must follow the placeholder order: fullName,
                 // Date, Time, Year.
@@ -153,9 +155,9 @@ namespace POS.Model
             else
             {
                 objCmd.CommandText = " SELECT COUNT(*) FROM OrderTypes" +
-                    " where ot_FullName like @fullName or " +
-                    " _Date like @Date or _Time like @Time or _Year like @Year " +
-                    (activeStatus.HasValue ? " or " + new CommonUE().getRecordStatus("ot_Status", activeStatus) : "")
+                    " where (ot_FullName like @fullName or " +
+                    " _Date like @Date or _Time like @Time or _Year like @Year) " +
+                    (activeStatus.HasValue ? " and " + new CommonUE().getRecordStatus("ot_Status", activeStatus) : "")
                     ;
                 objCmd.Parameters.AddRange(new OleDbParameter[] { new OleDbParameter("@fullName", "%" + SearchParameters + "%"),
                     new OleDbParameter("@Date", "%" + SearchParameters + "%"),
