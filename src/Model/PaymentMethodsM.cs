@@ -112,7 +112,7 @@ namespace POS.Model {
 			} else {
 				// A row matches when any listed column contains the text. The same pattern is
 				// added once per placeholder because binding is positional.
-				cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " pm_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " pm_id FROM PaymentMethodsView where pm_fullName like @fullName or psf_fullName like @psf_fullName or  psw_fullName like @psw_fullName or  _Date like @Date or _Time like @Time or _Year like @Year " + (activeStatus == true || activeStatus == false ? " or " + new CommonUE().getRecordStatus("pm_Status", activeStatus) + "" : "") + " ORDER BY pm_id ASC ) AS foo ORDER BY pm_id DESC )  AS bar INNER JOIN PaymentMethodsView AS t ON bar.pm_id = t.pm_id ORDER BY bar.pm_id;";
+				cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " pm_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " pm_id FROM PaymentMethodsView where ( pm_fullName like @fullName or psf_fullName like @psf_fullName or  psw_fullName like @psw_fullName or  _Date like @Date or _Time like @Time or _Year like @Year ) " + (activeStatus == true || activeStatus == false ? " and " + new CommonUE().getRecordStatus("pm_Status", activeStatus) + "" : "") + " ORDER BY pm_id ASC ) AS foo ORDER BY pm_id DESC )  AS bar INNER JOIN PaymentMethodsView AS t ON bar.pm_id = t.pm_id ORDER BY bar.pm_id;";
 				cmd.Parameters.AddRange(new OleDbParameter[] {
 					new OleDbParameter("@fullName", "%" + SearchParameters + "%"),
 					new OleDbParameter("@psf_fullName", "%" + SearchParameters + "%"),
@@ -134,7 +134,7 @@ namespace POS.Model {
 			if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals("")) {
 				cmd.CommandText = "SELECT COUNT(*) FROM PaymentMethodsView " + (activeStatus == true || activeStatus == false ? " where " + new CommonUE().getRecordStatus("pm_Status", activeStatus) + "" : "");
 			} else {
-				cmd.CommandText = " SELECT COUNT(*) FROM PaymentMethodsView where pm_FullName like @fullName or psf_FullName like @psf_fullName or psw_FullName like @psw_fullName or  _Date like @Date or _Time like @Time or _Year like @Year " + (activeStatus == true || activeStatus == false ? " or " + new CommonUE().getRecordStatus("pm_Status", activeStatus) + "" : "");
+				cmd.CommandText = " SELECT COUNT(*) FROM PaymentMethodsView where ( pm_FullName like @fullName or psf_FullName like @psf_fullName or psw_FullName like @psw_fullName or  _Date like @Date or _Time like @Time or _Year like @Year ) " + (activeStatus == true || activeStatus == false ? " and " + new CommonUE().getRecordStatus("pm_Status", activeStatus) + "" : "");
 				cmd.Parameters.AddRange(new OleDbParameter[] {
 					new OleDbParameter("@fullName", "%" + SearchParameters + "%"),
 					new OleDbParameter("@psf_fullName", "%" + SearchParameters + "%"),
