@@ -178,17 +178,22 @@ namespace POS.Model
             // Get Command
             OleDbCommand cmd = new OleDbCommand();
 
+            // On the last page only the rows not shown on earlier pages are taken.
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
+
             if (String.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 // Access paging with nested TOP. The inner query takes the first
                 // CurrentPage*RecordsToLoad ids ascending, and the middle query keeps the last
-                // RecordsToLoad of them. The outer join brings back full rows, sorted ascending.
+                // RecordsToLoad of them, or only the remaining ones on the last page. The outer
+                // join brings back full rows, sorted ascending.
                 // With page 3 and size 10, the inner query returns 30 ids, the middle one ids
                 // ranked 21 to 30, and the output lists those ids in ascending order. Pages count
                 // from 1.
                 cmd.CommandText = "SELECT * FROM " +
                     "( " +
-                    "SELECT TOP " + RecordsToLoad.ToString() + " pm_id FROM " +
+                    "SELECT TOP " + take.ToString() + " pm_id FROM " +
                     "( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " pm_id FROM PremisesView " +
                     "  ORDER BY pm_id ASC ) AS foo " +
                     "ORDER BY pm_id DESC " +
@@ -206,7 +211,7 @@ namespace POS.Model
                 // outer join matches rows by the ids it selects.
                 cmd.CommandText = "SELECT * FROM " +
                    "( " +
-                   "SELECT TOP " + RecordsToLoad.ToString() + " pm_id FROM " +
+                   "SELECT TOP " + take.ToString() + " pm_id FROM " +
                    "( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " pm_id FROM PremisesView where " +
                     "Pm_type like @Pm_type or " +
                     " Pm_name like @Pm_name or " +
