@@ -114,19 +114,21 @@ namespace POS.Model
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters, string Active)
         {
             OleDbCommand com = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfProductCategories(SearchParameters, Active) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
 
             if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 // The status test is spliced in as a literal rather than a parameter, so it adds
                 // no placeholder and the parameter list is the same whether or not it is present.
-                com.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " pc_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " pc_id FROM dbo_Pos_Cats_of_Prods " + (string.IsNullOrEmpty(Active) || Active.Equals("") ? "" : (Active.Equals("Yes") || Active.Equals("yes")) ? " where Pc_status = '2' " : (Active.Equals("No") || Active.Equals("no") ? " where Pc_status = '1' " : "")) + " ORDER BY pc_id ASC ) AS foo ORDER BY pc_id DESC ) AS bar INNER JOIN dbo_Pos_Cats_of_Prods AS t ON bar.pc_id = t.pc_id ORDER BY bar.pc_id;";
+                com.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " pc_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " pc_id FROM dbo_Pos_Cats_of_Prods " + (string.IsNullOrEmpty(Active) || Active.Equals("") ? "" : (Active.Equals("Yes") || Active.Equals("yes")) ? " where Pc_status = '2' " : (Active.Equals("No") || Active.Equals("no") ? " where Pc_status = '1' " : "")) + " ORDER BY pc_id ASC ) AS foo ORDER BY pc_id DESC ) AS bar INNER JOIN dbo_Pos_Cats_of_Prods AS t ON bar.pc_id = t.pc_id ORDER BY bar.pc_id;";
             }
             else
             {
-                // The optional status test sits between the Btn_txtclr and Date tests but carries
+                // The optional status test follows the grouped search tests but carries
                 // no placeholder. The nine parameters therefore stay positionally aligned either
                 // way.
-                com.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " pc_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " pc_id FROM dbo_Pos_Cats_of_Prods where Pc_name like @Pc_name or Pc_hsncode like @Pc_hsncode or Pc_desc like @Pc_desc or Btn_bgclr like @Btn_bgclr or  Btn_brdrclr like @Btn_brdrclr or Btn_txtclr like @Btn_txtclr or " + (string.IsNullOrEmpty(Active) || Active.Equals("") ? "" : (Active.Equals("Yes") || Active.Equals("yes")) ? " Pc_status = '2' or " : (Active.Equals("No") || Active.Equals("no") ? " Pc_status = '1' or " : "")) + " Date like @Date or Time like @Time or Year like @Year  ORDER BY pc_id ASC ) AS foo ORDER BY pc_id DESC )  AS bar INNER JOIN dbo_Pos_Cats_of_Prods AS t ON bar.pc_id = t.pc_id ORDER BY bar.pc_id;";
+                com.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " pc_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " pc_id FROM dbo_Pos_Cats_of_Prods where ( Pc_name like @Pc_name or Pc_hsncode like @Pc_hsncode or Pc_desc like @Pc_desc or Btn_bgclr like @Btn_bgclr or  Btn_brdrclr like @Btn_brdrclr or Btn_txtclr like @Btn_txtclr or Date like @Date or Time like @Time or Year like @Year ) " + (string.IsNullOrEmpty(Active) || Active.Equals("") ? "" : (Active.Equals("Yes") || Active.Equals("yes")) ? " and Pc_status = '2' " : (Active.Equals("No") || Active.Equals("no") ? " and Pc_status = '1' " : "")) + " ORDER BY pc_id ASC ) AS foo ORDER BY pc_id DESC )  AS bar INNER JOIN dbo_Pos_Cats_of_Prods AS t ON bar.pc_id = t.pc_id ORDER BY bar.pc_id;";
                 com.Parameters.AddRange(new OleDbParameter[]{new OleDbParameter("@Pc_name","%"+ SearchParameters +"%" ),
                 new OleDbParameter("@Pc_hsncode","%"+ SearchParameters +"%" ),
                 new OleDbParameter("@Pc_desc","%"+ SearchParameters +"%" ),
@@ -156,7 +158,7 @@ namespace POS.Model
             }
             else
             {
-                results.CommandText = " SELECT COUNT(*) FROM dbo_Pos_Cats_of_Prods  where Pc_name like @Pc_name or Pc_hsncode like @Pc_hsncode or Pc_desc like @Pc_desc or Btn_bgclr like @Btn_bgclr or  Btn_brdrclr like @Btn_brdrclr or Btn_txtclr like @Btn_txtclr or " + (string.IsNullOrEmpty(Active) || Active.Equals("") ? "" : (Active.Equals("Yes") || Active.Equals("yes")) ? " Pc_status = '2' or " : (Active.Equals("No") || Active.Equals("no") ? " Pc_status = '1' or " : "")) + " Date like @Date or Time like @Time or Year like @Year ";
+                results.CommandText = " SELECT COUNT(*) FROM dbo_Pos_Cats_of_Prods  where ( Pc_name like @Pc_name or Pc_hsncode like @Pc_hsncode or Pc_desc like @Pc_desc or Btn_bgclr like @Btn_bgclr or  Btn_brdrclr like @Btn_brdrclr or Btn_txtclr like @Btn_txtclr or Date like @Date or Time like @Time or Year like @Year ) " + (string.IsNullOrEmpty(Active) || Active.Equals("") ? "" : (Active.Equals("Yes") || Active.Equals("yes")) ? " and Pc_status = '2' " : (Active.Equals("No") || Active.Equals("no") ? " and Pc_status = '1' " : ""));
                 results.Parameters.AddRange(new OleDbParameter[]{new OleDbParameter("@Pc_name", "%" + SearchParameters + "%" ),
                 new OleDbParameter("@Pc_hsncode", "%" + SearchParameters + "%" ),
                 new OleDbParameter("@Pc_desc", "%" + SearchParameters + "%"),
