@@ -533,10 +533,12 @@ namespace POS.Model
         public List<POSSaleOrder> SelectOrdersOnlyDateWiseDynamic(String allDates)
         {
             OleDbCommand cmd = new OleDbCommand();
-            cmd.CommandText = "select * from PoSSaleView where PoSSaleView.DateCreatedOn in(@allDates)";
-            cmd.Parameters.AddRange(new[] { 
-                new OleDbParameter("@allDates", allDates) 
-            });
+            var dates = allDates.Split(',').Select(d => d.Trim()).ToArray();
+            cmd.CommandText = "select * from PoSSaleView where PoSSaleView.DateCreatedOn in(" + String.Join(",", dates.Select((d, i) => "@allDates" + i)) + ")";
+            for (int i = 0; i < dates.Length; i++)
+            {
+                cmd.Parameters.Add(new OleDbParameter("@allDates" + i, dates[i]));
+            }
             return CustomRecords(cmd);
         }
 
@@ -664,6 +666,23 @@ namespace POS.Model
                     new OleDbParameter("@endingDate", endingDate) 
                 });
             }
+            else if (orderType.Equals("-1") && firstPaymentMethod.Equals("0") && secondPaymentMethod.Equals("0"))
+            {
+                cmd.CommandText = "select * from PoSSaleView where (PoSSaleView.DateCreatedOn between @startingDate and @endingDate)";
+                cmd.Parameters.AddRange(new[] { 
+                    new OleDbParameter("@startingDate", startingDate), 
+                    new OleDbParameter("@endingDate", endingDate) 
+                });
+            }
+            else if (orderType.Equals("-1") && firstPaymentMethod.Equals("0") && !secondPaymentMethod.Equals("0"))
+            {
+                cmd.CommandText = "select * from PoSSaleView where (PoSSaleView.SecondaryPaymentMethodID = @secondPaymentMethod) and (PoSSaleView.DateCreatedOn between @startingDate and @endingDate)";
+                cmd.Parameters.AddRange(new[] { 
+                    new OleDbParameter("@secondPaymentMethod", secondPaymentMethod),
+                    new OleDbParameter("@startingDate", startingDate), 
+                    new OleDbParameter("@endingDate", endingDate) 
+                });
+            }
             return CustomRecords(cmd);
         }
 
@@ -713,6 +732,21 @@ namespace POS.Model
                 cmd.Parameters.AddRange(new[] { 
                     new OleDbParameter("@orderType", orderType),
                     new OleDbParameter("@firstPaymentMethod", firstPaymentMethod),
+                    new OleDbParameter("@secondPaymentMethod", secondPaymentMethod),
+                    new OleDbParameter("@saleDate", saleDate)
+                });
+            }
+            else if (orderType.Equals("-1") && firstPaymentMethod.Equals("0") && secondPaymentMethod.Equals("0"))
+            {
+                cmd.CommandText = "select * from PoSSaleView where (PoSSaleView.DateCreatedOn = @iDate)";
+                cmd.Parameters.AddRange(new[] { 
+                    new OleDbParameter("@saleDate", saleDate)
+                });
+            }
+            else if (orderType.Equals("-1") && firstPaymentMethod.Equals("0") && !secondPaymentMethod.Equals("0"))
+            {
+                cmd.CommandText = "select * from PoSSaleView where (PoSSaleView.SecondaryPaymentMethodID = @secondPaymentMethod) and (PoSSaleView.DateCreatedOn = @iDate)";
+                cmd.Parameters.AddRange(new[] { 
                     new OleDbParameter("@secondPaymentMethod", secondPaymentMethod),
                     new OleDbParameter("@saleDate", saleDate)
                 });
