@@ -222,16 +222,18 @@ namespace POS.Model
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters)
         {
             OleDbCommand cmd = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + (RecordsToLoad.ToString()) + " p_id " +
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + (take.ToString()) + " p_id " +
                    "FROM ( SELECT TOP " + ((CurrentPage * RecordsToLoad).ToString()) + " p_id " +
                                "FROM Productsview   ORDER BY p_id ASC ) AS foo ORDER BY p_id DESC ) AS bar " +
                    "INNER JOIN Productsview AS t ON bar.p_id = t.p_id ORDER BY bar.p_id;";
             }
             else
             {
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + (RecordsToLoad.ToString()) + " p_id " +
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + (take.ToString()) + " p_id " +
                     "FROM ( SELECT TOP " + ((CurrentPage * RecordsToLoad).ToString()) + " p_id FROM Productsview where p_name like @Pname " +
                     "ORDER BY p_id ASC ) AS foo ORDER BY p_id DESC )  AS bar " +
                    "INNER JOIN Productsview AS t ON bar.p_id = t.p_id ORDER BY bar.p_id;";
