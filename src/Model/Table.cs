@@ -119,15 +119,17 @@ namespace POS.Model
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters)
         {
             OleDbCommand mySqlCommand = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
-                mySqlCommand.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " t_id FROM ( SELECT TOP " +
+                mySqlCommand.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " t_id FROM ( SELECT TOP " +
                  (CurrentPage * RecordsToLoad).ToString() +
                  " t_id FROM Tables   ORDER BY t_id ASC ) AS foo ORDER BY t_id DESC ) AS bar INNER JOIN Tables AS t ON bar.t_id = t.t_id ORDER BY bar.t_id;";
             }
             else
             {
-                mySqlCommand.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " t_id FROM ( SELECT TOP " +
+                mySqlCommand.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " t_id FROM ( SELECT TOP " +
                  (CurrentPage * RecordsToLoad).ToString() +
                  " t_id FROM Tables where t_fullName like @fullName or  Date like @Date or Time like @Time or Year like @Year  ORDER BY t_id ASC ) AS foo ORDER BY t_id DESC )  AS bar INNER JOIN Tables AS t ON bar.t_id = t.t_id ORDER BY bar.t_id;";
                 // One %text% pattern per placeholder, in statement order. Date, Time and Year are
