@@ -212,11 +212,11 @@ namespace POS.Model
                                       RecordsToLoad +
                                       " t_id FROM ( SELECT TOP " +
                                       CurrentPage * RecordsToLoad +
-                                      " t_id FROM Taxes where T_fullName like @fullName or " +
+                                      " t_id FROM Taxes where (T_fullName like @fullName or " +
                                       " T_label like @taxLabel or " +
                                       " Percentage like @percenTage or " +
-                                      " Date like @Date or Time like @Time or Year like @Year " +
-                                      (activeStatus == true || activeStatus == false ? " or " + new CommonUE().getRecordStatus("t_Status", activeStatus) : "") +
+                                      " Date like @Date or Time like @Time or Year like @Year) " +
+                                      (activeStatus == true || activeStatus == false ? " and " + new CommonUE().getRecordStatus("t_Status", activeStatus) : "") +
                                       " ORDER BY t_id ASC ) AS foo ORDER BY t_id DESC ) " +
                                       " AS bar INNER JOIN Taxes AS t ON bar.t_id = t.t_id ORDER BY bar.t_id;";
 
@@ -253,11 +253,11 @@ namespace POS.Model
             }
             else
             {
-                cmd.CommandText = " SELECT COUNT(*) FROM Taxes where T_fullName like @fullName or " +
+                cmd.CommandText = " SELECT COUNT(*) FROM Taxes where (T_fullName like @fullName or " +
                                  "T_label like @taxLabel or " +
                                  "Percentage like @Percentage or " +
-                                 " Date like @Date or Time like @Time or Year like @Year " +
-                                 (activeStatus == true || activeStatus == false ? " or " + new CommonUE().getRecordStatus("t_Status", activeStatus) : "");
+                                 " Date like @Date or Time like @Time or Year like @Year) " +
+                                 (activeStatus == true || activeStatus == false ? " and " + new CommonUE().getRecordStatus("t_Status", activeStatus) : "");
                 
                 cmd.Parameters.AddRange(new OleDbParameter[] {
                     new OleDbParameter("@fullName", '%' + SearchParameters + '%'),
