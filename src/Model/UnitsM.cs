@@ -132,14 +132,17 @@ namespace POS.Model
              * from bottom rows to top. The following query selects the top x records from the db and places it into
              * an array, then it flips the order so that it goes from 0 ( bottom row ) to the last row of the montly record
              */
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             if (String.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 // Takes the first CurrentPage*RecordsToLoad ids ascending, keeps the highest
-                // RecordsToLoad of them, then joins back for full rows in ascending order.
+                // RecordsToLoad of them (only the remaining rows on a short last page), then joins
+                // back for full rows in ascending order.
                 // Example: page 2 at 20 per page takes ranks 1–40, then keeps 21–40. Units have no
                 // status filter.
                 cmd.CommandText = "SELECT * FROM ( SELECT TOP " +
-                                      RecordsToLoad +
+                                      take +
                                       " u_id FROM ( SELECT TOP " +
                                       CurrentPage * RecordsToLoad +
                                       " u_id FROM Units   ORDER BY u_id ASC ) AS foo ORDER BY u_id DESC ) AS bar INNER JOIN Units AS t ON bar.u_id = t.u_id ORDER BY bar.u_id;";
@@ -149,7 +152,7 @@ namespace POS.Model
                 // Uses the same paging, limited to rows where any listed column contains the
                 // search text.
                 cmd.CommandText = "SELECT * FROM ( SELECT TOP " +
-                                      RecordsToLoad +
+                                      take +
                                       " u_id FROM ( SELECT TOP " +
                                       CurrentPage * RecordsToLoad +
                                       " u_id FROM Units where U_fullName like @fullName or " +
