@@ -351,14 +351,16 @@ namespace POS.Model
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters)
         {
             OleDbCommand cmd = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " id FROM ( SELECT TOP " + CurrentPage * RecordsToLoad +
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " id FROM ( SELECT TOP " + CurrentPage * RecordsToLoad +
                 " id FROM UsersView   ORDER BY id ASC ) AS foo ORDER BY id DESC ) AS bar INNER JOIN UsersView AS t ON bar.id = t.id ORDER BY bar.id;";
             }
             else
             {
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " id FROM ( SELECT TOP " + CurrentPage * RecordsToLoad +
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " id FROM ( SELECT TOP " + CurrentPage * RecordsToLoad +
                    " id FROM UsersView where FullName like @Employeename or  UserRoleName like @roleName or  Username like @Username or  _Date like @Date or _Time like @Time or _Year like @Year  ORDER BY id ASC ) AS foo ORDER BY id DESC )  AS bar INNER JOIN UsersView AS t ON bar.id = t.id ORDER BY bar.id;";
                 cmd.Parameters.AddRange(new OleDbParameter[]
                 {
