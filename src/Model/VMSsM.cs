@@ -99,7 +99,8 @@ namespace POS.Model
         }
         /// <summary>
         /// Builds the page query. The innermost TOP takes the first CurrentPage × RecordsToLoad ids
-        /// in ascending order, and the middle TOP keeps the last RecordsToLoad of those. The outer
+        /// in ascending order, and the middle TOP keeps the last RecordsToLoad of those, or only the
+        /// rows left when the last page is short. The outer
         /// join then fetches the full rows and restores ascending order. With page 3 at 10 per
         /// page, it takes ids ranked 1–30 and keeps 21–30. CurrentPage counts from 1; page 0 asks
         /// for TOP 0.
@@ -107,17 +108,19 @@ namespace POS.Model
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters)
         {
             OleDbCommand com = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
 
             if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 // Both counts are ints, so only digits are spliced into the SQL text.
-                com.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " v_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " v_id FROM Vmss   ORDER BY v_id ASC ) AS foo ORDER BY v_id DESC ) AS bar INNER JOIN Vmss AS t ON bar.v_id = t.v_id ORDER BY bar.v_id;";
+                com.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " v_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " v_id FROM Vmss   ORDER BY v_id ASC ) AS foo ORDER BY v_id DESC ) AS bar INNER JOIN Vmss AS t ON bar.v_id = t.v_id ORDER BY bar.v_id;";
             }
             else
             {
                 // A row matches when any of the eight columns contains the search text. The eight
                 // parameters are added in the same order as their placeholders.
-                com.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " v_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " v_id FROM Vmss  where fullname like @fullname or BaseAddress like @BaseAddress or SubOfBaseAddress like @SubOfBaseAddress or Pac like @Pac or InstalledCertificatename like @InstalledCertificatename or Date like @Date or Time like @Time or Year like @Year  ORDER BY v_id ASC ) AS foo ORDER BY v_id DESC )  AS bar INNER JOIN Vmss AS t ON bar.v_id = t.v_id ORDER BY bar.v_id;";
+                com.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " v_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " v_id FROM Vmss  where fullname like @fullname or BaseAddress like @BaseAddress or SubOfBaseAddress like @SubOfBaseAddress or Pac like @Pac or InstalledCertificatename like @InstalledCertificatename or Date like @Date or Time like @Time or Year like @Year  ORDER BY v_id ASC ) AS foo ORDER BY v_id DESC )  AS bar INNER JOIN Vmss AS t ON bar.v_id = t.v_id ORDER BY bar.v_id;";
                 com.Parameters.AddRange(new OleDbParameter[]{new OleDbParameter("@fullname","%"+ SearchParameters +"%" ),
                 new OleDbParameter("@BaseAddress","%"+ SearchParameters +"%" ),
                 new OleDbParameter("@SubOfBaseAddress","%"+ SearchParameters +"%" ),
