@@ -6,8 +6,7 @@ namespace POS.Model
 {
     /// <summary>
     /// Per-report totals filled by PopulateItemsList. Every list and discountOrdersTotalAmount is
-    /// reset on each call. grossAmountOfParams and taxTotalAmount are only added to, so a second
-    /// call on the same instance adds onto the earlier totals.
+    /// reset on each call. grossAmountOfParams and taxTotalAmount are also reset on each call.
     /// </summary>
     public class ViewReportItemWise
     {
@@ -44,6 +43,8 @@ namespace POS.Model
             fpmList = new List<PaymentMethod>();
             otList = new List<OrderType>();
             discountOrdersTotalAmount = 0;
+            grossAmountOfParams = 0;
+            taxTotalAmount = 0;
 
             foreach (var o in orderList)
             {
