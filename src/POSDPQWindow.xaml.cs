@@ -35,7 +35,13 @@ namespace POS
         /// </summary>
         private void EnterProdQty_Click(object sender, RoutedEventArgs e)
         {
-            productQuantity = Convert.ToInt32(productQty.Text);
+            int qty;
+            if (!int.TryParse(productQty.Text, out qty))
+            {
+                productQty.Focus();
+                return;
+            }
+            productQuantity = qty;
             Close();
         }
 
