@@ -183,7 +183,7 @@ namespace POS
             // Invariant culture reads '.' as the decimal point on any locale. That is the only
             // separator the input filter lets through.
             AmountPaidViaFPM = string.IsNullOrEmpty(amountReceivedFromClientViaPPM.Text) ? 0 : Double.Parse(amountReceivedFromClientViaPPM.Text, CultureInfo.InvariantCulture);
-            AmountPaidViaSPM = string.IsNullOrEmpty(amountReceivedFromClientViaSPM.Text) ? 0 : Convert.ToDouble(amountReceivedFromClientViaSPM.Text);
+            AmountPaidViaSPM = string.IsNullOrEmpty(amountReceivedFromClientViaSPM.Text) ? 0 : Double.Parse(amountReceivedFromClientViaSPM.Text, CultureInfo.InvariantCulture);
 
             if (AmountPaidViaFPM > 0)
             {
@@ -314,10 +314,10 @@ namespace POS
 
         private void PayForOrder_Click(object sender, RoutedEventArgs e)
         {
-            amountPaidViaFPM = string.IsNullOrEmpty(amountReceivedFromClientViaPPM.Text) ? 0 : Convert.ToDouble(amountReceivedFromClientViaPPM.Text);
+            amountPaidViaFPM = string.IsNullOrEmpty(amountReceivedFromClientViaPPM.Text) ? 0 : Double.Parse(amountReceivedFromClientViaPPM.Text, CultureInfo.InvariantCulture);
             // The second amount counts only while its box is enabled. Once the first amount covers
             // the total, the box is disabled and any text left in it is ignored.
-            amountPaidViaSPM = amountReceivedFromClientViaSPM.IsEnabled ? (string.IsNullOrEmpty(amountReceivedFromClientViaSPM.Text) ? 0 : Convert.ToDouble(amountReceivedFromClientViaSPM.Text)) : 0;
+            amountPaidViaSPM = amountReceivedFromClientViaSPM.IsEnabled ? (string.IsNullOrEmpty(amountReceivedFromClientViaSPM.Text) ? 0 : Double.Parse(amountReceivedFromClientViaSPM.Text, CultureInfo.InvariantCulture)) : 0;
 
             // Both sides are rounded to 2 places so binary drift cannot reject an exact payment.
             // For example, 0.1 + 0.2 gives 0.30000000000000004, which rounds to 0.3 and passes
@@ -513,7 +513,7 @@ namespace POS
             // change starts at 0. It runs again on every discount change and replaces whatever the
             // cashier had typed there. Setting Text raises TextChanged, which recomputes the
             // change.
-            amountReceivedFromClientViaPPM.Text = TotalPriceValue.Text;
+            amountReceivedFromClientViaPPM.Text = Math.Round(gt, 2).ToString(CultureInfo.InvariantCulture);
             // posDiscount gives the caller the discount percentage, not the amount.
             posDiscount = string.IsNullOrEmpty(discountTextbox.Text) ? 0 : Convert.ToDouble(discountTextbox.Text);
 
