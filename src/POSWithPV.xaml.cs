@@ -1358,7 +1358,12 @@ namespace POS
         {
             // A value above 100 loses its last character, so "105" goes back to "10". That edit
             // raises this handler again, and the second run recalculates the total.
-            if ((!string.IsNullOrEmpty(discountTextbox.Text)) && (Convert.ToDouble(discountTextbox.Text) > 100))
+            if (discountTextbox.Text == ".")
+            {
+                discountTextbox.Text = "0.";
+                discountTextbox.CaretIndex = discountTextbox.Text.Length;
+            }
+            else if ((!string.IsNullOrEmpty(discountTextbox.Text)) && (Convert.ToDouble(discountTextbox.Text) > 100))
             {
                 discountTextbox.Text = discountTextbox.Text.Substring(0, discountTextbox.Text.Length - 1);
                 Keyboard.ClearFocus();
@@ -1872,9 +1877,12 @@ namespace POS
         private void _cancelPrint_Click(object sender, RoutedEventArgs e)
         {
             // This shows the customer's balance without printing and then clears the saved order.
-            FinalPOSSaleMessageWindow fPOSSMessageWindow = new FinalPOSSaleMessageWindow(_pOSSaleOrder.BalanceOfCustomer.ToString(), _pOSSaleOrder.PremisesId);
-            fPOSSMessageWindow.ShowDialog();
-            _pOSSaleOrder = null;
+            if (_pOSSaleOrder != null)
+            {
+                FinalPOSSaleMessageWindow fPOSSMessageWindow = new FinalPOSSaleMessageWindow(_pOSSaleOrder.BalanceOfCustomer.ToString(), _pOSSaleOrder.PremisesId);
+                fPOSSMessageWindow.ShowDialog();
+                _pOSSaleOrder = null;
+            }
             mainGrid.IsEnabled = true;
         }
 
