@@ -216,30 +216,36 @@ namespace POS
 
         /// <summary>
         /// Saves straight from any tab without running the per-tab checks. It requires a tax
-        /// selection whether or not the static tax box is ticked. Of the tax and facility fields,
-        /// it writes only TaxId and VMSId, and leaves the flags, currency, FBR, PRA and cloud
-        /// fields unset on the Premise.
+        /// selection whether or not the static tax box is ticked, and it stores TaxId and VMSId
+        /// as selected even when their boxes are unticked.
         /// </summary>
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
             if (PremisesName.Text.Equals("") || string.IsNullOrEmpty(PremisesName.Text))
             {
-                _SaveBtn.IsEnabled = false;
+                GridMain.IsEnabled = false;
                 PremisesName.Focus();
                 DialogBox.ShowMDDialogBox("Error Message", "Please enter name of this premises.", "Premises");
                 return;
             }
             else if (PremisesTax.SelectedValue == null || PremisesTax.SelectedValue.ToString().Equals("-1"))
             {
-                _SaveBtn.IsEnabled = false;
+                GridMain.IsEnabled = false;
                 PremisesTax.Focus();
                 DialogBox.ShowMDDialogBox("Error Message", "Please select a tax type for this premises.", "Premises");
+                return;
+            }
+            else if ((bool)_useCloudFacility.IsChecked && (GCloud.SelectedValue == null || GCloud.SelectedValue.ToString().Equals("-1")))
+            {
+                GridMain.IsEnabled = false;
+                GCloud.Focus();
+                DialogBox.ShowMDDialogBox("Error Message", "Please select a Cloud profile.", "Premises");
                 return;
             }
             else
             if (string.IsNullOrEmpty(premisesImage))
             {
-                _SaveBtn.IsEnabled = false;
+                GridMain.IsEnabled = false;
                 _SelectImgBtn.RaiseEvent(new RoutedEventArgs(ButtonBase.ClickEvent));
                 return;
             }
@@ -253,9 +259,23 @@ namespace POS
                     p.FullName = PremisesName.Text;
                     p.Address = PremisesAddress.Text;
 
+                    p.isStaticTaxEnabled = (bool)_useAStaticTax.IsChecked ? true : false;
                     p.TaxId = PremisesTax.SelectedValue.ToString();
+                    p.isTaxIncludedInProdPrice = (bool)isTaxIncluded.IsChecked ? true : false;
 
+                    p.CurrencyId = PremisesCurrency.SelectedValue.ToString();
+
+                    p.isVmsDefaultISF = (bool)_useVMSasDefaultInvoiceSubmissionFacility.IsChecked ? true : false;
                     p.VMSId = VMS.SelectedValue.ToString();
+
+                    p.isFbrDefaultISF = (bool)_useFBRasDefaultInvoiceSubmissionFacility.IsChecked ? true : false;
+                    p.FBRId = (bool)_useFBRasDefaultInvoiceSubmissionFacility.IsChecked ? FBR.SelectedValue.ToString() : "-1";
+
+                    p.isPraDefaultISF = (bool)_usePRAasDefaultInvoiceSubmissionFacility.IsChecked ? true : false;
+                    p.PRAId = (bool)_usePRAasDefaultInvoiceSubmissionFacility.IsChecked ? PRA.SelectedValue.ToString() : "-1";
+
+                    p.isCloudEnabled = (bool)_useCloudFacility.IsChecked ? true : false;
+                    p.CloudId = (bool)_useCloudFacility.IsChecked ? GCloud.SelectedValue.ToString() : "-1";
 
                     p.NTN = PremisesNTM.Text.ToString();
                     p.STRN = PremisesSTRN.Text.ToString();
@@ -301,9 +321,23 @@ namespace POS
                     p.FullName = PremisesName.Text;
                     p.Address = PremisesAddress.Text;
 
+                    p.isStaticTaxEnabled = (bool)_useAStaticTax.IsChecked ? true : false;
                     p.TaxId = PremisesTax.SelectedValue.ToString();
+                    p.isTaxIncludedInProdPrice = (bool)isTaxIncluded.IsChecked ? true : false;
 
+                    p.CurrencyId = PremisesCurrency.SelectedValue.ToString();
+
+                    p.isVmsDefaultISF = (bool)_useVMSasDefaultInvoiceSubmissionFacility.IsChecked ? true : false;
                     p.VMSId = VMS.SelectedValue.ToString();
+
+                    p.isFbrDefaultISF = (bool)_useFBRasDefaultInvoiceSubmissionFacility.IsChecked ? true : false;
+                    p.FBRId = (bool)_useFBRasDefaultInvoiceSubmissionFacility.IsChecked ? FBR.SelectedValue.ToString() : "-1";
+
+                    p.isPraDefaultISF = (bool)_usePRAasDefaultInvoiceSubmissionFacility.IsChecked ? true : false;
+                    p.PRAId = (bool)_usePRAasDefaultInvoiceSubmissionFacility.IsChecked ? PRA.SelectedValue.ToString() : "-1";
+
+                    p.isCloudEnabled = (bool)_useCloudFacility.IsChecked ? true : false;
+                    p.CloudId = (bool)_useCloudFacility.IsChecked ? GCloud.SelectedValue.ToString() : "-1";
 
                     p.NTN = PremisesNTM.Text.ToString();
                     p.STRN = PremisesSTRN.Text.ToString();
@@ -449,6 +483,13 @@ namespace POS
         {
             if (_SaveCondition == 1)
             {
+                if ((bool)_useCloudFacility.IsChecked && (GCloud.SelectedValue == null || GCloud.SelectedValue.ToString().Equals("-1")))
+                {
+                    GridMain.IsEnabled = false;
+                    GCloud.Focus();
+                    DialogBox.ShowMDDialogBox("Error Message", "Please select a Cloud profile.", "Premises");
+                    return;
+                }
                 if (RecordID == 0)
                 {
                     try
