@@ -126,6 +126,8 @@ namespace POS.PrintingSvc
             fpmList = new List<PaymentMethod>();
             otList = new List<OrderType>();
             psList = new List<PrintingSchema>();
+            grossAmountOfParams = 0;
+            taxTotalAmount = 0;
 
             var employee = new ContactsM().SelectSingleContact(Convert.ToInt32(System.Windows.Application.Current.Properties["EmployeeId"]));
             var setting = new SettingsM().SelectSingleAppSetting(Convert.ToInt32(employee.PremisesId));
