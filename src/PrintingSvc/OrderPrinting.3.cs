@@ -686,7 +686,7 @@ namespace POS.PrintingSvc
                 ps.printingItems.Add(pi);
                 psList.Add(ps);
             }
-            if (!string.IsNullOrEmpty(pOSSaleOrder.SaleOrderComments) && pOSSaleOrder.SaleOrderComments.Length > 0)
+            else if (!string.IsNullOrEmpty(pOSSaleOrder.SaleOrderComments) && pOSSaleOrder.SaleOrderComments.Length > 0)
             {
                 ps = new PrintingSchema()
                 {
