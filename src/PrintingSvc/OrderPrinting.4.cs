@@ -14,6 +14,7 @@ namespace POS.PrintingSvc
         {
             float itemCarriage = 0;
             bool isMorePages = false;
+            bool isFirstSection = true;
             Graphics graph = e.Graphics;
             // A copy is iterated so psList can be changed inside the loop.
             foreach (var ps in psList.ToList())
@@ -42,7 +43,7 @@ namespace POS.PrintingSvc
                             // drawn.
                             int itemHeight = (int)e.Graphics.MeasureString(" " + (string)pi.itemData + " ", itemFont, pi.itemInnerWidth > 0 ? pi.itemInnerWidth : pi.itemWidth, StringFormat.GenericTypographic).Height;
                             maxRowHeight = itemHeight > maxRowHeight ? itemHeight : maxRowHeight;
-                            if (itemCarriage + maxRowHeight > reportHeight)
+                            if (itemCarriage + maxRowHeight > reportHeight && !isFirstSection)
                             {
                                 isMorePages = true;
                                 break;
@@ -65,7 +66,7 @@ namespace POS.PrintingSvc
                         // skipped.
                         if (pi.itemDataType.Equals("img"))
                         {
-                            if (itemCarriage + pi.itemHeight > reportHeight)
+                            if (itemCarriage + pi.itemHeight > reportHeight && !isFirstSection)
                             {
                                 isMorePages = true;
                                 break;
@@ -88,8 +89,10 @@ namespace POS.PrintingSvc
                 if (isMorePages)
                     break;
                 // Removing a finished section is what lets the next page resume; a section that
-                // overflowed stays in the list and starts the next page from its first item.
+                // overflowed stays in the list and starts the next page from its first item. The
+                // first section of a page is always drawn, even when taller than the page.
                 psList.Remove(ps);
+                isFirstSection = false;
             }
             e.HasMorePages = psList.Count() > 0;
         }
