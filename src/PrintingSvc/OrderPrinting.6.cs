@@ -23,7 +23,8 @@ namespace POS.PrintingSvc
                 {
                     int _tid = Convert.ToInt32(t);
                     Model.Tax _taxes = new Model.TaxesM().SelectSingleRecord(_tid);
-                    taxes_comb.Add(_taxes.Label);
+                    if (_taxes != null)
+                        taxes_comb.Add(_taxes.Label);
                 }
 
                 // Labels keep the order of the ids.
