@@ -287,7 +287,7 @@ namespace POS.PrintingSvc
             pitem = new PrintingItems();
             pitem.itemDataType = "txt";
             pitem.itemData = pOSSaleOrder.OrderTypeName;
-            pitem.itemXPosition = 164;
+            pitem.itemXPosition = 119;
             pitem.itemWidth = 164;
             psitem.printingItems.Add(pitem);
 
@@ -312,7 +312,7 @@ namespace POS.PrintingSvc
             pitem = new PrintingItems();
             pitem.itemDataType = "txt";
             pitem.itemData = pOSSaleOrder.EmployeeFullName;
-            pitem.itemXPosition = 164;
+            pitem.itemXPosition = 119;
             pitem.itemWidth = 164;
             psitem.printingItems.Add(pitem);
 
@@ -337,7 +337,7 @@ namespace POS.PrintingSvc
             pitem = new PrintingItems();
             pitem.itemDataType = "txt";
             pitem.itemData = pOSSaleOrder.OrderNum;
-            pitem.itemXPosition = 164;
+            pitem.itemXPosition = 119;
             pitem.itemWidth = 164;
             psitem.printingItems.Add(pitem);
 
@@ -362,7 +362,7 @@ namespace POS.PrintingSvc
             pitem = new PrintingItems();
             pitem.itemDataType = "txt";
             pitem.itemData = pOSSaleOrder._Date + "   &   " + pOSSaleOrder._Time;
-            pitem.itemXPosition = 164;
+            pitem.itemXPosition = 119;
             pitem.itemWidth = 164;
             psitem.printingItems.Add(pitem);
 
