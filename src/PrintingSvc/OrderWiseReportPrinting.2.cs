@@ -1066,9 +1066,9 @@ namespace POS.PrintingSvc
             pi = new PrintingItems();
 
             pi.itemDataType = "txt";
-            // The gross figure adds the refunded amounts on top of the summed line totals. The
-            // line totals already include every order in the list, returned ones as well.
-            pi.itemData = "Gross Amount : " + (Math.Round((grossAmountOfParams + rpmList.Sum(x => x.AmountValue)), 2).ToString());
+            // The gross figure is the summed line totals. The line totals already include every
+            // order in the list, returned ones as well.
+            pi.itemData = "Gross Amount : " + (Math.Round(grossAmountOfParams, 2).ToString());
             pi.itemWidth = 283;
             pi.itemBorder = Pens.White;
 
@@ -1198,7 +1198,7 @@ namespace POS.PrintingSvc
 
             pi.itemDataType = "txt";
             // This line repeats the gross figure printed above.
-            pi.itemData = "Total Gross Amount : " + (Math.Round((grossAmountOfParams + rpmList.Sum(x => x.AmountValue)), 2).ToString());
+            pi.itemData = "Total Gross Amount : " + (Math.Round(grossAmountOfParams, 2).ToString());
             pi.itemWidth = 283;
             pi.itemBorder = Pens.White;
 
