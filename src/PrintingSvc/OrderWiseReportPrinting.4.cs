@@ -543,7 +543,7 @@ namespace POS.PrintingSvc
 
             #region Line Seperator
             pSchema = new PrintingSchema();
-            pSchema.isUseFont = true;
+            pSchema.isUseFont = false;
             pSchema.itemYTopPadding = 2;
             pSchema.itemYBottomPadding = 2;
             pSchema.printingItems = new List<PrintingItems>();
@@ -606,7 +606,7 @@ namespace POS.PrintingSvc
 
             #region Line Seperator
             pSchema = new PrintingSchema();
-            pSchema.isUseFont = true;
+            pSchema.isUseFont = false;
             pSchema.itemYTopPadding = 2;
             pSchema.itemYBottomPadding = 2;
             pSchema.printingItems = new List<PrintingItems>();
