@@ -478,8 +478,7 @@ namespace POS.PrintingSvc
                             // The second amount and the balance are added and then subtracted
                             // again, so the first method is credited exactly
                             // AmountGivenByCustomerViaFirstPM: first 60, second 40, balance 5
-                            // gives 60. Unlike the single-method branches, the balance is not
-                            // taken off here.
+                            // gives 60. The balance is taken off the second method below.
                             double amount = (sol.AmountGivenByCustomerViaFirstPM + sol.AmountGivenByCustomerViaSecondPM + sol.BalanceOfCustomer);
                             amount -= (sol.AmountGivenByCustomerViaSecondPM + sol.BalanceOfCustomer);
                             pmList[pIndex].AmountValue += amount;
@@ -493,16 +492,17 @@ namespace POS.PrintingSvc
                         int pIndex2 = pmList.FindIndex(x => x.ID.Equals(sol.SecondPaymentMethodTypeID.ToString()));
                         if (pIndex2 > -1)
                         {
-                            // Here the first amount and the balance cancel, so the second method
-                            // is credited exactly AmountGivenByCustomerViaSecondPM: 40 in the
-                            // example above.
-                            double amount = (sol.AmountGivenByCustomerViaFirstPM + sol.AmountGivenByCustomerViaSecondPM + sol.BalanceOfCustomer);
+                            // The first amount and the balance are subtracted, so the second
+                            // method is credited AmountGivenByCustomerViaSecondPM less the
+                            // balance: 35 in the example above. The change comes out of the
+                            // second amount, as the first is always below the total.
+                            double amount = (sol.AmountGivenByCustomerViaFirstPM + sol.AmountGivenByCustomerViaSecondPM);
                             amount -= (sol.AmountGivenByCustomerViaFirstPM + sol.BalanceOfCustomer);
                             pmList[pIndex2].AmountValue += amount;
                         }
                         else
                         {
-                            double amount = (sol.AmountGivenByCustomerViaFirstPM + sol.AmountGivenByCustomerViaSecondPM + sol.BalanceOfCustomer);
+                            double amount = (sol.AmountGivenByCustomerViaFirstPM + sol.AmountGivenByCustomerViaSecondPM);
                             amount -= (sol.AmountGivenByCustomerViaFirstPM + sol.BalanceOfCustomer);
                             pmList.Add(new PaymentMethod { ID = sol.SecondPaymentMethodTypeID.ToString(), FullName = sol.SecondaryPaymentMethodName, AmountValue = (amount) });
                         }
@@ -667,13 +667,13 @@ namespace POS.PrintingSvc
                         int pIndex2 = rpmList.FindIndex(x => x.ID.Equals(sol.SecondPaymentMethodTypeID.ToString()));
                         if (pIndex2 > -1)
                         {
-                            double amount = (sol.AmountGivenByCustomerViaFirstPM + sol.AmountGivenByCustomerViaSecondPM + sol.BalanceOfCustomer);
+                            double amount = (sol.AmountGivenByCustomerViaFirstPM + sol.AmountGivenByCustomerViaSecondPM);
                             amount -= (sol.AmountGivenByCustomerViaFirstPM + sol.BalanceOfCustomer);
                             rpmList[pIndex2].AmountValue += amount;
                         }
                         else
                         {
-                            double amount = (sol.AmountGivenByCustomerViaFirstPM + sol.AmountGivenByCustomerViaSecondPM + sol.BalanceOfCustomer);
+                            double amount = (sol.AmountGivenByCustomerViaFirstPM + sol.AmountGivenByCustomerViaSecondPM);
                             amount -= (sol.AmountGivenByCustomerViaFirstPM + sol.BalanceOfCustomer);
                             rpmList.Add(new PaymentMethod { ID = sol.SecondPaymentMethodTypeID.ToString(), FullName = sol.SecondaryPaymentMethodName, AmountValue = (amount) });
                         }
