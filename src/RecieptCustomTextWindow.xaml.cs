@@ -70,6 +70,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             if (string.IsNullOrEmpty(CustomText.Text))
             {
                 _SaveBtn.IsEnabled = false;
