@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -145,10 +146,9 @@ namespace POS.ReportingSvc
                 // DaysInMonth covers leap years, so month 02 of 2024 ends on "29/02/2024".
                 fromDate = "01/" + fromMonth.SelectedValue?.ToString() + "/" + fromYear.SelectedValue?.ToString();
                 toDate = (DateTime.DaysInMonth(Convert.ToInt32(toYear.SelectedValue), Convert.ToInt32(toMonth.SelectedValue))) + "/" + toMonth.SelectedValue?.ToString() + "/" + toYear.SelectedValue?.ToString();
-                // A null provider parses with the current culture, where '/' stands for its date
-                // separator. The offset is the local one.
-                startDateTimeOffsetValue = DateTimeOffset.ParseExact(fromDate, "dd/MM/yyyy", null);
-                endDateTimeOffsetValue = DateTimeOffset.ParseExact(toDate, "dd/MM/yyyy", null);
+                // The invariant culture parses '/' as a literal slash. The offset is the local one.
+                startDateTimeOffsetValue = DateTimeOffset.ParseExact(fromDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
+                endDateTimeOffsetValue = DateTimeOffset.ParseExact(toDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                 // The same from and to month passes, because end is that month's last day. Only an
                 // earlier to month or year fails.
                 if (endDateTimeOffsetValue.ToUnixTimeMilliseconds() < startDateTimeOffsetValue.ToUnixTimeMilliseconds())
