@@ -3,6 +3,7 @@ using POS.Model;
 using POS.PrintingSvc;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -131,8 +132,8 @@ namespace POS.ReportingSvc
             else
             {
                 // The month value must be two digits and the year four, or ParseExact with
-                // dd/MM/yyyy throws. The '/' in that pattern stands for the current culture's date
-                // separator.
+                // dd/MM/yyyy throws. The pattern is parsed with the invariant culture, so '/' is a
+                // literal slash.
                 fromDate = "01/" + fromMonth.SelectedValue + "/" + fromYear.SelectedValue;
 
                 // The to month ends on its last day. For example, February 2024 gives 29, so the
@@ -140,8 +141,8 @@ namespace POS.ReportingSvc
                 toDate = DateTime.DaysInMonth(Convert.ToInt32(toYear.SelectedValue),
                      Convert.ToInt32(toMonth.SelectedValue)) + "/" + toMonth.SelectedValue + "/" + toYear.SelectedValue;
 
-                startDateTimeOffsetValue = DateTimeOffset.ParseExact(fromDate, "dd/MM/yyyy", null);
-                endDateTimeOffsetValue = DateTimeOffset.ParseExact(toDate, "dd/MM/yyyy", null);
+                startDateTimeOffsetValue = DateTimeOffset.ParseExact(fromDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
+                endDateTimeOffsetValue = DateTimeOffset.ParseExact(toDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                 //end date must be greater than start day
                 if (endDateTimeOffsetValue.ToUnixTimeMilliseconds() < startDateTimeOffsetValue.ToUnixTimeMilliseconds())
                 {
