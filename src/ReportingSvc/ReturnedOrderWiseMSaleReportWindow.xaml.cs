@@ -3,6 +3,7 @@ using POS.Model;
 using POS.PrintingSvc;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Threading.Tasks;
 using System.Windows;
 
@@ -150,8 +151,8 @@ namespace POS.ReportingSvc
                 // and 28 otherwise, and month 04 gives 30.
                 this.toDate = DateTime.DaysInMonth(Convert.ToInt32(this.toYear.SelectedValue), Convert.ToInt32(this.toMonth.SelectedValue)) + "/" +
                     this.toMonth.SelectedValue?.ToString() + "/" + this.toYear.SelectedValue?.ToString();
-                startDateTimeOffsetValue = DateTimeOffset.ParseExact(this.fromDate, "dd/MM/yyyy", null);
-                endDateTimeOffsetValue = DateTimeOffset.ParseExact(this.toDate, "dd/MM/yyyy", null);
+                startDateTimeOffsetValue = DateTimeOffset.ParseExact(this.fromDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
+                endDateTimeOffsetValue = DateTimeOffset.ParseExact(this.toDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                 // Only a strictly earlier end is refused, so choosing the same month and year for
                 // both gives a one-month report.
                 if (endDateTimeOffsetValue.ToUnixTimeMilliseconds() < startDateTimeOffsetValue.ToUnixTimeMilliseconds())
