@@ -114,11 +114,12 @@ namespace POS
         }
 
         /// <summary>
-        /// Save is enabled again whenever a message dialog closes.
+        /// Save is enabled again when a message dialog closes, unless the window is about to close.
         /// </summary>
         private void DialogHost_DialogClosing(object sender, MaterialDesignThemes.Wpf.DialogClosingEventArgs eventArgs)
         {
-            this._SaveBtn.IsEnabled = true;
+            if (!this.delayforlastmessage.IsEnabled)
+                this._SaveBtn.IsEnabled = true;
         }
     }    
 }
