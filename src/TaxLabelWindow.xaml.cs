@@ -71,8 +71,8 @@ namespace POS
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
 
-            // This checks the shown text, not the value. An empty text means nothing is chosen.
-            if (string.IsNullOrEmpty(this.TaxLabelName.Text))
+            // This checks the shown text and the value. An empty text or the placeholder value means nothing is chosen.
+            if (string.IsNullOrEmpty(this.TaxLabelName.Text) || this.TaxLabelName.SelectedValue == null || this.TaxLabelName.SelectedValue.ToString().Equals("-1"))
             {
                 this._SaveBtn.IsEnabled = false;
                 this.TaxLabelName.Focus();
