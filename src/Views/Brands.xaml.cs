@@ -22,8 +22,8 @@ namespace POS.Views
             InitializeComponent();
             RecordsPerPage.ItemsSource = new ListsForCb().RecordsPerPageDefaultList();
             RecordsPerPage.SelectedIndex = 0;
-            // RecordsToLoad is read once, from the first entry of the list, and is passed as the
-            // page size on every load.
+            // RecordsToLoad is read from the selected entry of the list before every load, and is
+            // passed as the page size.
             RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             LoadAllContacts(1, "");
         }
@@ -39,6 +39,7 @@ namespace POS.Views
             clist = null;
             _multiRecordDelete.IsEnabled = false;
             _delAllRecords.IsChecked = false;
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new BrandsM().GetTotalNumberOfRecords(SearchParameter) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new BrandsM().AllRecords(currentPage, RecordsToLoad, SearchParameter);
             ListViewDetails.ItemsSource = clist;
