@@ -86,6 +86,7 @@ namespace POS.Views
         {
             ListViewEmployeeDetails.ItemsSource = null; clist = null; _multiRecordDelete.IsEnabled = false;
             _delAllContacts.IsChecked = false;
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new ContactsM().GetTotalNumberOfContacts(SearchParameter, ContactsType) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new ContactsM().AllContacts(currentPage, RecordsToLoad,SearchParameter , ContactsType);
 
