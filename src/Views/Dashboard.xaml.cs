@@ -33,6 +33,8 @@ namespace POS.Views
         /// </summary>
         DateTimeOffset startDateTimeOffsetValue;
         DateTimeOffset endDateTimeOffsetValue;
+        // Incremented by each loader; only the latest loader may append to firstFSC and DS.
+        private int loadGeneration;
         // For tooltip
         private DefaultTooltip dataToolTip { get; set; }
 
@@ -135,8 +137,13 @@ namespace POS.Views
         {
             loadingIcon.Visibility = Visibility.Visible;
             graphsArea.Visibility = Visibility.Hidden;
-            firstFSC.Clear();
-            DS.Clear();
+            int gen;
+            lock (firstFSC)
+            {
+                gen = ++loadGeneration;
+                firstFSC.Clear();
+                DS.Clear();
+            }
             await Task.Run(() =>
             {
                 DateTime today_date = Convert.ToDateTime(new Model.SalesM().CurrentSaleDate());
@@ -159,8 +166,12 @@ namespace POS.Views
                     objItemsSale.PopulateItemsList(salesOnSampleDate);
                     // A day whose pmList is empty sums to 0, so it still gets a column. The total
                     // is rounded to 2 decimals, e.g. 19.4467 becomes 19.45.
-                    firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
-                    DS.Add(item);
+                    lock (firstFSC)
+                    {
+                        if (gen != loadGeneration) return;
+                        firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
+                        DS.Add(item);
+                    }
                 }
             });
             // Restored only after the whole range has been loaded.
@@ -175,8 +186,13 @@ namespace POS.Views
         {
             loadingIcon.Visibility = Visibility.Visible;
             graphsArea.Visibility = Visibility.Hidden;
-            firstFSC.Clear();
-            DS.Clear();
+            int gen;
+            lock (firstFSC)
+            {
+                gen = ++loadGeneration;
+                firstFSC.Clear();
+                DS.Clear();
+            }
             await Task.Run(() =>
             {
                 DateTime today_date = Convert.ToDateTime(new Model.SalesM().CurrentSaleDate());
@@ -191,8 +207,12 @@ namespace POS.Views
 
                     Model.ViewReportItemWise objItemsSale = new Model.ViewReportItemWise();
                     objItemsSale.PopulateItemsList(salesOnSampleDate);
-                    firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
-                    DS.Add(item);
+                    lock (firstFSC)
+                    {
+                        if (gen != loadGeneration) return;
+                        firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
+                        DS.Add(item);
+                    }
                 }
             });
             loadingIcon.Visibility = Visibility.Hidden;
@@ -206,8 +226,13 @@ namespace POS.Views
         {
             loadingIcon.Visibility = Visibility.Visible;
             graphsArea.Visibility = Visibility.Hidden;
-            firstFSC.Clear();
-            DS.Clear();
+            int gen;
+            lock (firstFSC)
+            {
+                gen = ++loadGeneration;
+                firstFSC.Clear();
+                DS.Clear();
+            }
             await Task.Run(() =>
             {
                 DateTime today_date = Convert.ToDateTime(new Model.SalesM().CurrentSaleDate());
@@ -222,8 +247,12 @@ namespace POS.Views
 
                     Model.ViewReportItemWise objItemsSale = new Model.ViewReportItemWise();
                     objItemsSale.PopulateItemsList(salesOnSampleDate);
-                    firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
-                    DS.Add(item);
+                    lock (firstFSC)
+                    {
+                        if (gen != loadGeneration) return;
+                        firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
+                        DS.Add(item);
+                    }
                 }
             });
             loadingIcon.Visibility = Visibility.Hidden;
@@ -239,8 +268,13 @@ namespace POS.Views
         {
             loadingIcon.Visibility = Visibility.Visible;
             graphsArea.Visibility = Visibility.Hidden;
-            firstFSC.Clear();
-            DS.Clear();
+            int gen;
+            lock (firstFSC)
+            {
+                gen = ++loadGeneration;
+                firstFSC.Clear();
+                DS.Clear();
+            }
             await Task.Run(() =>
             {
                 DateTime today_date = Convert.ToDateTime(new Model.SalesM().CurrentSaleDate());
@@ -255,8 +289,12 @@ namespace POS.Views
 
                     Model.ViewReportItemWise objItemsSale = new Model.ViewReportItemWise();
                     objItemsSale.PopulateItemsList(salesOnSampleDate);
-                    firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
-                    DS.Add(item);
+                    lock (firstFSC)
+                    {
+                        if (gen != loadGeneration) return;
+                        firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
+                        DS.Add(item);
+                    }
                 }
             });
             loadingIcon.Visibility = Visibility.Hidden;
@@ -271,8 +309,13 @@ namespace POS.Views
         {
             loadingIcon.Visibility = Visibility.Visible;
             graphsArea.Visibility = Visibility.Hidden;
-            firstFSC.Clear();
-            DS.Clear();
+            int gen;
+            lock (firstFSC)
+            {
+                gen = ++loadGeneration;
+                firstFSC.Clear();
+                DS.Clear();
+            }
             await Task.Run(() =>
             {
                 DateTime today_date = Convert.ToDateTime(new Model.SalesM().CurrentSaleDate());
@@ -287,8 +330,12 @@ namespace POS.Views
 
                     Model.ViewReportItemWise objItemsSale = new Model.ViewReportItemWise();
                     objItemsSale.PopulateItemsList(salesOnSampleDate);
-                    firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
-                    DS.Add(item);
+                    lock (firstFSC)
+                    {
+                        if (gen != loadGeneration) return;
+                        firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
+                        DS.Add(item);
+                    }
                 }
             });
             loadingIcon.Visibility = Visibility.Hidden;
@@ -303,8 +350,13 @@ namespace POS.Views
         {
             loadingIcon.Visibility = Visibility.Visible;
             graphsArea.Visibility = Visibility.Hidden;
-            firstFSC.Clear();
-            DS.Clear();
+            int gen;
+            lock (firstFSC)
+            {
+                gen = ++loadGeneration;
+                firstFSC.Clear();
+                DS.Clear();
+            }
             await Task.Run(() =>
             {
                 DateTime today_date = Convert.ToDateTime(new Model.SalesM().CurrentSaleDate());
@@ -319,8 +371,12 @@ namespace POS.Views
 
                     Model.ViewReportItemWise objItemsSale = new Model.ViewReportItemWise();
                     objItemsSale.PopulateItemsList(salesOnSampleDate);
-                    firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
-                    DS.Add(item);
+                    lock (firstFSC)
+                    {
+                        if (gen != loadGeneration) return;
+                        firstFSC.Add(new ObservableValue(Math.Round(objItemsSale.pmList.Sum(x => x.AmountValue), 2)));
+                        DS.Add(item);
+                    }
                 }
             });
             loadingIcon.Visibility = Visibility.Hidden;
