@@ -24,8 +24,8 @@ namespace POS.Views
             RecordsPerPage.ItemsSource = new ListsForCb().RecordsPerPageDefaultList();
             RecordsPerPage.SelectedIndex = 0;
 
-            // RecordsToLoad is only set here, from the first entry in the list, and every later
-            // AllRecords call uses it as the page size.
+            // RecordsToLoad is first set here, from the first entry in the list, and each load
+            // sets it again from the current selection before using it as the page size.
             RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
 
             LoadAllContacts(1, "");
@@ -42,6 +42,7 @@ namespace POS.Views
 
             // Example: 45 matching records at 20 per page gives Ceiling(2.25) = 3 pages. With no
             // matches it gives 0, and the status reads "1 of 0 Pages".
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new FBRsM().GetTotalNumberOfRecords(SearchParameter) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new FBRsM().AllRecords(currentPage, RecordsToLoad, SearchParameter);
 
