@@ -24,7 +24,7 @@ namespace POS.Views
             RecordsPerPage.ItemsSource = new ListsForCb().RecordsPerPageDefaultList();
             RecordsPerPage.SelectedIndex = 0;
 
-            // This is the only place RecordsToLoad is set, from the first list entry. AllRecords
+            // RecordsToLoad starts from the first list entry and is read again on each load. AllRecords
             // always uses it as the page size.
             RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
 
@@ -42,6 +42,7 @@ namespace POS.Views
 
             // Example: 45 records at 20 per page gives Ceiling(2.25) = 3. With no records it gives
             // 0, shown as "1 of 0 Pages".
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new GCloudsM().GetTotalNumberOfRecords(SearchParameter) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new GCloudsM().AllRecords(currentPage, RecordsToLoad, SearchParameter);
 
