@@ -169,11 +169,12 @@ namespace POS.Views
                     // Deletes run off the UI thread, with one ProductsM.Delete call per checked
                     // row. The grid is reloaded afterwards, which clears the checks, so the delete
                     // button is disabled again.
+                    var selectedItems = clist.Where(s => s.IsSelected).ToList();
                     await Task.Run(() =>
                     {
 
                         //deleting all records from the database
-                        foreach (var selItem in clist)
+                        foreach (var selItem in selectedItems)
                         {
                             if (selItem.IsSelected)
                             {
