@@ -27,6 +27,8 @@ namespace POS.Views
             cloudSyncIco.Visibility = Visibility.Collapsed;
             cloudSyncIcoPI.Visibility = Visibility.Visible;
 
+            try
+            {
             dynamic services = null;
             CompanyProfile companyProfile = null;
             // Reads from the database off the UI thread, so the spinner keeps turning.
@@ -116,11 +118,15 @@ namespace POS.Views
             {
                 DialogBox.ShowMDDialogBox("Error Message", "You haven't enabled the cloud service or cloud profile doesn\'t exist, Contact Your System Administrator", "Dashboard");
             }
+            }
+            finally
+            {
             // Every branch above ends here, so the dashboard and icon are restored whichever
             // message was shown.
             window.mainGrid.IsEnabled = true;
             cloudSyncIco.Visibility = Visibility.Visible;
             cloudSyncIcoPI.Visibility = Visibility.Collapsed;
+            }
         }
 
         /// <summary>
