@@ -125,6 +125,7 @@ namespace POS.Views
             bi.BeginInit();
             System.IO.MemoryStream ms = new System.IO.MemoryStream();
             ContactImage.Save(ms, System.Drawing.Imaging.ImageFormat.Bmp);
+            ms.Position = 0;
             bi.StreamSource = ms;
             bi.EndInit();
             System.Windows.Media.ImageSource _CIS = bi;
