@@ -2,6 +2,7 @@ using System;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Interop;
+using System.Runtime.InteropServices;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using POS.Model;
@@ -21,6 +22,10 @@ namespace POS.Views
         /// Stays null until the queued load runs. Printing checks for this.
         /// </summary>
         POSSaleOrder sr;
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         public SingleSaleOrderRecord()
         {
             InitializeComponent();
@@ -99,11 +104,14 @@ namespace POS.Views
                     QRCodeData qrCodeData = qrGenerator.CreateQrCode(saleQrDataStr, QRCodeGenerator.ECCLevel.Q);
                     QRCode qrCode = new QRCode(qrCodeData);
                     System.Drawing.Bitmap qrCodeImage = qrCode.GetGraphic(5);
+                    IntPtr hBitmap = qrCodeImage.GetHbitmap();
                     var convertedBitmap =
-                        Imaging.CreateBitmapSourceFromHBitmap(qrCodeImage.GetHbitmap(),
+                        Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
                             IntPtr.Zero,
                             Int32Rect.Empty,
                             BitmapSizeOptions.FromEmptyOptions());
+                    DeleteObject(hBitmap);
+                    qrCodeImage.Dispose();
                     Barcode.Source = convertedBitmap;
                     Barcode.Visibility = Visibility.Visible;
                 }
@@ -131,11 +139,14 @@ namespace POS.Views
                     QRCodeData qrCodeData = qrGenerator.CreateQrCode(refundQrDataStr, QRCodeGenerator.ECCLevel.Q);
                     QRCode qrCode = new QRCode(qrCodeData);
                     System.Drawing.Bitmap qrCodeImage = qrCode.GetGraphic(5);
+                    IntPtr hBitmap = qrCodeImage.GetHbitmap();
                     var convertedBitmap =
-                        Imaging.CreateBitmapSourceFromHBitmap(qrCodeImage.GetHbitmap(),
+                        Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
                             IntPtr.Zero,
                             Int32Rect.Empty,
                             BitmapSizeOptions.FromEmptyOptions());
+                    DeleteObject(hBitmap);
+                    qrCodeImage.Dispose();
                     RBarcode.Source = convertedBitmap;
                     RBarcode.Visibility = Visibility.Visible;
                 }
