@@ -35,8 +35,7 @@ namespace POS.Views
             SaleDate.Text = sdate.ToString("dd/MM/yyyy");
             RecordsPerPage.ItemsSource = new Model.ListsForCb().RecordsPerPageDefaultList();
             RecordsPerPage.SelectedIndex = 0;
-            // RecordsToLoad is only set here, while TotalPages uses the combo box value at each
-            // load.
+            // RecordsToLoad is set here and again at each load from the combo box value.
             RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             _saleDateIcon.Kind = PackIconKind.CalendarMonth;
             LoadAll(1, "", SaleDate.Text);
@@ -53,6 +52,7 @@ namespace POS.Views
             clist = null;
             _multiRecordDelete.IsEnabled = false;
             _delAllRecords.IsChecked = false;
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new Model.SalesM().GetTotalNumberOfRecords(SearchParameter, saleDate) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new Model.SalesM().AllRecords(currentPage, RecordsToLoad, SearchParameter, saleDate);
             ListViewDetails.ItemsSource = clist;
@@ -90,7 +90,7 @@ namespace POS.Views
         }
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            CurrentPage = Convert.ToInt32(TotalPages);
+            CurrentPage = Math.Max(1, Convert.ToInt32(TotalPages));
             LoadAll(CurrentPage, _SearchBox.Text, SaleDate.Text);
         }
 
