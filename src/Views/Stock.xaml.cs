@@ -34,6 +34,7 @@ namespace POS.Views
             ListViewDetails.ItemsSource = null;
             clist = null;
             TotalPages = Math.Ceiling(new Model.StocksM().GetTotalNumberOfRecords(SearchParameter) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             clist = new Model.StocksM().AllRecords(currentPage, RecordsToLoad, SearchParameter);
             ListViewDetails.ItemsSource = clist;
             CurrentAndTotalPagesStatus.Text = currentPage.ToString() + " of " + TotalPages.ToString() + " Pages";
@@ -52,7 +53,7 @@ namespace POS.Views
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
             // TotalPages is already whole from Math.Ceiling, so the conversion does not round.
-            CurrentPage = Convert.ToInt32(TotalPages);
+            CurrentPage = Math.Max(1, Convert.ToInt32(TotalPages));
             LoadAll(CurrentPage, _SearchBox.Text);
         }
 
