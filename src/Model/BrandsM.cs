@@ -45,8 +45,10 @@ namespace POS.Model
         /// </summary>
         public List<Brand> AllRecords(int CurrentPage, int RecordsToLoad, string SearchParameters)
         {
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             string where = String.IsNullOrEmpty(SearchParameters) ? "" : " where b_fullname like @fullName";
-            OleDbCommand cmd = new OleDbCommand("SELECT * FROM ( SELECT TOP " + RecordsToLoad + " b_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " b_id FROM Brands" + where
+            OleDbCommand cmd = new OleDbCommand("SELECT * FROM ( SELECT TOP " + take + " b_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " b_id FROM Brands" + where
                 + " ORDER BY b_id ASC ) AS foo ORDER BY b_id DESC ) AS bar INNER JOIN Brands AS t ON bar.b_id = t.b_id ORDER BY bar.b_id;");
             if (where.Length > 0)
                 cmd.Parameters.Add(new OleDbParameter("@fullName", "%" + SearchParameters + "%"));

@@ -95,22 +95,24 @@ namespace POS.Model
         /// Pages by nested TOP. The inner query keeps the first CurrentPage*RecordsToLoad ids in
         /// ascending order. The middle query keeps the last RecordsToLoad of those. The outer query
         /// rejoins Fbrs and sorts ascending. For example, page 3 with 10 per page gives TOP 30,
-        /// then TOP 10: ids ranked 21–30. On a last page with fewer rows, the middle TOP still
-        /// takes RecordsToLoad ids, so earlier rows show again.
+        /// then TOP 10: ids ranked 21–30. On a short last page, the middle TOP takes only the ids
+        /// that are left.
         /// </summary>
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters)
         {
             OleDbCommand xcmd = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 // Both counts are ints, so only digits are concatenated into the SQL.
-                xcmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " f_id FROM ( SELECT TOP " +
+                xcmd.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " f_id FROM ( SELECT TOP " +
                     (CurrentPage * RecordsToLoad).ToString() +
                     " f_id FROM Fbrs   ORDER BY f_id ASC ) AS foo ORDER BY f_id DESC ) AS bar INNER JOIN Fbrs AS t ON bar.f_id = t.f_id ORDER BY bar.f_id;";
             }
             else
             {
-                xcmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " f_id FROM (" +
+                xcmd.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " f_id FROM (" +
                     " SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " f_id FROM Fbrs " +
                     " where fullname like @fullname or BaseAddress like @BaseAddress or SubOfBaseAddress " +
                     " like @SubOfBaseAddress or PosId like @POSID or Date like @Date or Time like @Time or Year like @Year " +

@@ -103,23 +103,24 @@ namespace POS.Model
         /// Nested TOP paging works in three steps. First it takes CurrentPage*RecordsToLoad ids in
         /// ascending order. Then it keeps the last RecordsToLoad of those. Finally it rejoins
         /// GCloud and sorts ascending. For example, page 2 with 25 per page gives TOP 50, then TOP
-        /// 25: ids ranked 26–50. A short last page still takes RecordsToLoad ids, so earlier rows
-        /// repeat.
+        /// 25: ids ranked 26–50. A short last page takes only the ids that are left.
         /// </summary>
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters)
         {
             OleDbCommand xcmd = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 // Only int values are concatenated, so the SQL gets digits alone.
-                xcmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " c_id FROM ( SELECT TOP " +
+                xcmd.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " c_id FROM ( SELECT TOP " +
                     (CurrentPage * RecordsToLoad).ToString() +
                     " c_id FROM GCloud   ORDER BY c_id ASC ) AS foo ORDER BY c_id DESC ) AS bar INNER JOIN GCloud AS t ON bar.c_id = t.c_id ORDER BY bar.c_id;";
             }
             else
             {
                 // Username is searched as well, but Poskey and Password are not.
-                xcmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " c_id FROM (" +
+                xcmd.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " c_id FROM (" +
                     " SELECT TOP " + (CurrentPage * RecordsToLoad).ToString() + " c_id FROM GCloud " +
                     " where fullname like @fullname or BaseAddress like @BaseAddress or SubOfBaseAddress " +
                     " like @SubOfBaseAddress or PosId like @POSID or Username like @Username or Date like @Date or Time like @Time or Year like @Year " +

@@ -89,10 +89,12 @@ namespace POS.Model {
 		/// </summary>
 		private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters) {
 			OleDbCommand cmd = new OleDbCommand();
+			int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+			int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
 			if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals("")) {
-				cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Pras " + "  ORDER BY p_id ASC ) AS foo ORDER BY p_id DESC ) AS bar INNER JOIN Pras AS t ON bar.p_id = t.p_id ORDER BY bar.p_id;";
+				cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Pras " + "  ORDER BY p_id ASC ) AS foo ORDER BY p_id DESC ) AS bar INNER JOIN Pras AS t ON bar.p_id = t.p_id ORDER BY bar.p_id;";
 			} else {
-				cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Pras " + " where fullname like @fullname or BaseAddress like @BaseAddress or SubOfBaseAddress like @SubOfBaseAddress or PosId like @POSID or Date like @Date or Time like @Time or Year like @Year " + " ORDER BY p_id ASC ) AS foo ORDER BY p_id DESC )  AS bar INNER JOIN Pras AS t ON bar.p_id = t.p_id ORDER BY bar.p_id;";
+				cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Pras " + " where fullname like @fullname or BaseAddress like @BaseAddress or SubOfBaseAddress like @SubOfBaseAddress or PosId like @POSID or Date like @Date or Time like @Time or Year like @Year " + " ORDER BY p_id ASC ) AS foo ORDER BY p_id DESC )  AS bar INNER JOIN Pras AS t ON bar.p_id = t.p_id ORDER BY bar.p_id;";
 				cmd.Parameters.AddRange(new OleDbParameter[] {
 					new OleDbParameter("@fullname", "%" + SearchParameters + "%"),
 					new OleDbParameter("@BaseAddress", "%" + SearchParameters + "%"),

@@ -103,16 +103,18 @@ namespace POS.Model {
 		/// This pages without OFFSET. The inner TOP takes the first CurrentPage*RecordsToLoad ids
 		/// in ascending order. The middle TOP takes the last RecordsToLoad of those, and the outer
 		/// ORDER BY restores ascending order. Example: page 3 of 10 selects ranks 21–30. With only
-		/// 25 rows, it returns ranks 16–25.
+		/// 25 rows, it returns ranks 21–25.
 		/// </summary>
 		private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters, bool? activeStatus) {
 			OleDbCommand cmd = new OleDbCommand();
+			int remaining = (int)GetTotalNumberOfRecords(SearchParameters, activeStatus) - (CurrentPage - 1) * RecordsToLoad;
+			int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
 			if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals("")) {
-				cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " pm_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " pm_id FROM PaymentMethodsView " + (activeStatus == true || activeStatus == false ? " where " + new CommonUE().getRecordStatus("pm_Status", activeStatus) + "" : "") + "  ORDER BY pm_id ASC ) AS foo ORDER BY pm_id DESC ) AS bar INNER JOIN PaymentMethodsView AS t ON bar.pm_id = t.pm_id ORDER BY bar.pm_id;";
+				cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " pm_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " pm_id FROM PaymentMethodsView " + (activeStatus == true || activeStatus == false ? " where " + new CommonUE().getRecordStatus("pm_Status", activeStatus) + "" : "") + "  ORDER BY pm_id ASC ) AS foo ORDER BY pm_id DESC ) AS bar INNER JOIN PaymentMethodsView AS t ON bar.pm_id = t.pm_id ORDER BY bar.pm_id;";
 			} else {
 				// A row matches when any listed column contains the text. The same pattern is
 				// added once per placeholder because binding is positional.
-				cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " pm_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " pm_id FROM PaymentMethodsView where ( pm_fullName like @fullName or psf_fullName like @psf_fullName or  psw_fullName like @psw_fullName or  _Date like @Date or _Time like @Time or _Year like @Year ) " + (activeStatus == true || activeStatus == false ? " and " + new CommonUE().getRecordStatus("pm_Status", activeStatus) + "" : "") + " ORDER BY pm_id ASC ) AS foo ORDER BY pm_id DESC )  AS bar INNER JOIN PaymentMethodsView AS t ON bar.pm_id = t.pm_id ORDER BY bar.pm_id;";
+				cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " pm_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " pm_id FROM PaymentMethodsView where ( pm_fullName like @fullName or psf_fullName like @psf_fullName or  psw_fullName like @psw_fullName or  _Date like @Date or _Time like @Time or _Year like @Year ) " + (activeStatus == true || activeStatus == false ? " and " + new CommonUE().getRecordStatus("pm_Status", activeStatus) + "" : "") + " ORDER BY pm_id ASC ) AS foo ORDER BY pm_id DESC )  AS bar INNER JOIN PaymentMethodsView AS t ON bar.pm_id = t.pm_id ORDER BY bar.pm_id;";
 				cmd.Parameters.AddRange(new OleDbParameter[] {
 					new OleDbParameter("@fullName", "%" + SearchParameters + "%"),
 					new OleDbParameter("@psf_fullName", "%" + SearchParameters + "%"),

@@ -147,6 +147,8 @@ namespace POS.Model
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, int categoryId, string SearchParameters)
         {
             OleDbCommand mySqlCommand = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters, categoryId) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 if (categoryId == 0)
@@ -154,13 +156,13 @@ namespace POS.Model
                     // TOP takes no parameters, so the counts are concatenated into the text. They
                     // are ints, so no outside text reaches the SQL this way, and the same holds
                     // for categoryId below.
-                    mySqlCommand.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " psc_id FROM ( SELECT TOP " +
+                    mySqlCommand.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " psc_id FROM ( SELECT TOP " +
                  (CurrentPage * RecordsToLoad).ToString() +
                  " psc_id FROM ProductSubCategoryView  ORDER BY psc_id ASC ) AS foo ORDER BY psc_id DESC ) AS bar INNER JOIN ProductSubCategoryView AS t ON bar.psc_id = t.psc_id ORDER BY bar.psc_id;";
                 }
                 else
                 {
-                    mySqlCommand.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " psc_id FROM ( SELECT TOP " +
+                    mySqlCommand.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " psc_id FROM ( SELECT TOP " +
                  (CurrentPage * RecordsToLoad).ToString() +
                  " psc_id FROM ProductSubCategoryView  where c_id = " + categoryId.ToString() + " ORDER BY psc_id ASC ) AS foo ORDER BY psc_id DESC ) AS bar INNER JOIN ProductSubCategoryView AS t ON bar.psc_id = t.psc_id ORDER BY bar.psc_id;";
                 }
@@ -171,7 +173,7 @@ namespace POS.Model
                 // plays no part.
                 // Every placeholder gets the same %text% contains-pattern. Because binding is
                 // positional, all seven must be supplied even though they repeat.
-                mySqlCommand.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad.ToString() + " psc_id FROM ( SELECT TOP " +
+                mySqlCommand.CommandText = "SELECT * FROM ( SELECT TOP " + take.ToString() + " psc_id FROM ( SELECT TOP " +
                  (CurrentPage * RecordsToLoad).ToString() +
                  " psc_id FROM ProductSubCategoryView where Pc_name like @Pc_name or psc_name like @Psc_name or  psc_hsncode like @Psc_hsncode or psc_desc like @Psc_desc or  Date like @Date or Time like @Time or Year like @Year  ORDER BY psc_id ASC ) AS foo ORDER BY psc_id DESC )  AS bar INNER JOIN ProductSubCategoryView AS t ON bar.psc_id = t.psc_id ORDER BY bar.psc_id;";
                 mySqlCommand.Parameters.AddRange(new[] {

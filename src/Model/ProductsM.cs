@@ -474,6 +474,8 @@ namespace POS.Model
             // SearchParameters, without or with a category filter. If no branch matches, the
             // command is returned with no text.
             OleDbCommand command = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters, categoryId, subCategoryId, isActive) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
 
             //=== SELECT LIMITED DATA exclude search parameter ===
             if ((string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals("")) && (string.IsNullOrEmpty(AllSearchParameters) || AllSearchParameters.Equals("")) && (categoryId == 0 && subCategoryId == 0))
@@ -485,7 +487,7 @@ namespace POS.Model
                 // to 30th newest), and lists them in ascending order. isActive "Yes"/"yes" keeps
                 // P_status '2' and "No"/"no" keeps '1'. Any other value, including other casings,
                 // adds no status filter.
-                command.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Productsview " +
+                command.CommandText = "SELECT * FROM ( SELECT TOP " + take + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Productsview " +
                     (string.IsNullOrEmpty(isActive) || isActive.Equals("")? "": (isActive.Equals("Yes") || isActive.Equals("yes"))? " where P_status = '2' " : ((isActive.Equals("No")) || isActive.Equals("no"))? " where P_status = '1' " : "")+ 
                     "" +
                     " ORDER BY p_id DESC ) AS foo ORDER BY p_id ASC ) AS bar INNER JOIN Productsview AS t ON bar.p_id = t.p_id ORDER BY bar.p_id ASC;" ;
@@ -496,7 +498,7 @@ namespace POS.Model
             {
                 // The status fragment, when present, ends in "and", so it can sit in front of the
                 // category condition.
-                command.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " [p_id] FROM (  SELECT TOP " + (CurrentPage * RecordsToLoad) + " [p_id] FROM Productsview where " + 
+                command.CommandText = "SELECT * FROM ( SELECT TOP " + take + " [p_id] FROM (  SELECT TOP " + (CurrentPage * RecordsToLoad) + " [p_id] FROM Productsview where " + 
                     (string.IsNullOrEmpty(isActive) || isActive.Equals("") ? "" : (isActive.Equals("Yes") || isActive.Equals("yes")) ? " P_status = '2' and " : ((isActive.Equals("No")) || isActive.Equals("no")) ? " P_status = '1' and " : "") +
                     " [c_id] = " + categoryId + " ORDER BY [p_id] DESC ) AS foo ORDER BY [p_id] ASC )  AS bar INNER JOIN Productsview AS t ON bar.p_id = t.p_id ORDER BY bar.p_id ASC;";
 
@@ -506,7 +508,7 @@ namespace POS.Model
             {
                 // Same paging as the unfiltered branch, limited to one category and one
                 // sub-category.
-                command.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " [p_id] FROM (  SELECT TOP " + (CurrentPage * RecordsToLoad) + " [p_id] FROM Productsview where " +
+                command.CommandText = "SELECT * FROM ( SELECT TOP " + take + " [p_id] FROM (  SELECT TOP " + (CurrentPage * RecordsToLoad) + " [p_id] FROM Productsview where " +
                     (string.IsNullOrEmpty(isActive) || isActive.Equals("") ? "" : (isActive.Equals("Yes") || isActive.Equals("yes")) ? " P_status = '2' and " : ((isActive.Equals("No")) || isActive.Equals("no")) ? " P_status = '1' and " : "") +
                     " [c_id] = " + categoryId + " and [SC_id] = " + subCategoryId + "  ORDER BY [p_id] DESC ) AS foo ORDER BY [p_id] ASC )  AS bar INNER JOIN Productsview AS t ON bar.p_id = t.p_id ORDER BY bar.p_id ASC;";
 
@@ -534,7 +536,7 @@ namespace POS.Model
                 // keeps the highest RecordsToLoad of them, and the page is listed newest first.
                 // Example: page 2 at 10 per page takes the 20 lowest p_id, keeps the 11th to 20th
                 // oldest, and lists them in descending order.
-                command.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Productsview where pc_name like @CategoryName or psc_name like @SubCategoryName or  p_type like @Ptype or  p_name like @Pname or  p_sku like @Psku or  u_fullname like @PuName or  P_dimen like @Pdimen or  P_weight like @Pweight or  m_fullname like @PmName or  b_fullname like @PbName or  P_upc like @Pupc or  P_mpn like @Pmpn or  P_ean like @Pean or  P_isbn like @Pisbn or  P_ra like @Pra or  P_ca like @Pca or  P_salePrice like @PsalePrice or  P_saleDesc like @PsaleDesc or  P_purchasePrice like @PpurchasePrice or  P_purchaseDesc like @PpurchaseDesc or  t_fullname like @PtName or  P_openingStock like @PopeningStock or  P_openingStockValue like @PopeningStockValue or  P_reorderValue like @PreorderValue or  P_checkProductInStock like @PcheckProductInStock or  P_showSubCatCon like @PshowSubCatCon or  P_btnCustomStyle like @PbtnCustomStyle or  P_btnCustomPicStyle like @PbtnCustomPicStyle or  P_btnCustomBgClr like @PbtnCustomBgClr or  P_btnCustomBrdClr like @PbtnCustomBrdClr or  P_btnCustomTxtClr like @PbtnCustomTxtClr or  Date like @Date or Time like @Time or Year like @Year " +
+                command.CommandText = "SELECT * FROM ( SELECT TOP " + take + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Productsview where pc_name like @CategoryName or psc_name like @SubCategoryName or  p_type like @Ptype or  p_name like @Pname or  p_sku like @Psku or  u_fullname like @PuName or  P_dimen like @Pdimen or  P_weight like @Pweight or  m_fullname like @PmName or  b_fullname like @PbName or  P_upc like @Pupc or  P_mpn like @Pmpn or  P_ean like @Pean or  P_isbn like @Pisbn or  P_ra like @Pra or  P_ca like @Pca or  P_salePrice like @PsalePrice or  P_saleDesc like @PsaleDesc or  P_purchasePrice like @PpurchasePrice or  P_purchaseDesc like @PpurchaseDesc or  t_fullname like @PtName or  P_openingStock like @PopeningStock or  P_openingStockValue like @PopeningStockValue or  P_reorderValue like @PreorderValue or  P_checkProductInStock like @PcheckProductInStock or  P_showSubCatCon like @PshowSubCatCon or  P_btnCustomStyle like @PbtnCustomStyle or  P_btnCustomPicStyle like @PbtnCustomPicStyle or  P_btnCustomBgClr like @PbtnCustomBgClr or  P_btnCustomBrdClr like @PbtnCustomBrdClr or  P_btnCustomTxtClr like @PbtnCustomTxtClr or  Date like @Date or Time like @Time or Year like @Year " +
                     (string.IsNullOrEmpty(isActive) || isActive.Equals("") ? "" : (isActive.Equals("Yes") || isActive.Equals("yes")) ? " or P_status = '2' " : ((isActive.Equals("No")) || isActive.Equals("no")) ? " or P_status = '1' " : "") +
                     " ORDER BY p_id ASC ) AS foo ORDER BY p_id DESC )  AS bar INNER JOIN Productsview AS t ON bar.p_id = t.p_id ORDER BY bar.p_id DESC;";
                 command.Parameters.AddRange(AllParametersOfQuery(SearchParameters));
@@ -544,7 +546,7 @@ namespace POS.Model
             {
                 // The category condition is put in brackets apart from the block of LIKE terms, so
                 // that it applies to every term in that block.
-                command.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Productsview " +
+                command.CommandText = "SELECT * FROM ( SELECT TOP " + take + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Productsview " +
                     "where ([c_id] = " + categoryId + ") and (pc_name like @CategoryName or psc_name like @SubCategoryName or " +
                     " p_type like @Ptype or  p_name like @Pname or  p_sku like @Psku or " +
                     " u_fullname like @PuName or  P_dimen like @Pdimen or  P_weight like @Pweight or " +
@@ -884,10 +886,12 @@ namespace POS.Model
             // product. Example: page 2 at 5 per page takes the 10 highest pv_id of that product,
             // keeps the 5 lowest of them, and lists them in ascending order.
             OleDbCommand command = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfPVRecords(productId) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
 
             //=== SELECT LIMITED DATA of one product ===
 
-            command.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " [pv_id] FROM (  SELECT TOP " + (CurrentPage * RecordsToLoad) + " [pv_id] FROM PriceVar " +
+            command.CommandText = "SELECT * FROM ( SELECT TOP " + take + " [pv_id] FROM (  SELECT TOP " + (CurrentPage * RecordsToLoad) + " [pv_id] FROM PriceVar " +
                     " where [ProdId] = " + productId +
                     " ORDER BY [pv_id] DESC ) AS foo ORDER BY [pv_id] ASC )  AS bar INNER JOIN PriceVar AS t ON bar.pv_id = t.pv_id ORDER BY bar.pv_id ASC;";
 

@@ -158,13 +158,15 @@ namespace POS.Model
         OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters)
         {
             OleDbCommand cmd = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             //Check if search is empty then no where clause or add search parameters
             if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 // Paging by nested TOP. With page 3 of 10, the inner query takes the first 30
                 // po_ids ascending, the middle one keeps the last 10 of those (ranks 21 to 30),
                 // and the join returns them in ascending order with their full rows.
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " po_id FROM ( SELECT TOP " +
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " po_id FROM ( SELECT TOP " +
                                   CurrentPage*RecordsToLoad + @" po_id FROM PurchaseOrdersView " +
                                   "  ORDER BY po_id ASC ) AS foo ORDER BY po_id DESC ) AS bar " +
                                   "INNER JOIN PurchaseOrdersView AS t ON bar.po_id = t.po_id ORDER BY bar.po_id;";
@@ -173,7 +175,7 @@ namespace POS.Model
             {
                 // Same paging as the unfiltered branch. The WHERE clause has to match the one in
                 // GetTotalNumberOfRecords so that the page count agrees with the pages.
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " po_id FROM ( SELECT TOP " +
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " po_id FROM ( SELECT TOP " +
                                   CurrentPage*RecordsToLoad + " po_id FROM PurchaseOrdersView " +
                                   @" where Custom_orderNumber like @Custom_orderNumber or 
                       Purchase_orderName like @Purchase_orderName or 

@@ -316,6 +316,8 @@ namespace POS.Model
             // lists every order. No search text with a date lists that one day. Any search text
             // searches and ignores saleDate. CurrentPage counts from 1.
             OleDbCommand cmd = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters, saleDate) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             if ((String.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals("")) && (String.IsNullOrEmpty(saleDate) || saleDate.Equals("")))
             {
                 // Access has no OFFSET, so a page is cut with nested TOP. The inner query takes
@@ -325,13 +327,13 @@ namespace POS.Model
                 // (ranks 21 to 30), and lists them newest first. The counts are concatenated into
                 // the text because TOP takes no parameter; both are ints, so only digits reach the
                 // SQL.
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " so_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) +
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " so_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) +
                         " so_id FROM PoSSaleView   ORDER BY so_id DESC ) AS foo ORDER BY so_id ASC ) AS bar INNER JOIN PoSSaleView AS t ON bar.so_id = t.so_id ORDER BY bar.so_id DESC;";
             }
             else if ((String.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals("")) && (!String.IsNullOrEmpty(saleDate) && saleDate.Length > 0 && !saleDate.Equals("")))
             {
                 // Both bounds are the same value, so BETWEEN matches that single day.
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " so_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) +
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " so_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) +
                     " so_id FROM PoSSaleView  where PoSSaleView.DateCreatedOn between @startingDate and @endingDate ORDER BY so_id DESC ) AS foo ORDER BY so_id ASC ) AS bar INNER JOIN PoSSaleView AS t ON bar.so_id = t.so_id ORDER BY bar.so_id DESC;";
                 cmd.Parameters.AddRange(new[] { 
                     new OleDbParameter("@startingDate", saleDate),
@@ -342,7 +344,7 @@ namespace POS.Model
             {
                 // One search term is matched with LIKE against every listed column, and a row
                 // matching any of them is kept. A % or _ in the search text acts as a wildcard.
-                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " so_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) +
+                cmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " so_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) +
                         " so_id FROM PoSSaleView where OrderNum like @OrderNum or OrderTypeName like @OrderTypeName or PrimaryPaymentMethodName like @PrimaryPaymentMethodName or " +
                         "SecondaryPaymentMethodName like @SecondaryPaymentMethodName or Discount like @Discount or AmountRcvdViaFPM like @AmountRcvdViaFPM or " +
                         "AmountRcvdViaSPM like @AmountRcvdViaSPM or AdjustedAmount like @AdjustedAmount or BalanceOfCustomer like @BalanceOfCustomer or t_fullName like @TfullName or " +

@@ -122,16 +122,18 @@ namespace POS.Model
         /// Builds one page with nested TOP queries. With CurrentPage 3 and RecordsToLoad 10, the
         /// inner query takes the first 30 ids ascending and the middle query keeps the last 10 of
         /// those, rows 21–30. The join then fetches full rows, re-sorted ascending. If only 25 rows
-        /// exist, page 3 holds rows 16–25. CurrentPage starts at 1.
+        /// exist, page 3 holds rows 21–25. CurrentPage starts at 1.
         /// </summary>
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters)
         {
             OleDbCommand oCmd = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
 
             // With no search text, the whole view is paged.
             if (string.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
-                oCmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " shift_id FROM ( SELECT TOP " + @CurrentPage * RecordsToLoad + " shift_id FROM ShiftsView " +
+                oCmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " shift_id FROM ( SELECT TOP " + @CurrentPage * RecordsToLoad + " shift_id FROM ShiftsView " +
                                    "  ORDER BY shift_id ASC ) AS foo ORDER BY shift_id DESC ) AS bar " +
                                    "INNER JOIN ShiftsView AS t ON bar.shift_id = t.shift_id ORDER BY bar.shift_id;";
             }
@@ -139,7 +141,7 @@ namespace POS.Model
             {
                 // A row is kept when any one of the ten columns contains the search text. The
                 // filter applies only to the innermost TOP, so paging counts matching rows only.
-                oCmd.CommandText = "SELECT * FROM ( SELECT TOP " + RecordsToLoad + " shift_id FROM ( SELECT TOP " + @CurrentPage * RecordsToLoad + @" shift_id FROM ShiftsView where " +
+                oCmd.CommandText = "SELECT * FROM ( SELECT TOP " + take + " shift_id FROM ( SELECT TOP " + @CurrentPage * RecordsToLoad + @" shift_id FROM ShiftsView where " +
                                    @" Pm_name like @Pm_name or 
                                         title like @title or 
                                         start_timing like @start_timing or 

@@ -182,6 +182,8 @@ namespace POS.Model
             // CurrentPage counts from 1. Both numbers are ints, so they go straight into the query
             // text. Search text goes only through parameters.
             OleDbCommand cmd = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters, activeStatus) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
 
             /* For people which uses the Numeric System to identify the placement of a number using the
              * positional value to identify location, "SQL techniques" works from row "zero" as the first row
@@ -195,9 +197,9 @@ namespace POS.Model
                 // in ascending order. Then keep the highest RecordsToLoad of those. Finally join
                 // back to Taxes for full rows and sort ascending. Example: page 3 at 10 per page
                 // takes ranks 1–30, then keeps 21–30. With only 25 rows, page 3 returns ranks
-                // 16–25. A null activeStatus adds no status clause.
+                // 21–25. A null activeStatus adds no status clause.
                 cmd.CommandText = "SELECT * FROM ( SELECT TOP " +
-                                      RecordsToLoad +
+                                      take +
                                       " t_id FROM ( SELECT TOP " +
                                       CurrentPage * RecordsToLoad +
                                       " t_id FROM Taxes " +
@@ -209,7 +211,7 @@ namespace POS.Model
                 // Uses the same paging, limited to rows where any listed column contains the
                 // search text.
                 cmd.CommandText = "SELECT * FROM ( SELECT TOP " +
-                                      RecordsToLoad +
+                                      take +
                                       " t_id FROM ( SELECT TOP " +
                                       CurrentPage * RecordsToLoad +
                                       " t_id FROM Taxes where (T_fullName like @fullName or " +

@@ -149,20 +149,22 @@ namespace POS.Model
         /// and RecordsToLoad 10: the inner query takes the first 30 ids in ascending order. The
         /// middle query takes the highest 10 of those, positions 21 to 30. The join then returns
         /// their full rows in ascending order. When fewer than CurrentPage × RecordsToLoad rows
-        /// match, the page holds the last RecordsToLoad matching rows.
+        /// match, the page holds only the rows left after the earlier pages.
         /// </summary>
         private OleDbCommand GetOneSelectCommand(int CurrentPage, int RecordsToLoad, string SearchParameters)
         {
             OleDbCommand command = new OleDbCommand();
+            int remaining = (int)GetTotalNumberOfRecords(SearchParameters) - (CurrentPage - 1) * RecordsToLoad;
+            int take = remaining > 0 && remaining < RecordsToLoad ? remaining : RecordsToLoad;
             if (String.IsNullOrEmpty(SearchParameters) || SearchParameters.Equals(""))
             {
                 // Both counts are written into the text as integers. Only the search term goes
                 // through parameters, in the same order as in GetTotalNumberOfRecords.
-                command.CommandText = @"SELECT * FROM ( SELECT TOP " + RecordsToLoad + " ur_id FROM ( SELECT TOP " + ((CurrentPage * RecordsToLoad)) + " ur_id FROM UserRoles   ORDER BY ur_id ASC ) AS foo ORDER BY ur_id DESC ) AS bar INNER JOIN UserRoles AS t ON bar.ur_id = t.ur_id ORDER BY bar.ur_id;"; ;
+                command.CommandText = @"SELECT * FROM ( SELECT TOP " + take + " ur_id FROM ( SELECT TOP " + ((CurrentPage * RecordsToLoad)) + " ur_id FROM UserRoles   ORDER BY ur_id ASC ) AS foo ORDER BY ur_id DESC ) AS bar INNER JOIN UserRoles AS t ON bar.ur_id = t.ur_id ORDER BY bar.ur_id;"; ;
             }
             else
             {
-                command.CommandText = @"SELECT * FROM ( SELECT TOP " + RecordsToLoad + " ur_id FROM ( SELECT TOP " + ((CurrentPage * RecordsToLoad)) + " ur_id FROM UserRoles where roleName like @RoleName or  _Date like @Date or _Time like @Time or _Year like @Year  ORDER BY ur_id ASC ) AS foo ORDER BY ur_id DESC )  AS bar INNER JOIN UserRoles AS t ON bar.ur_id = t.ur_id ORDER BY bar.ur_id;";
+                command.CommandText = @"SELECT * FROM ( SELECT TOP " + take + " ur_id FROM ( SELECT TOP " + ((CurrentPage * RecordsToLoad)) + " ur_id FROM UserRoles where roleName like @RoleName or  _Date like @Date or _Time like @Time or _Year like @Year  ORDER BY ur_id ASC ) AS foo ORDER BY ur_id DESC )  AS bar INNER JOIN UserRoles AS t ON bar.ur_id = t.ur_id ORDER BY bar.ur_id;";
                 command.Parameters.Add(new OleDbParameter("@RoleName", "%" + SearchParameters + "%"));
                 command.Parameters.Add(new OleDbParameter("@Date", "%" + SearchParameters + "%"));
                 command.Parameters.Add(new OleDbParameter("@Time", "%" + SearchParameters + "%"));
