@@ -3,6 +3,7 @@ using POS.Model;
 using POS.PrintingSvc;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Windows;
 
 namespace POS.ReportingSvc
@@ -159,8 +160,8 @@ namespace POS.ReportingSvc
             // match dd/MM/yyyy exactly or ParseExact throws.
             fromDate = "01/" + fromMonth.SelectedValue + "/" + fromYear.SelectedValue;
             toDate = DateTime.DaysInMonth(Convert.ToInt32(toYear.SelectedValue), Convert.ToInt32(toMonth.SelectedValue)) + "/" + toMonth.SelectedValue + "/" + toYear.SelectedValue;
-            startDateTimeOffsetValue = DateTimeOffset.ParseExact(fromDate, "dd/MM/yyyy", null);
-            endDateTimeOffsetValue = DateTimeOffset.ParseExact(toDate, "dd/MM/yyyy", null);
+            startDateTimeOffsetValue = DateTimeOffset.ParseExact(fromDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
+            endDateTimeOffsetValue = DateTimeOffset.ParseExact(toDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
             // The same month for both ends passes, because the end is that month's last day.
             if (endDateTimeOffsetValue.ToUnixTimeMilliseconds() < startDateTimeOffsetValue.ToUnixTimeMilliseconds())
             {

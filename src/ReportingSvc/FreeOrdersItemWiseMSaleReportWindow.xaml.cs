@@ -3,6 +3,7 @@ using POS.Model;
 using POS.PrintingSvc;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Threading.Tasks;
 using System.Windows;
@@ -130,14 +131,14 @@ namespace POS.ReportingSvc
             else
             {
                 // The month must be two digits and the year four, or ParseExact with dd/MM/yyyy
-                // throws. The '/' in that pattern is the current culture's date separator.
+                // throws. The pattern is read with the invariant culture, so '/' is a slash.
                 fromDate = "01/" + fromMonth.SelectedValue + "/" + fromYear.SelectedValue;
                 // For a to month of February 2024, DaysInMonth returns 29, so the string is
                 // "29/02/2024".
                 toDate = DateTime.DaysInMonth(Convert.ToInt32(toYear.SelectedValue), Convert.ToInt32(toMonth.SelectedValue)) 
                     + "/" + toMonth.SelectedValue + "/" + toYear.SelectedValue;
-                startDateTimeOffsetValue = DateTimeOffset.ParseExact(fromDate, "dd/MM/yyyy", null);
-                endDateTimeOffsetValue = DateTimeOffset.ParseExact(toDate, "dd/MM/yyyy", null);
+                startDateTimeOffsetValue = DateTimeOffset.ParseExact(fromDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
+                endDateTimeOffsetValue = DateTimeOffset.ParseExact(toDate, "dd/MM/yyyy", CultureInfo.InvariantCulture);
                 //end date must be greater than start day
                 if (endDateTimeOffsetValue.ToUnixTimeMilliseconds() < startDateTimeOffsetValue.ToUnixTimeMilliseconds())
                 {
