@@ -13,8 +13,8 @@ namespace POS
     {
 
         /// <summary>
-        /// Identifier of the last host created, built from the current time down to the second
-        /// (yyyy_MM_dd_HH_mm_ss). It is empty until Create Dialog Host is clicked.
+        /// Identifier of the last host created, built from the current time (yyyy_MM_dd_HH_mm_ss)
+        /// and a random suffix. It is empty until Create Dialog Host is clicked.
         /// </summary>
         string iN = "";
 
@@ -34,13 +34,13 @@ namespace POS
 
         private void Button_Click_1(object sender, RoutedEventArgs e)
         {
-            iN = DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss");
+            iN = DateTime.Now.ToString("yyyy_MM_dd_HH_mm_ss") + "_" + Guid.NewGuid().ToString("N");
 
             DialogHost db = (DialogHost)FindName("lbw");
             DialogHost dblb1 = new DialogHost();
             dblb1.CloseOnClickAway = true;
-            // A WPF name may not start with a digit, hence the "db_" prefix. RegisterName throws
-            // if a host was already created within the same second.
+            // A WPF name may not start with a digit, hence the "db_" prefix. The random suffix keeps
+            // the name unique, as RegisterName throws on a name already registered.
             dblb1.Name = "db_" + iN;
             RegisterName(dblb1.Name, dblb1);
 
