@@ -55,6 +55,7 @@ namespace POS.Views
             _delAllRecords.IsChecked = false;
            
             //1. Get Total Pages
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new OrderTypesM().GetTotalNumberOfRecords(SearchParameter, null) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
 
             //2. Get Record

@@ -38,6 +38,7 @@ namespace POS.Views
             _multiRecordDelete.IsEnabled = false;
             _delAllRecords.IsChecked = false;
             //Calculate Total Pages
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new PRAsM().GetTotalNumberOfRecords(SearchParameter) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
            
             //Fetch the Records

@@ -42,6 +42,7 @@ namespace POS.Views
             _multiRecordDelete.IsEnabled = false;
             _delAllRecords.IsChecked = false;
             //Calculate Total Pages
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new PaymentMethodsM().GetTotalNumberOfRecords(SearchParameter, null) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
            
             //Fetch the Records

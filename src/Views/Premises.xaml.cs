@@ -53,6 +53,7 @@ namespace POS.Views
             // Page count is rounded up, e.g. 45 records at 20 per page gives ceiling(2.25) = 3
             // pages, and zero matching records gives 0 pages. The count uses the same search text
             // as the page query, so the two agree.
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new Model.PremisesM().GetTotalNumberOfRecords(SearchParameter) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new Model.PremisesM().AllRecords(currentPage, RecordsToLoad, SearchParameter);
             ListViewDetails.ItemsSource = clist;

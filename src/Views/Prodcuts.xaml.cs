@@ -56,6 +56,7 @@ namespace POS.Views
             // Clearing the list before the awaits empties the grid while the loading bar is shown.
             loadingIcon.Visibility = Visibility.Visible;
             clist.Clear();
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = await getTotalPages(SearchParameter, categoryId, subCategoryId, RecordsPerPage.SelectedValue.ToString());
             List<Model.Product> getRecords = await getAllRecords(currentPage, RecordsToLoad, SearchParameter, categoryId, subCategoryId);
             await Task.Run(() =>

@@ -54,6 +54,7 @@ namespace POS.Views
             // Page count is rounded up, e.g. 45 categories at 20 per page gives ceiling(2.25) = 3
             // pages, and zero matches gives 0. The count and the page query take the same search
             // text, so they agree.
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new Model.ProductsCategoryM().GetTotalNumberOfProductCategories(SearchParameter, "") / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new Model.ProductsCategoryM().AllProductsCategories(currentPage, RecordsToLoad, SearchParameter, "");
             ListViewDetails.ItemsSource = clist;

@@ -24,8 +24,8 @@ namespace POS.Views
             InitializeComponent();
             RecordsPerPage.ItemsSource = new ListsForCb().RecordsPerPageDefaultList();
             RecordsPerPage.SelectedIndex = 0;
-            // The page size used for fetching is fixed here from the first list entry; nothing in
-            // this file assigns RecordsToLoad again.
+            // RecordsToLoad starts from the first list entry; each load reads it again from the
+            // current selection.
             RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             this.categoryId = categoryId;
             LoadAllRecords(1, "", this.categoryId);
@@ -42,6 +42,7 @@ namespace POS.Views
 
             // For example, 45 matching records at 10 per page gives 4.5, rounded up to 5 pages;
             // with no matches this is 0 and the status reads "1 of 0 Pages".
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new ProductSubCategoryM().GetTotalNumberOfRecords(SearchParameter, categoryId) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new ProductSubCategoryM().AllRecords(currentPage, RecordsToLoad, SearchParameter, categoryId);
             ListViewDetails.ItemsSource = clist;

@@ -34,6 +34,7 @@ namespace POS.Views
             _delAllRecords.IsChecked = false;
             // For example, 23 orders at 10 per page gives 2.3, rounded up to 3 pages; with no
             // orders this is 0.
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new PurchaseOrdersM().GetTotalNumberOfRecords(SearchParameter) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new PurchaseOrdersM().AllRecords(currentPage, RecordsToLoad, SearchParameter);
             ListViewDetails.ItemsSource = clist;

@@ -34,6 +34,7 @@ namespace POS.Views
             _delAllRecords.IsChecked = false;
             // Page count is the ceiling of matching records over the page size, e.g. 23 records at
             // 10 per page gives 3 pages. With no matching records it is 0.
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new Model.ShiftsM().GetTotalNumberOfRecords(SearchParameter) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new Model.ShiftsM().AllRecords(currentPage, RecordsToLoad, SearchParameter);
             ListViewDetails.ItemsSource = clist;

@@ -43,6 +43,7 @@ namespace POS.Views
             this._delAllRecords.IsChecked = false;
             // 45 matches at 20 per page gives Ceiling(2.25) = 3 pages. With no matches it gives 0,
             // and the status reads "1 of 0 Pages".
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new UsersM().GetTotalNumberOfRecords(SearchParameter) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new UsersM().AllRecords(currentPage, RecordsToLoad, SearchParameter);
             ListViewDetails.ItemsSource = clist;

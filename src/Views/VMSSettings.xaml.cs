@@ -42,6 +42,7 @@ namespace POS.Views
             this._multiRecordDelete.IsEnabled = false;
             this._delAllRecords.IsChecked = false;
             // 45 matches at 20 per page gives Ceiling(2.25) = 3 pages. No matches gives 0.
+            RecordsToLoad = Convert.ToInt32(RecordsPerPage.SelectedValue.ToString());
             TotalPages = Math.Ceiling(new VMSsM().GetTotalNumberOfRecords(SearchParameter) / Convert.ToDouble(RecordsPerPage.SelectedValue.ToString()));
             clist = new VMSsM().AllRecords(currentPage, RecordsToLoad, SearchParameter);
             ListViewDetails.ItemsSource = clist;
