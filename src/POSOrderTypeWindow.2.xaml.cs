@@ -126,7 +126,7 @@ namespace POS
         {
             // The cast loses nothing, because the total is already a whole number from
             // Math.Ceiling.
-            this.CurrentOrderTypesPage = (int)this.TotalOrderTypesPages;
+            this.CurrentOrderTypesPage = Math.Max(1, (int)this.TotalOrderTypesPages);
             setGridColumnsAndRows(this._orderTypesGridRows, this._orderTypesGridColumns);
         }
 

@@ -109,7 +109,7 @@ namespace POS
 
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            CurrentPaymentMethodsPage = (int)TotalPaymentMethodsPages;
+            CurrentPaymentMethodsPage = Math.Max(1, (int)TotalPaymentMethodsPages);
             setGridColumnsAndRows(_paymentMethodsGridRows, _paymentMethodsGridColumns);
         }
 

@@ -115,8 +115,8 @@ namespace POS
 
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            // With no options, the page count is 0, so this sets the current page to 0.
-            CurrentPriceVariationsPage = (int)TotalPriceVariationsPages;
+            // Math.Max keeps the page at 1 when there are no options.
+            CurrentPriceVariationsPage = Math.Max(1, (int)TotalPriceVariationsPages);
             setGridColumnsAndRows(_priceVariationsGridRows, _priceVariationsGridColumns);
         }
 

@@ -75,7 +75,7 @@ namespace POS {
         }
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e) {
             // TotalTaxTypesPages comes from Math.Ceiling, so the cast drops no fraction.
-            CurrentTaxTypesPage = (int)TotalTaxTypesPages;
+            CurrentTaxTypesPage = Math.Max(1, (int)TotalTaxTypesPages);
             setGridColumnsAndRows(_taxTypesGridRows, _taxTypesGridColumns);
         }
         private void PaginationNexttBtn_Click(object sender, RoutedEventArgs e) {

@@ -648,7 +648,7 @@ namespace POS
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
             // Page numbers start at 1. Last jumps to the page count from the latest load.
-            CurrentProductsPage = (int)TotalProductsPages;
+            CurrentProductsPage = Math.Max(1, (int)TotalProductsPages);
             setGridColumnsAndRows(categoryIdForProductsAndSubCategories, subCategoryIdForProducts, _productsGridRows, _productsGridColumns);
         }
 
@@ -909,7 +909,7 @@ namespace POS
 
         private void scPaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            CurrentSubCategoriesPage = (int)TotalSubCategoriesPages;
+            CurrentSubCategoriesPage = Math.Max(1, (int)TotalSubCategoriesPages);
             setSubCategoriesGridColumnsAndRows(categoryIdForProductsAndSubCategories, _subCategoriesGridRows, _subCategoriesGridColumns);
         }
 

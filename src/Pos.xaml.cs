@@ -657,7 +657,7 @@ namespace POS
 
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            CurrentProductsPage = Convert.ToInt32(TotalProductsPages);
+            CurrentProductsPage = Math.Max(1, Convert.ToInt32(TotalProductsPages));
             setGridColumnsAndRows(this.categoryIdForProductsAndSubCategories, this.subCategoryIdForProducts, _productsGridRows, _productsGridColumns);
         }
 
@@ -1017,7 +1017,7 @@ namespace POS
 
         private void scPaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            CurrentSubCategoriesPage = Convert.ToInt32(TotalSubCategoriesPages);
+            CurrentSubCategoriesPage = Math.Max(1, Convert.ToInt32(TotalSubCategoriesPages));
             setSubCategoriesGridColumnsAndRows(this.categoryIdForProductsAndSubCategories, _subCategoriesGridRows, _subCategoriesGridColumns);
         }
 

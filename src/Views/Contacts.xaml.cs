@@ -139,7 +139,7 @@ namespace POS.Views
 
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            CurrentPage = (int)TotalPages;
+            CurrentPage = Math.Max(1, (int)TotalPages);
             LoadAllContacts(CurrentPage , ContactsType, _ContactsSearchBox.Text);
         }
 

@@ -72,8 +72,8 @@ namespace POS.Views
 
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            // When there are no records TotalPages is 0, and this loads page 0.
-            CurrentPage = (int)TotalPages;
+            // Math.Max keeps the page at 1 when TotalPages is 0, so page 0 is never requested.
+            CurrentPage = Math.Max(1, (int)TotalPages);
             LoadAllContacts(CurrentPage, _SearchBox.Text);
         }
 

@@ -99,9 +99,9 @@ namespace POS.Views
 
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            // TotalPages is already whole, so the conversion does not round. With no matches this
-            // sets the page to 0.
-            CurrentPage = Convert.ToInt32(TotalPages);
+            // TotalPages is already whole, so the conversion does not round. Math.Max keeps the
+            // page at 1 when nothing matches.
+            CurrentPage = Math.Max(1, Convert.ToInt32(TotalPages));
             LoadAllRecords(CurrentPage, _SearchBox.Text);
         }
 

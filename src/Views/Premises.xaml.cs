@@ -107,7 +107,7 @@ namespace POS.Views
 
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            CurrentPage = (int)TotalPages;
+            CurrentPage = Math.Max(1, (int)TotalPages);
             LoadAll(CurrentPage, _SearchBox.Text);
         }
 

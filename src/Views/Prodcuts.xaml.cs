@@ -140,8 +140,8 @@ namespace POS.Views
             //to show loading icon
             loadingIcon.Visibility = Visibility.Visible;
             // TotalPages is a whole number from Math.Ceiling, so the cast drops nothing. With no
-            // matching records it sets CurrentPage to 0.
-            this.CurrentPage = (int)TotalPages;
+            // matching records Math.Max keeps CurrentPage at 1.
+            this.CurrentPage = Math.Max(1, (int)TotalPages);
             LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
 
         }

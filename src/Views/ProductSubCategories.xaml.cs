@@ -67,9 +67,9 @@ namespace POS.Views
 
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            // TotalPages is already a whole number, so the conversion never rounds; with no
-            // records it sets CurrentPage to 0.
-            CurrentPage = Convert.ToInt32(TotalPages);
+            // TotalPages is already a whole number, so the conversion never rounds; Math.Max keeps
+            // CurrentPage at 1 when there are no records.
+            CurrentPage = Math.Max(1, Convert.ToInt32(TotalPages));
             this.LoadAllRecords(CurrentPage, _SearchBox.Text, categoryId);
 
         }

@@ -84,8 +84,8 @@ namespace POS.Views
 
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            // With no records TotalPages is 0, so this sets CurrentPage to 0.
-            CurrentPage = Convert.ToInt32(TotalPages);
+            // Math.Max keeps the page at 1 when TotalPages is 0, so page 0 is never requested.
+            CurrentPage = Math.Max(1, Convert.ToInt32(TotalPages));
             this.LoadAll(CurrentPage, _SearchBox.Text);
         }
 

@@ -72,7 +72,7 @@ namespace POS.Views
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
             // TotalPages is already whole because of Math.Ceiling, so the cast drops no pages.
-            CurrentPage = (int)TotalPages;
+            CurrentPage = Math.Max(1, (int)TotalPages);
             LoadAll(CurrentPage, _SearchBox.Text);
         }
 

@@ -69,7 +69,7 @@ namespace POS.Views
 
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
-            this.CurrentPage = (int)this.TotalPages;
+            this.CurrentPage = Math.Max(1, (int)this.TotalPages);
             this.LoadAllContacts(this.CurrentPage, this._SearchBox.Text);
         }
 

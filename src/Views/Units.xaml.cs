@@ -89,7 +89,7 @@ namespace POS.Views
         private void PaginationLastBtn_Click(object sender, RoutedEventArgs e)
         {
             // The cast is exact because TotalPages is already rounded up.
-            CurrentPage = (int)TotalPages;
+            CurrentPage = Math.Max(1, (int)TotalPages);
             LoadAllContacts(CurrentPage, _SearchBox.Text);
         }
 
