@@ -52,6 +52,8 @@ namespace POS {
         /// ShowMDDialogBox.
         /// </summary>
         private void _SaveBtn_Click(object sender, RoutedEventArgs e) {
+            if (delayforlastmessage.IsEnabled)
+                return;
             if(BrandName.Text.Equals("") || string.IsNullOrEmpty(BrandName.Text)) {
                 _SaveBtn.IsEnabled = false;
                 BrandName.Focus();

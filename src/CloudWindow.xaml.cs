@@ -103,6 +103,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             // Checks run in field order. Only the first empty field gets focus and a message.
             if (FullName.Text.Equals("") || string.IsNullOrEmpty(FullName.Text))
             {

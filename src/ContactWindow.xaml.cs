@@ -100,6 +100,8 @@ namespace POS
         /// </summary>
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             // "-1" is the premises value that means none has been chosen.
             if (Premises.SelectedValue == null || Premises.SelectedValue.ToString().Equals("-1"))
             {

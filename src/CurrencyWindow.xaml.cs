@@ -60,6 +60,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             // Each failed check disables Save while its dialog is open. DialogHost_DialogClosing
             // turns it back on when the dialog closes.
             if (CurrencyName.Text.Equals("") || string.IsNullOrEmpty(CurrencyName.Text))

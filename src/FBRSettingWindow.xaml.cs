@@ -92,6 +92,8 @@ namespace POS
         }
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             if (FullName.Text.Equals("") || string.IsNullOrEmpty(FullName.Text))
             {
                 _SaveBtn.IsEnabled = false;

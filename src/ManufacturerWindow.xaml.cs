@@ -66,6 +66,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             if (ManufacturerName.Text.Equals("") || string.IsNullOrEmpty(ManufacturerName.Text))
             {
                 // Save stays disabled while the message dialog is open. DialogHost_DialogClosing

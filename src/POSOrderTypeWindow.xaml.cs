@@ -60,6 +60,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             if (OrderTypeName.Text.Equals("")||string.IsNullOrEmpty(OrderTypeName.Text))
             {
                 _SaveBtn.IsEnabled = false;

@@ -89,6 +89,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             if (PaymentMethodName.Text.Equals("") || string.IsNullOrEmpty(PaymentMethodName.Text))
             {
                 _SaveBtn.IsEnabled = false;

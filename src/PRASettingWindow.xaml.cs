@@ -86,6 +86,8 @@ namespace POS
         }
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (this.delayforlastmessage.IsEnabled)
+                return;
             // Only empty text is rejected, so text made only of spaces passes.
             if (FullName.Text.Equals("") || string.IsNullOrEmpty(FullName.Text))
             {

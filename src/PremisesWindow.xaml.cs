@@ -221,6 +221,8 @@ namespace POS
         /// </summary>
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             if (PremisesName.Text.Equals("") || string.IsNullOrEmpty(PremisesName.Text))
             {
                 GridMain.IsEnabled = false;
@@ -481,6 +483,8 @@ namespace POS
         /// </summary>
         private void _NextBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             if (_SaveCondition == 1)
             {
                 if ((bool)_useCloudFacility.IsChecked && (GCloud.SelectedValue == null || GCloud.SelectedValue.ToString().Equals("-1")))

@@ -112,6 +112,8 @@ namespace POS
         /// </summary>
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             // Only an empty name is rejected; whitespace-only text passes.
             if (ProductCategoryName.Text.Equals("") || string.IsNullOrEmpty(ProductCategoryName.Text))
             {

@@ -72,6 +72,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             // A selected value of -1 counts as no category chosen.
             if (Category.SelectedValue == null || Convert.ToInt32(Category.SelectedValue) == -1)
             {

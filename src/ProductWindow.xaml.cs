@@ -664,6 +664,8 @@ namespace POS {
         /// </summary>
         private void _NextBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
               
             if(_SaveCondition == 1)
             {

@@ -177,6 +177,8 @@ namespace POS
         /// </summary>
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             if (string.IsNullOrEmpty(CBGC))
             {
                 // Save stays disabled while the dialog is open; DialogHost_DialogClosing

@@ -71,6 +71,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (this.delayforlastmessage.IsEnabled)
+                return;
             if(this.Premises.SelectedValue == null || this.Premises.SelectedValue.ToString().Equals("-1"))
             {
                 // Save stays disabled while the error dialog is open. DialogHost_DialogClosing

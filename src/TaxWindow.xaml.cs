@@ -81,6 +81,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (this.delayforlastmessage.IsEnabled)
+                return;
             // Checks run in order and stop at the first failure. Each failure disables Save until
             // the message dialog on the "Tax" host closes.
             if (TaxName.Text.Equals("") || String.IsNullOrEmpty(TaxName.Text))

@@ -66,6 +66,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (this.delayforlastmessage.IsEnabled)
+                return;
             // Checks run in order and stop at the first failure. Each failure disables Save until
             // the message dialog on the "Unit" host closes.
             if (UnitName.Text.Equals("") || String.IsNullOrEmpty(UnitName.Text))

@@ -52,6 +52,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             if (UserName.Text.Equals("") || string.IsNullOrEmpty(UserName.Text))
             {
                 _SaveBtn.IsEnabled = false;

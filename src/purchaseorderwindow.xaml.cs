@@ -284,6 +284,8 @@ namespace POS
 
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             // Checks run in order: products, name, vendor, premises. Only the first failure is
             // reported.
             if(clist.Count <= 0)

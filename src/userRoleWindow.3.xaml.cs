@@ -24,6 +24,8 @@ namespace POS
         /// </summary>
         private void _SaveBtn_Click(object sender, RoutedEventArgs e)
         {
+            if (delayforlastmessage.IsEnabled)
+                return;
             // A WPF TextBox gives an empty string, not null, when nothing is typed, so both halves
             // of this test catch the same case. Whitespace is not trimmed, so a name made only of
             // spaces passes and is saved as typed. There is no check for duplicate role names
