@@ -11,6 +11,9 @@ namespace POS
 {
     public partial class PrintOrReturnOldOrderWindow : Window
     {
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         /// <summary>
         /// One shared instance backs the refund dialog. Its DlContent is two-way bound to the
         /// Reason box, and _acceptRefundSubmit_Click reads it back as the refund reason, so this
@@ -178,8 +181,11 @@ namespace POS
                 QRCoder.QRCode QRCode = new QRCoder.QRCode(QRCodeData);
                 // 5 pixels per QR module.
                 Bitmap QRBitmapImage = QRCode.GetGraphic(5);
-                ImageSource ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(QRBitmapImage.GetHbitmap(), IntPtr.Zero,
+                IntPtr hBitmap = QRBitmapImage.GetHbitmap();
+                ImageSource ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero,
                                                         Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap);
+                QRBitmapImage.Dispose();
                 Barcode.Source = ImageSource;
                 SaleQR.Visibility = Visibility.Visible;
                 Barcode.Visibility = Visibility.Visible;
@@ -203,8 +209,11 @@ namespace POS
             {
                 QRCoder.QRCode QRCode = new QRCoder.QRCode(RQRCodeData);
                 Bitmap QRBitmapImage = QRCode.GetGraphic(5);
-                ImageSource ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(QRBitmapImage.GetHbitmap(), IntPtr.Zero,
+                IntPtr hBitmap = QRBitmapImage.GetHbitmap();
+                ImageSource ImageSource = System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero,
                                                         Int32Rect.Empty, System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                DeleteObject(hBitmap);
+                QRBitmapImage.Dispose();
                 RBarcode.Source = ImageSource;
                 RefundQR.Visibility = Visibility.Visible;
                 RBarcode.Visibility = Visibility.Visible;
