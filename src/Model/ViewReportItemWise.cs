@@ -129,8 +129,8 @@ namespace POS.Model
                             && o.SecondPaymentMethodTypeID != 0 && o.SecondPaymentMethodTypeID > 0) {
 
                             // Both methods: tempVal reduces to AmountGivenByCustomerViaFirstPM.
-                            // Neither share has the balance taken off, e.g. 500 and 300 given with
-                            // 50 balance record 500 and 300.
+                            // The balance is taken off the second share, e.g. 500 and 300 given
+                            // with 50 balance record 500 and 250.
                             var pmPrimaryFindIndexResult = pmList.FindIndex(x => x.ID.Equals(o.FirstPaymentMethodTypeID.ToString()));
 
                             if (pmPrimaryFindIndexResult > -1)
@@ -151,19 +151,18 @@ namespace POS.Model
                                 });
                             }
 
-                            // Reduces to AmountGivenByCustomerViaSecondPM; the balance is
-                            // cancelled out again.
+                            // Reduces to AmountGivenByCustomerViaSecondPM less the balance.
                             var pmSecondaryFindIndexResult = pmList.FindIndex(x => x.ID.Equals(o.SecondPaymentMethodTypeID.ToString()));
                             if (pmSecondaryFindIndexResult > -1)
                             {
-                                var tempVal = o.AmountGivenByCustomerViaFirstPM + o.AmountGivenByCustomerViaSecondPM+ o.BalanceOfCustomer;
+                                var tempVal = o.AmountGivenByCustomerViaFirstPM + o.AmountGivenByCustomerViaSecondPM;
                                 tempVal -= (o.AmountGivenByCustomerViaFirstPM + o.BalanceOfCustomer);
                                 pmList[pmSecondaryFindIndexResult].AmountValue += tempVal;
                                 
                             }
                             else
                             {
-                                var tempVal = o.AmountGivenByCustomerViaFirstPM + o.AmountGivenByCustomerViaSecondPM + o.BalanceOfCustomer;
+                                var tempVal = o.AmountGivenByCustomerViaFirstPM + o.AmountGivenByCustomerViaSecondPM;
                                 tempVal -= (o.AmountGivenByCustomerViaFirstPM + o.BalanceOfCustomer);
                                 pmList.Add(new PaymentMethod
                                 {
@@ -429,13 +428,13 @@ namespace POS.Model
                         var pmSecondaryFindIndexResult = rpmList.FindIndex(x => x.ID.Equals(o.SecondPaymentMethodTypeID.ToString()));
                         if (pmSecondaryFindIndexResult > -1)
                         {
-                            var tempVal = o.AmountGivenByCustomerViaFirstPM + o.AmountGivenByCustomerViaSecondPM + o.BalanceOfCustomer;
+                            var tempVal = o.AmountGivenByCustomerViaFirstPM + o.AmountGivenByCustomerViaSecondPM;
                             tempVal -= (o.AmountGivenByCustomerViaFirstPM + o.BalanceOfCustomer);
                             rpmList[pmSecondaryFindIndexResult].AmountValue += tempVal;
                         }
                         else
                         {
-                            var tempVal = o.AmountGivenByCustomerViaFirstPM + o.AmountGivenByCustomerViaSecondPM + o.BalanceOfCustomer;
+                            var tempVal = o.AmountGivenByCustomerViaFirstPM + o.AmountGivenByCustomerViaSecondPM;
                             tempVal -= (o.AmountGivenByCustomerViaFirstPM + o.BalanceOfCustomer);
                             rpmList.Add(new PaymentMethod
                             {

@@ -1356,8 +1356,8 @@ namespace POS.PrintingSvc
                                 // Split payment: the sum minus the second amount and the balance
                                 // leaves exactly AmountGivenByCustomerViaFirstPM. So the first
                                 // method gets what was handed over through it, and the balance is
-                                // taken off neither side. Example: 60.00 and 40.00 with a balance
-                                // of 5.00 credit 60.00 and 40.00.
+                                // taken off the second. Example: 60.00 and 40.00 with a balance
+                                // of 5.00 credit 60.00 and 35.00.
                                 double amt = dfl.AmountGivenByCustomerViaFirstPM + dfl.AmountGivenByCustomerViaSecondPM + dfl.BalanceOfCustomer;
                                 amt = amt - (dfl.AmountGivenByCustomerViaSecondPM + dfl.BalanceOfCustomer);
                                 pmList[index].AmountValue += amt;
@@ -1374,16 +1374,15 @@ namespace POS.PrintingSvc
                             int index2 = pmList.FindIndex(x => x.ID.Equals(dfl.SecondPaymentMethodTypeID.ToString()));
                             if (index2 > -1)
                             {
-                                // The mirror of the first-method step: the sum minus the first
-                                // amount and the balance leaves exactly
-                                // AmountGivenByCustomerViaSecondPM.
-                                double amt = dfl.AmountGivenByCustomerViaFirstPM + dfl.AmountGivenByCustomerViaSecondPM + dfl.BalanceOfCustomer;
+                                // The sum minus the first amount and the balance leaves
+                                // AmountGivenByCustomerViaSecondPM less the balance.
+                                double amt = dfl.AmountGivenByCustomerViaFirstPM + dfl.AmountGivenByCustomerViaSecondPM;
                                 amt = amt - (dfl.AmountGivenByCustomerViaFirstPM + dfl.BalanceOfCustomer);
                                 pmList[index2].AmountValue += amt;
                             }
                             else
                             {
-                                double amt = dfl.AmountGivenByCustomerViaFirstPM + dfl.AmountGivenByCustomerViaSecondPM + dfl.BalanceOfCustomer;
+                                double amt = dfl.AmountGivenByCustomerViaFirstPM + dfl.AmountGivenByCustomerViaSecondPM;
                                 amt = amt - (dfl.AmountGivenByCustomerViaFirstPM + dfl.BalanceOfCustomer);
                                 pmList.Add(new PaymentMethod() { ID = dfl.SecondPaymentMethodTypeID.ToString(), FullName = dfl.SecondaryPaymentMethodName, AmountValue = amt });
                             }
@@ -1571,13 +1570,13 @@ namespace POS.PrintingSvc
                         int index2 = rpmList.FindIndex(x => x.ID.Equals(dfl.SecondPaymentMethodTypeID.ToString()));
                         if (index2 > -1)
                         {
-                            double amt = dfl.AmountGivenByCustomerViaFirstPM + dfl.AmountGivenByCustomerViaSecondPM + dfl.BalanceOfCustomer;
+                            double amt = dfl.AmountGivenByCustomerViaFirstPM + dfl.AmountGivenByCustomerViaSecondPM;
                             amt = amt - (dfl.AmountGivenByCustomerViaFirstPM + dfl.BalanceOfCustomer);
                             rpmList[index2].AmountValue += amt;
                         }
                         else
                         {
-                            double amt = dfl.AmountGivenByCustomerViaFirstPM + dfl.AmountGivenByCustomerViaSecondPM + dfl.BalanceOfCustomer;
+                            double amt = dfl.AmountGivenByCustomerViaFirstPM + dfl.AmountGivenByCustomerViaSecondPM;
                             amt = amt - (dfl.AmountGivenByCustomerViaFirstPM + dfl.BalanceOfCustomer);
                             rpmList.Add(new PaymentMethod() { ID = dfl.SecondPaymentMethodTypeID.ToString(), FullName = dfl.SecondaryPaymentMethodName, AmountValue = amt });
                         }

@@ -782,9 +782,9 @@ namespace POS.PrintingSvc
                         {
                             // This sum cancels down to AmountGivenByCustomerViaFirstPM, so with a
                             // split payment the first method is credited its full tendered amount
-                            // and BalanceOfCustomer is not deducted from either method. For
+                            // and BalanceOfCustomer is deducted from the second method. For
                             // example, 30 via the first method, 20 via the second and a balance of
-                            // 5 credit 30 and 20.
+                            // 5 credit 30 and 15.
                             double amtVal = orderObj.AmountGivenByCustomerViaFirstPM + orderObj.AmountGivenByCustomerViaSecondPM + (orderObj.BalanceOfCustomer);
                             amtVal -= orderObj.AmountGivenByCustomerViaSecondPM + (orderObj.BalanceOfCustomer);
 
@@ -802,17 +802,17 @@ namespace POS.PrintingSvc
                         pmIndx = pmList.FindIndex(x => x.ID.Equals(orderObj.SecondPaymentMethodTypeID.ToString()));
                         if (pmIndx > -1)
                         {
-                            // This cancels down to AmountGivenByCustomerViaSecondPM, mirroring the
-                            // first-method share above. Both branches of each FindIndex test
+                            // This cancels down to AmountGivenByCustomerViaSecondPM less the
+                            // balance. Both branches of each FindIndex test
                             // compute the same value; only the merge-or-add step differs.
-                            double amtVal = orderObj.AmountGivenByCustomerViaFirstPM + orderObj.AmountGivenByCustomerViaSecondPM + (orderObj.BalanceOfCustomer);
+                            double amtVal = orderObj.AmountGivenByCustomerViaFirstPM + orderObj.AmountGivenByCustomerViaSecondPM;
                             amtVal -= orderObj.AmountGivenByCustomerViaFirstPM + (orderObj.BalanceOfCustomer);
 
                             pmList[pmIndx].AmountValue += amtVal;
                         }
                         else
                         {
-                            double amtVal = orderObj.AmountGivenByCustomerViaFirstPM + orderObj.AmountGivenByCustomerViaSecondPM + (orderObj.BalanceOfCustomer);
+                            double amtVal = orderObj.AmountGivenByCustomerViaFirstPM + orderObj.AmountGivenByCustomerViaSecondPM;
                             amtVal -= orderObj.AmountGivenByCustomerViaFirstPM + (orderObj.BalanceOfCustomer);
 
                             pmList.Add(new PaymentMethod() { ID = orderObj.SecondPaymentMethodTypeID.ToString(), FullName = orderObj.SecondaryPaymentMethodName, AmountValue = amtVal });
@@ -1003,14 +1003,14 @@ namespace POS.PrintingSvc
                         rpmIndx = rpmList.FindIndex(x => x.ID.Equals(orderObj.SecondPaymentMethodTypeID.ToString()));
                         if (rpmIndx > -1)
                         {
-                            double amtVal = orderObj.AmountGivenByCustomerViaFirstPM + orderObj.AmountGivenByCustomerViaSecondPM + orderObj.BalanceOfCustomer;
+                            double amtVal = orderObj.AmountGivenByCustomerViaFirstPM + orderObj.AmountGivenByCustomerViaSecondPM;
                             amtVal -= orderObj.AmountGivenByCustomerViaFirstPM + (orderObj.BalanceOfCustomer);
 
                             rpmList[rpmIndx].AmountValue += amtVal;
                         }
                         else
                         {
-                            double amtVal = orderObj.AmountGivenByCustomerViaFirstPM + orderObj.AmountGivenByCustomerViaSecondPM + orderObj.BalanceOfCustomer;
+                            double amtVal = orderObj.AmountGivenByCustomerViaFirstPM + orderObj.AmountGivenByCustomerViaSecondPM;
                             amtVal -= orderObj.AmountGivenByCustomerViaFirstPM + (orderObj.BalanceOfCustomer);
 
                             rpmList.Add(new PaymentMethod() { ID = orderObj.SecondPaymentMethodTypeID.ToString(), FullName = orderObj.SecondaryPaymentMethodName, AmountValue = amtVal });

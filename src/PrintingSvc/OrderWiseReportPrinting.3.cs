@@ -671,8 +671,8 @@ namespace POS.PrintingSvc
                         {
                             // In the two-method case this reduces to the first-method amount
                             // alone: (F + S + B) - (S + B) = F. With F = 30, S = 20 and B = 5, the
-                            // first method is credited 30. The customer's balance is not
-                            // subtracted here as it is in the single-method branches.
+                            // first method is credited 30. The customer's balance is
+                            // subtracted from the second method below.
                             double tempDef = ((order.AmountGivenByCustomerViaFirstPM + order.AmountGivenByCustomerViaSecondPM + order.BalanceOfCustomer) - (order.AmountGivenByCustomerViaSecondPM + order.BalanceOfCustomer));
                             pmList[pmIndex].AmountValue += tempDef;
                         }
@@ -692,15 +692,15 @@ namespace POS.PrintingSvc
                         pmIndex = pmList.FindIndex(x => x.ID.Equals(order.SecondPaymentMethodTypeID.ToString()));
                         if (pmIndex > -1)
                         {
-                            // Reduces to the second-method amount alone: (F + S + B) - (F + B) =
-                            // S. With F = 30, S = 20 and B = 5, the second method is credited 20,
-                            // so the two methods get 50 together.
-                            double tempDef = (order.AmountGivenByCustomerViaFirstPM + order.AmountGivenByCustomerViaSecondPM + order.BalanceOfCustomer) - (order.AmountGivenByCustomerViaFirstPM  + order.BalanceOfCustomer);
+                            // Reduces to the second-method amount less the balance: (F + S) -
+                            // (F + B) = S - B. With F = 30, S = 20 and B = 5, the second method is
+                            // credited 15, so the two methods get 45 together.
+                            double tempDef = (order.AmountGivenByCustomerViaFirstPM + order.AmountGivenByCustomerViaSecondPM) - (order.AmountGivenByCustomerViaFirstPM  + order.BalanceOfCustomer);
                             pmList[pmIndex].AmountValue += tempDef;
                         }
                         else
                         {
-                            double tempDef = (order.AmountGivenByCustomerViaFirstPM + order.AmountGivenByCustomerViaSecondPM + order.BalanceOfCustomer) - (order.AmountGivenByCustomerViaFirstPM + order.BalanceOfCustomer);
+                            double tempDef = (order.AmountGivenByCustomerViaFirstPM + order.AmountGivenByCustomerViaSecondPM) - (order.AmountGivenByCustomerViaFirstPM + order.BalanceOfCustomer);
                             pmList.Add(new PaymentMethod()
                             {
                                 ID = order.SecondPaymentMethodTypeID.ToString(),
@@ -929,12 +929,12 @@ namespace POS.PrintingSvc
                         pmIndex = rpmList.FindIndex(x => x.ID.Equals(order.SecondPaymentMethodTypeID.ToString()));
                         if (pmIndex > -1)
                         {
-                            double tempDef = (order.AmountGivenByCustomerViaFirstPM + order.AmountGivenByCustomerViaSecondPM + order.BalanceOfCustomer) - (order.AmountGivenByCustomerViaFirstPM + order.BalanceOfCustomer);
+                            double tempDef = (order.AmountGivenByCustomerViaFirstPM + order.AmountGivenByCustomerViaSecondPM) - (order.AmountGivenByCustomerViaFirstPM + order.BalanceOfCustomer);
                             rpmList[pmIndex].AmountValue += tempDef;
                         }
                         else
                         {
-                            double tempDef = (order.AmountGivenByCustomerViaFirstPM + order.AmountGivenByCustomerViaSecondPM + order.BalanceOfCustomer) - (order.AmountGivenByCustomerViaFirstPM + order.BalanceOfCustomer);
+                            double tempDef = (order.AmountGivenByCustomerViaFirstPM + order.AmountGivenByCustomerViaSecondPM) - (order.AmountGivenByCustomerViaFirstPM + order.BalanceOfCustomer);
                             rpmList.Add(new PaymentMethod()
                             {
                                 ID = order.SecondPaymentMethodTypeID.ToString(),
