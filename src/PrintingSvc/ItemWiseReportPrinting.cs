@@ -1637,6 +1637,7 @@ namespace POS.PrintingSvc
             // Every page starts drawing at the very top; no margin is added.
             float yPos = 0;
             bool checkValue = false;
+            bool isFirstSection = true;
             Graphics graphic = e.Graphics;
 
             // Iterates over a copy, because drawn rows are removed from psList inside the loop.
@@ -1669,8 +1670,8 @@ namespace POS.PrintingSvc
                             itemMaxHeight = itemHeight > itemMaxHeight ? itemHeight : itemMaxHeight;
                             // If the tallest cell so far would pass reportHeight, the page stops.
                             // The row stays in psList and is drawn again at the top of the next
-                            // page.
-                            if ((yPos + itemMaxHeight) > reportHeight)
+                            // page, unless it is the page's first row.
+                            if ((yPos + itemMaxHeight) > reportHeight && !isFirstSection)
                             {
                                 // checkValue ends the outer loop once this row's padding is added,
                                 // so nothing more is drawn on this page.
@@ -1697,7 +1698,7 @@ namespace POS.PrintingSvc
                         // itemDataType in such a row is skipped.
                         if (_p.itemDataType.Equals("img"))
                         {
-                            if ((yPos + _p.itemHeight) > reportHeight)
+                            if ((yPos + _p.itemHeight) > reportHeight && !isFirstSection)
                             {
                                 checkValue = true;
                                 break;
@@ -1729,6 +1730,7 @@ namespace POS.PrintingSvc
                     break;
                 }
                 psList.Remove(p);
+                isFirstSection = false;
             }
 
             // PrintDocument calls this handler again while HasMorePages is true. It stops once

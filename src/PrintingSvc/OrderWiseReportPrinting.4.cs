@@ -18,11 +18,12 @@ namespace POS.PrintingSvc
         {
             float y = 0;
             bool isNeedNewPage = false;
+            bool isFirstSection = true;
 
             Graphics g = e.Graphics;
             // Iterates over a copy so rows can be removed from psList inside the loop. A row is
             // removed only after all of it has been drawn. The first row that does not fit stays
-            // in the list and the loop stops. The next page call starts again at y = 0 from that
+            // in the list and the loop stops, unless it is the page's first row. The next page call starts again at y = 0 from that
             // row. Printing empties psList, so PopulateItemsToBePrint must run again before the
             // report is printed a second time.
             foreach (var item in psList.ToList())
@@ -58,7 +59,7 @@ namespace POS.PrintingSvc
 
                             // When a row does not fit, no further cells are drawn. The row stays
                             // in psList and is printed from its start on the next page.
-                            if ((y + tempHeight) > reportHeight)
+                            if ((y + tempHeight) > reportHeight && !isFirstSection)
                             {
                                 isNeedNewPage = true;
                                 break;
@@ -86,7 +87,7 @@ namespace POS.PrintingSvc
 
                         if (item2.itemDataType.Equals("img"))
                         {
-                            if ((y + item2.itemHeight) > reportHeight)
+                            if ((y + item2.itemHeight) > reportHeight && !isFirstSection)
                             {
                                 isNeedNewPage = true;
                                 break;
@@ -120,6 +121,7 @@ namespace POS.PrintingSvc
                     break;
 
                 psList.Remove(item);
+                isFirstSection = false;
             }
 
             // Asking for another page makes the print framework call this handler again. The rows
