@@ -991,7 +991,7 @@ namespace POS.PrintingSvc
             tPS.printingItems = new List<PrintingItems>();
             tPI = new PrintingItems();
             tPI.itemDataType = "txt";
-            tPI.itemData = "Gross Amount : " + (Math.Round((grossAmountOfParams + rpmList.Sum(x => x.AmountValue)), 2)).ToString();
+            tPI.itemData = "Gross Amount : " + (Math.Round(grossAmountOfParams, 2)).ToString();
             tPI.itemWidth = 188;
             tPI.itemBorder = System.Drawing.Pens.White;
             tPS.printingItems.Add(tPI);
@@ -1092,7 +1092,7 @@ namespace POS.PrintingSvc
             tPS.printingItems = new List<PrintingItems>();
             tPI = new PrintingItems();
             tPI.itemDataType = "txt";
-            tPI.itemData = "Total Gross Amount : " + (Math.Round((grossAmountOfParams + rpmList.Sum(x => x.AmountValue)), 2)).ToString();
+            tPI.itemData = "Total Gross Amount : " + (Math.Round(grossAmountOfParams, 2)).ToString();
             tPI.itemWidth = 188;
             tPI.itemBorder = System.Drawing.Pens.White;
             tPS.printingItems.Add(tPI);
