@@ -1835,7 +1835,9 @@ namespace POS
                 foreach (var t in tls)
                 {
                     int index = Convert.ToInt32(t);
-                    array.Add(new TaxesM().SelectSingleRecord(index).Label);
+                    var tax = new TaxesM().SelectSingleRecord(index);
+                    if (tax != null)
+                        array.Add(tax.Label);
                 }
                 labels = String.Join(",", array.ToArray());
             }

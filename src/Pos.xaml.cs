@@ -2268,7 +2268,9 @@ namespace POS
                 foreach (string s in split_tl)
                 {
                     int tax_id = Convert.ToInt32(s);
-                    split_tlLabels.Add(new TaxesM().SelectSingleRecord(tax_id).Label);
+                    var tax = new TaxesM().SelectSingleRecord(tax_id);
+                    if (tax != null)
+                        split_tlLabels.Add(tax.Label);
                 }
                 result = String.Join(",", split_tlLabels.ToArray());
             }

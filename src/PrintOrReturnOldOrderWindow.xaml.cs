@@ -486,7 +486,9 @@ namespace POS
                 foreach (string taxId in taxIds)
                 {
                     int id = Convert.ToInt32(taxId);
-                    taxLabels.Add(new POS.Model.TaxesM().SelectSingleRecord(id).Label);
+                    var tax = new POS.Model.TaxesM().SelectSingleRecord(id);
+                    if (tax != null)
+                        taxLabels.Add(tax.Label);
                 }
                 labels = string.Join(",", taxLabels.ToArray());
             }

@@ -336,7 +336,7 @@ namespace POS {
                     tList.Add(new TaxLabel()
                     {
                         Id = tll,
-                        LabelName = new TaxesM().SelectSingleRecord(tll).FullName,
+                        LabelName = new TaxesM().SelectSingleRecord(tll)?.FullName,
                         IsSelected = false
                     });
                 }

@@ -452,7 +452,9 @@ namespace POS.Model
                     // empty item, as in "3,,5" or a trailing comma, throws a FormatException.
                     int i = Convert.ToInt32(t);
                     // Runs one lookup query per id, and it does so for every row AllRecords reads.
-                    temp.Add(new TaxesM().SelectSingleRecord(i).FullName);
+                    var tax = new TaxesM().SelectSingleRecord(i);
+                    if (tax != null)
+                        temp.Add(tax.FullName);
                 }
                 today = string.Join(",", temp.ToArray());
             }

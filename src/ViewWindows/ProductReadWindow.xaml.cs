@@ -228,7 +228,7 @@ namespace POS.ViewWindows
                     tList.Add(new TaxLabel()
                     {
                         Id = _taxId,
-                        LabelName = new TaxesM().SelectSingleRecord(_taxId).FullName,
+                        LabelName = new TaxesM().SelectSingleRecord(_taxId)?.FullName,
                         IsSelected = false
                     });
                 }

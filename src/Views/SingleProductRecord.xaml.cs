@@ -120,7 +120,9 @@ namespace POS.Views
                 foreach (var item in x)
                 {
                     int taxID = Convert.ToInt32(item);
-                    labels.Add(new TaxesM().SelectSingleRecord(taxID).FullName);
+                    var tax = new TaxesM().SelectSingleRecord(taxID);
+                    if (tax != null)
+                        labels.Add(tax.FullName);
                 }
                 returnStr = string.Join(",", labels.ToArray());
             }
