@@ -374,7 +374,7 @@ namespace POS.Views
 
         private async void _cloudSync_Click(object sender, RoutedEventArgs e)
         {
-            // Runs the GCloud product sync (Products.7), then reloads the grid.
+            // Runs the GCloud product sync (Products.CloudSync.cs), then reloads the grid.
             await OnlineProducts();
             LoadAll(CurrentPage, _SearchBox.Text, categoryId, subCategoryId);
         }

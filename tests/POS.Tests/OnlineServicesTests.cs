@@ -137,7 +137,7 @@ namespace POS.Tests
             Assert.Null(new VMSOnlineInvoiceSubmission().SubmitInvoice(VmsInvoice(vms.PAC), vms));
         }
 
-        /// <summary>The settings row and the login body as Products.7 (cloud sync) builds them.</summary>
+        /// <summary>The settings row and the login body as Products.CloudSync.cs builds them.</summary>
         private GCloud Cloud(string baseAddress = null, string password = OnlineServicesFixture.Password, string posKey = OnlineServicesFixture.PosKey) => new GCloud
         {
             BaseAddress = baseAddress ?? server.Base, SubOfBaseAddress = "cloud", POSID = OnlineServicesFixture.ClientId, PosKey = posKey,
