@@ -35,7 +35,7 @@ namespace POS {
         /// keeps its previous contents.
         /// </summary>
         private void LoadALLHT() {
-            var permission = new UsersM().GCUGP();
+            var permission = new UsersM().GetCurrentUserPermissions();
             if(permission.ViewPermissionForRHCT == true) {
                 hlist = new RecieptM().AllRecords(false, 1);
                 ListViewHTDetails.ItemsSource = hlist;
@@ -46,7 +46,7 @@ namespace POS {
         /// Footer counterpart of LoadALLHT, using type 2 for loading, editing and viewing.
         /// </summary>
         private void LoadALLFT() {
-            var permission = new UsersM().GCUGP();
+            var permission = new UsersM().GetCurrentUserPermissions();
             if(permission.ViewPermissionForRFCT == true) {
                 flist = new RecieptM().AllRecords(false, 2);
                 ListViewFTDetails.ItemsSource = flist;
@@ -104,7 +104,7 @@ namespace POS {
         private void _editSingleFTRecord_Click(object sender, RoutedEventArgs e) {
             // Permissions are fetched again for each action rather than kept from when the window
             // loaded.
-            var permission = new UsersM().GCUGP();
+            var permission = new UsersM().GetCurrentUserPermissions();
             if(permission.EditPermissionForRFCT == true) {
                 // The record comes from the grid's SelectedItem. With no selected row it is null
                 // and the error dialog is shown instead.
@@ -129,7 +129,7 @@ namespace POS {
         }
 
         private void _addFooterText_Click(object sender, RoutedEventArgs e) {
-            var permission = new UsersM().GCUGP();
+            var permission = new UsersM().GetCurrentUserPermissions();
             if(permission.AddPermissionForRFCT == true) {
                 // Same window and type as Edit, with 0 in place of a record ID.
                 RecieptCustomTextWindow cs = new RecieptCustomTextWindow(2, 0);
@@ -146,7 +146,7 @@ namespace POS {
         /// button and reloads. Nothing happens when no row is selected.
         /// </summary>
         private void _multiFTRecordDelete_Click(object sender, RoutedEventArgs e) {
-            var permission = new UsersM().GCUGP();
+            var permission = new UsersM().GetCurrentUserPermissions();
             if(permission.DeletePermissionForRFCT == true) {
                 if(flist.Count(s => s.IsSelected == true) > 0) {
                     foreach(var item in flist) {
@@ -206,7 +206,7 @@ namespace POS {
         }
 
         private void _editSingleHTRecord_Click(object sender, RoutedEventArgs e) {
-            var permission = new UsersM().GCUGP();
+            var permission = new UsersM().GetCurrentUserPermissions();
             if(permission.EditPermissionForRHCT == true) {
                 Reciept record = ListViewHTDetails.SelectedItem as Reciept;
                 if(record != null) {
@@ -225,7 +225,7 @@ namespace POS {
         }
 
         private void _addHeaderText_Click(object sender, RoutedEventArgs e) {
-            var permission = new UsersM().GCUGP();
+            var permission = new UsersM().GetCurrentUserPermissions();
             if(permission.AddPermissionForRHCT == true) {
                 RecieptCustomTextWindow cs = new RecieptCustomTextWindow(1, 0);
                 cs.ShowDialog();
@@ -237,7 +237,7 @@ namespace POS {
         }
 
         private void _multiHTRecordDelete_Click(object sender, RoutedEventArgs e) {
-            var permission = new UsersM().GCUGP();
+            var permission = new UsersM().GetCurrentUserPermissions();
             if(permission.DeletePermissionForRHCT == true) {
                 if(hlist.Count(s => s.IsSelected == true) > 0) {
                     foreach(var item in hlist) {
@@ -262,7 +262,7 @@ namespace POS {
         /// viewing.
         /// </summary>
         private void _viewSingleHTRecord_Click(object sender, RoutedEventArgs e) {
-            var permission = new UsersM().GCUGP();
+            var permission = new UsersM().GetCurrentUserPermissions();
             if(permission.ViewPermissionForRHCT == true) {
                 Reciept record = ListViewHTDetails.SelectedItem as Reciept;
                 if(record != null) {
@@ -280,7 +280,7 @@ namespace POS {
         }
 
         private void _viewSingleFTRecord_Click(object sender, RoutedEventArgs e) {
-            var permission = new UsersM().GCUGP();
+            var permission = new UsersM().GetCurrentUserPermissions();
             if(permission.ViewPermissionForRFCT == true) {
                 Reciept record = ListViewFTDetails.SelectedItem as Reciept;
                 if(record != null) {

@@ -1162,7 +1162,7 @@ namespace POS
         {
             // The drawer's Settings button carries no role check in the XAML, so the permission is
             // tested again here. Without it, any role could open SettingWindow from the drawer.
-            if (new Model.UsersM().GCUGP().UpdatePermissionForPremises == true)
+            if (new Model.UsersM().GetCurrentUserPermissions().UpdatePermissionForPremises == true)
             {
                 // The drawer is closed first, so it is not left open behind the modal
                 // SettingWindow.
@@ -1493,7 +1493,7 @@ namespace POS
         {
             // The Edit Profile button in the drawer is not hidden by role, so
             // EditPermissionForEmployee is checked here before the editor opens.
-            if (new Model.UsersM().GCUGP().EditPermissionForEmployee == true)
+            if (new Model.UsersM().GetCurrentUserPermissions().EditPermissionForEmployee == true)
             {
                 closeNavigationDrawer();
                 // This opens the contact editor in "Employee" mode on the logged-in employee's own

@@ -1443,7 +1443,7 @@ namespace POS
                 }
                 else
                 {
-                    if (new UsersM().GCUGP().AddPermissionForPosSale != true)
+                    if (new UsersM().GetCurrentUserPermissions().AddPermissionForPosSale != true)
                     {
                         mainGrid.IsEnabled = false;
                         DialogBox.ShowMDDialogBox("Error Message", new CommonUE().accessErrorMsg, "POSMessage");

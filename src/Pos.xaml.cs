@@ -1741,7 +1741,7 @@ namespace POS
                         else
                         {
                             UsersM uM = new UsersM();
-                            UserRolePermissions ugp = uM.GCUGP();
+                            UserRolePermissions ugp = uM.GetCurrentUserPermissions();
                             if (ugp.AddPermissionForPosSale)
                             {
                                 mainGrid.IsEnabled = false;

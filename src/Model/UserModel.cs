@@ -492,7 +492,7 @@ namespace POS.Model
             }
             return u;
         }
-        public UserRolePermissions GCUGP()
+        public UserRolePermissions GetCurrentUserPermissions()
         {
             UserRolesM urm = new UserRolesM();
 

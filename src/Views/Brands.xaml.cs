@@ -100,7 +100,7 @@ namespace POS.Views
         /// </summary>
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().DeletePermissionForBrand)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForBrand)
             {
                 if (clist.Count(s => s.IsSelected) > 0)
                 {
@@ -134,7 +134,7 @@ namespace POS.Views
         /// </summary>
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForBrand)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForBrand)
             {
                 BrandWindow brandWindow = new BrandWindow(0);
                 brandWindow.ShowDialog();
@@ -212,7 +212,7 @@ namespace POS.Views
         /// </summary>
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForBrand)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForBrand)
             {
                 Brand brand = (Brand)ListViewDetails.SelectedItem;
                 if (brand != null)

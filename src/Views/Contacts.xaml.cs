@@ -33,7 +33,7 @@ namespace POS.Views
 
         private void _editContact_Click(object sender, RoutedEventArgs e)
         {
-            if (EGCUGP())
+            if (HasEditPermission())
             {
                 // The ID comes from the button's Tag, not the selected row, and the contact is
                 // read again. A null result shows an error and opens no window.
@@ -60,19 +60,19 @@ namespace POS.Views
         /// string.Equals here is ordinal and case-sensitive, so "employee" or any other spelling
         /// gets no edit permission.
         /// </summary>
-        bool EGCUGP()
+        bool HasEditPermission()
         {
             if(ContactsType.Equals("Employee"))
             {
-              return new UsersM().GCUGP().EditPermissionForEmployee;
+              return new UsersM().GetCurrentUserPermissions().EditPermissionForEmployee;
             }
             else if(ContactsType.Equals("Customer"))
             {
-                return new UsersM().GCUGP().EditPermissionForCustomer;
+                return new UsersM().GetCurrentUserPermissions().EditPermissionForCustomer;
             }
             else if(ContactsType.Equals("Vendor"))
             {
-                return new UsersM().GCUGP().EditPermissionForVendor;
+                return new UsersM().GetCurrentUserPermissions().EditPermissionForVendor;
             }
             return false;
         }
@@ -158,7 +158,7 @@ namespace POS.Views
        
         private void _addNewContact_Click(object sender, RoutedEventArgs e)
         {
-            if (AGCUGP())
+            if (HasAddPermission())
             {
                 // ID 0 opens the window for a new contact of the current type. The list reloads
                 // after the modal window closes.
@@ -172,19 +172,19 @@ namespace POS.Views
             }
         }
 
-        bool AGCUGP()
+        bool HasAddPermission()
         {
             if (ContactsType.Equals("Employee"))
             {
-                return new UsersM().GCUGP().AddPermissionForEmployee;
+                return new UsersM().GetCurrentUserPermissions().AddPermissionForEmployee;
             }
             else if (ContactsType.Equals("Customer"))
             {
-                return new UsersM().GCUGP().AddPermissionForCustomer;
+                return new UsersM().GetCurrentUserPermissions().AddPermissionForCustomer;
             }
             else if (ContactsType.Equals("Vendor"))
             {
-                return new UsersM().GCUGP().AddPermissionForVendor;
+                return new UsersM().GetCurrentUserPermissions().AddPermissionForVendor;
             }
             return false;
 
@@ -201,7 +201,7 @@ namespace POS.Views
         /// </summary>
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (DGCUGP())
+            if (HasDeletePermission())
             {
                 if (clist.Count(s => s.IsSelected) > 0)
                 {
@@ -222,19 +222,19 @@ namespace POS.Views
             }
         }
 
-        bool DGCUGP()
+        bool HasDeletePermission()
         {
             if (ContactsType.Equals("Employee"))
             {
-                return new UsersM().GCUGP().DeletePermissionForEmployee;
+                return new UsersM().GetCurrentUserPermissions().DeletePermissionForEmployee;
             }
             else if (ContactsType.Equals("Customer"))
             {
-                return new UsersM().GCUGP().DeletePermissionForCustomer;
+                return new UsersM().GetCurrentUserPermissions().DeletePermissionForCustomer;
             }
             else if (ContactsType.Equals("Vendor"))
             {
-                return new UsersM().GCUGP().DeletePermissionForVendor;
+                return new UsersM().GetCurrentUserPermissions().DeletePermissionForVendor;
             }
             return false;
         }

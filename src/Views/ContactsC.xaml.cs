@@ -23,13 +23,13 @@ namespace POS.Views
 
             // Each tile is collapsed when the current user lacks view permission for that section;
             // the permissions are fetched again for every check.
-            if (!new UsersM().GCUGP().ViewPermissionForEmployee)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForEmployee)
                 _Employees_MI_.Visibility = Visibility.Collapsed;
-            if (!new UsersM().GCUGP().ViewPermissionForCustomer)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForCustomer)
                 _Customer_MI_.Visibility = Visibility.Collapsed;
-            if (!new UsersM().GCUGP().ViewPermissionForVendor)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForVendor)
                 _Vendor_MI_.Visibility = Visibility.Collapsed;
-            if (!new UsersM().GCUGP().ViewPermissionForUser)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForUser)
                 _User_MI_.Visibility = Visibility.Collapsed;
         }
         private void EmployeesListItem_PreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)

@@ -92,7 +92,7 @@ namespace POS.Views
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
             // Permission is checked on each click, not once when the control loads.
-            if (new UsersM().GCUGP().DeletePermissionForCurrency)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForCurrency)
             {
                 // Does nothing when no row is ticked.
                 if (clist.Count(s => s.IsSelected) > 0)
@@ -123,7 +123,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForCurrency)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForCurrency)
             {
                 // Add passes ID 0, while edit passes the selected record's ID.
                 CurrencyWindow currencyWindow = new CurrencyWindow(0);
@@ -184,7 +184,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForCurrency)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForCurrency)
             {
                 Currency cust = (Currency)ListViewDetails.SelectedItem;
                 if (cust != null)

@@ -99,7 +99,7 @@ namespace POS.Views
         {
             // The permission is fetched again on every click, so a permission change applies
             // without reopening the screen.
-            if (new UsersM().GCUGP().DeletePermissionForFBR)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForFBR)
             {
                 if (clist.Count(s => s.IsSelected) > 0)
                 {
@@ -132,7 +132,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForFBR)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForFBR)
             {
                 // Passes 0 where Edit passes the row's ID.
                 FBRSettingWindow employeeWindow = new FBRSettingWindow(0);
@@ -199,7 +199,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForFBR)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForFBR)
             {
                 // This acts on the grid's selected row. If nothing is selected, it reports an
                 // error and opens no window.

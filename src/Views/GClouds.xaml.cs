@@ -89,7 +89,7 @@ namespace POS.Views
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
             // The permission is read again on every click.
-            if (new UsersM().GCUGP().DeletePermissionForCloud)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForCloud)
             {
                 if (clist.Count(s => s.IsSelected) > 0)
                 {
@@ -122,7 +122,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForCloud)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForCloud)
             {
                 // Passes 0 where Edit passes the row's ID.
                 CloudWindow employeeWindow = new CloudWindow(0);
@@ -184,7 +184,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForCloud)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForCloud)
             {
                 // This uses the grid's selected row. A null selection shows an error instead of
                 // opening the window.

@@ -19,15 +19,15 @@ namespace POS.Views
             totalStock.Text = new StocksM().GetTotalNumberOfRecords("").ToString();
 
             // Each tile is hidden by its own permission. The Stock tile is never hidden here.
-            if (!new UsersM().GCUGP().ViewPermissionForPremises)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForPremises)
             {
                 _Premises_MI_.Visibility = Visibility.Collapsed;
             }
-            if (!new UsersM().GCUGP().ViewPermissionForPurchaseOrder)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForPurchaseOrder)
             {
                 _Purchase_MI_.Visibility = Visibility.Collapsed;
             }
-            if (!new UsersM().GCUGP().ViewPermissionForPosSale)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForPosSale)
             {
                 _Sale_MI_.Visibility = Visibility.Collapsed;
             }

@@ -125,7 +125,7 @@ namespace POS.Views
         /// </summary>
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().DeletePermissionForManufacturer)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForManufacturer)
             {
                 if (clist.Count(s => s.IsSelected == true) > 0)
                 {
@@ -155,7 +155,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForManufacturer)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForManufacturer)
             {
                 // ID 0 opens the window for a new record. ShowDialog blocks, so the reload runs
                 // only after the window closes.
@@ -225,7 +225,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForManufacturer)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForManufacturer)
             {
                 // Works only when the grid has a selected row; otherwise the error below is shown.
                 Manufacturer SELECTEDADMINROLE = (Manufacturer)ListViewDetails.SelectedItem;

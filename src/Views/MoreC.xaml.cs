@@ -24,15 +24,15 @@ namespace POS.Views
 
             // Each entry is hidden, not disabled, when the matching permission is missing.
             // Settings depends on the premises update permission.
-            if (!new UsersM().GCUGP().ViewPermissionForShift)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForShift)
             {
                 _Shift_MI_.Visibility = Visibility.Collapsed;
             }
-            if (!new UsersM().GCUGP().ViewPermissionForVMS)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForVMS)
             {
                 _VMS_MI_.Visibility = Visibility.Collapsed;
             }
-            if (!new UsersM().GCUGP().UpdatePermissionForPremises)
+            if (!new UsersM().GetCurrentUserPermissions().UpdatePermissionForPremises)
             {
                 _Setting_MI_.Visibility = Visibility.Collapsed;
             }

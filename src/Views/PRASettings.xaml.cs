@@ -103,7 +103,7 @@ namespace POS.Views
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
             // Rights are fetched anew on each click.
-            if (new UsersM().GCUGP().DeletePermissionForPRA)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForPRA)
             {
 
                 // Only the loaded page is checked, so rows on other pages are never deleted here.
@@ -134,7 +134,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForPRA)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForPRA)
             {
                 PRASettingWindow pw = new PRASettingWindow(0);
                 // ShowDialog returns only when the window closes, so the reload below follows it.
@@ -196,7 +196,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForPRA)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForPRA)
             {
                 PRA cm = (PRA)ListViewDetails.SelectedItem;
                 // Without a selected row an error is shown instead of the window.

@@ -107,7 +107,7 @@ namespace POS.Views
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
             // Permission is looked up on every click rather than stored on the screen.
-            if (new UsersM().GCUGP().DeletePermissionForPaymentMethod)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForPaymentMethod)
             {
 
                 // Only rows of the loaded page can be marked, so a bulk delete never reaches other
@@ -139,7 +139,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForPaymentMethod)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForPaymentMethod)
             {
                 PaymentMethodWindow pw = new PaymentMethodWindow(0);
                 // ShowDialog blocks until the window closes, so the reload below runs after it.
@@ -202,7 +202,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForPaymentMethod)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForPaymentMethod)
             {
                 PaymentMethod cm = (PaymentMethod)ListViewPaymentMethodDetails.SelectedItem;
                 // With no selected row, an error is shown and no window opens.

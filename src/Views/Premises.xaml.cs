@@ -124,7 +124,7 @@ namespace POS.Views
 
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (new Model.UsersM().GCUGP().DeletePermissionForPremises)
+            if (new Model.UsersM().GetCurrentUserPermissions().DeletePermissionForPremises)
             {
                 // The count is checked again here, even though the button is only enabled when at
                 // least one row is ticked.
@@ -153,7 +153,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new Model.UsersM().GCUGP().AddPermissionForPremises)
+            if (new Model.UsersM().GetCurrentUserPermissions().AddPermissionForPremises)
             {
                 // Add passes 0 where edit passes the record's ID.
                 PremisesWindow pw = new PremisesWindow(0);
@@ -221,7 +221,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new Model.UsersM().GCUGP().EditPermissionForPremises)
+            if (new Model.UsersM().GetCurrentUserPermissions().EditPermissionForPremises)
             {
                 var item = (Model.Premise)ListViewDetails.SelectedItem;
                 if (item != null)

@@ -162,7 +162,7 @@ namespace POS.Views
         {
             // Permissions are fetched again on every click, so changes apply without reopening the
             // screen.
-            if (new UsersM().GCUGP().DeletePermissionForProduct)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForProduct)
             {
                 // With no rows checked, nothing happens and no message is shown.
                 if (clist.Count(s => s.IsSelected == true) > 0)
@@ -212,7 +212,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForProduct)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForProduct)
             {
                 // An ID of 0 with flag 0 opens an empty window for a new product.
                 var res = new ProductWindow(0, 0);
@@ -294,7 +294,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForProduct)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForProduct)
             {
                 // Flag 1 opens the selected product for update. The copy handler passes the same
                 // ID with flag 0, so the result is saved as a new record.
@@ -348,7 +348,7 @@ namespace POS.Views
 
         private void _copySingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForProduct)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForProduct)
             {
                 if (ListViewDetails.SelectedItem is Model.Product employees)
                 {

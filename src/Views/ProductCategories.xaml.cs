@@ -118,7 +118,7 @@ namespace POS.Views
 
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if(new Model.UsersM().GCUGP().DeletePermissionForProductCategory)
+            if(new Model.UsersM().GetCurrentUserPermissions().DeletePermissionForProductCategory)
             {
                 // The count is checked again before deleting, even though the button is only
                 // enabled with a row ticked.
@@ -147,7 +147,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new Model.UsersM().GCUGP().AddPermissionForProductCategory)
+            if (new Model.UsersM().GetCurrentUserPermissions().AddPermissionForProductCategory)
             {
                 // Add passes 0 where edit passes the category's ID.
                 ProductCategoryWindow pw = new ProductCategoryWindow(0);
@@ -215,7 +215,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new Model.UsersM().GCUGP().EditPermissionForProductCategory)
+            if (new Model.UsersM().GetCurrentUserPermissions().EditPermissionForProductCategory)
             {
                 var item = (Model.ProductCategory)ListViewDetails.SelectedItem;
                 if (item != null)

@@ -89,7 +89,7 @@ namespace POS.Views
 
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().DeletePermissionForProductSubCategory)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForProductSubCategory)
             {
                 // When nothing is ticked, the click does nothing and shows no message.
                 if (clist.Count(s => s.IsSelected) > 0)
@@ -121,7 +121,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForProductSubCategory)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForProductSubCategory)
             {
                 // ID 0 opens the window for a new record; edit passes the existing ID.
                 var prow = new ProductSubCategoryWindow(0);
@@ -189,7 +189,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForProductSubCategory)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForProductSubCategory)
             {
                 // This relies on the click having selected the row that holds the button.
                 var item = (ProductSubCategory)ListViewDetails.SelectedItem;

@@ -33,31 +33,31 @@ namespace POS.Views
             // Collapsed, unlike Hidden, takes the tile out of the WrapPanel layout, so the visible
             // tiles close up without gaps. A collapsed tile also gets no mouse input, so its click
             // handler cannot run.
-            if (new UsersM().GCUGP().ViewPermissionForProduct == false)
+            if (new UsersM().GetCurrentUserPermissions().ViewPermissionForProduct == false)
             {
                 _Products_MI_.Visibility = Visibility.Collapsed;
             }
-            if (new UsersM().GCUGP().ViewPermissionForProductCategory == false)
+            if (new UsersM().GetCurrentUserPermissions().ViewPermissionForProductCategory == false)
             {
                 _Category_MI_.Visibility = Visibility.Collapsed;
             }
-            if (new UsersM().GCUGP().ViewPermissionForManufacturer == false)
+            if (new UsersM().GetCurrentUserPermissions().ViewPermissionForManufacturer == false)
             {
                 _Manufacturer_MI_.Visibility = Visibility.Collapsed;
             }
-            if (new UsersM().GCUGP().ViewPermissionForUnit == false)
+            if (new UsersM().GetCurrentUserPermissions().ViewPermissionForUnit == false)
             {
                 _Unit_MI_.Visibility = Visibility.Collapsed;
             }
-            if (new UsersM().GCUGP().ViewPermissionForBrand == false)
+            if (new UsersM().GetCurrentUserPermissions().ViewPermissionForBrand == false)
             {
                 _Brand_MI_.Visibility = Visibility.Collapsed;
             }
-            if (new UsersM().GCUGP().ViewPermissionForTax == false)
+            if (new UsersM().GetCurrentUserPermissions().ViewPermissionForTax == false)
             {
                 _Tax_MI_.Visibility = Visibility.Collapsed;
             }
-            if (new UsersM().GCUGP().ViewPermissionForCurrency == false)
+            if (new UsersM().GetCurrentUserPermissions().ViewPermissionForCurrency == false)
             {
                 _Currency_MI_.Visibility = Visibility.Collapsed;
             }

@@ -102,7 +102,7 @@ namespace POS.Views
 
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().DeletePermissionForPurchaseOrder)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForPurchaseOrder)
             {
                 // When nothing is ticked, the click does nothing and shows no message.
                 if (clist.Count(s => s.IsSelected) > 0)
@@ -134,7 +134,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForPurchaseOrder)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForPurchaseOrder)
             {
                 // ID 0 opens the window for a new order; ShowDialog blocks until it closes, and
                 // only then is the page reloaded.
@@ -198,7 +198,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForPurchaseOrder)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForPurchaseOrder)
             {
                 var item = (PurchaseOrder)ListViewDetails.SelectedItem;
                 if (item != null)

@@ -22,92 +22,92 @@ namespace POS.Views
 
             // Collapsed rather than Hidden, so the WrapPanel closes the gap and the remaining
             // tiles pack together. A collapsed grid also takes no mouse input, so its click
-            // handler cannot fire. Each check makes its own UsersM and calls GCUGP again, giving
+            // handler cannot fire. Each check makes its own UsersM and calls GetCurrentUserPermissions again, giving
             // 28 calls per construction, one per tile.
-            if (!new UsersM().GCUGP().ViewPermissionForMItemWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMItemWiseSaleReportView)
                 _Reports_MIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMOrderWiseSaleReportView)
                 _Reports_MOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMShiftItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMShiftItemsWiseSaleReportView)
                 _Reports_SMIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMShiftOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMShiftOrderWiseSaleReportView)
                 _Reports_SMOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMEmployeeItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMEmployeeItemsWiseSaleReportView)
                 _Reports_ECMIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMEmployeeOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMEmployeeOrderWiseSaleReportView)
                 _Reports_ECMOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMCustomerItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMCustomerItemsWiseSaleReportView)
                 _Reports_CMIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMCustomerOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMCustomerOrderWiseSaleReportView)
                 _Reports_CMOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMReturnedItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMReturnedItemsWiseSaleReportView)
                 _Reports_RMIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMReturnedOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMReturnedOrderWiseSaleReportView)
                 _Reports_RMOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMDiscountItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMDiscountItemsWiseSaleReportView)
                 _Reports_DMIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMDiscountOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMDiscountOrderWiseSaleReportView)
                 _Reports_DMOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMFreeItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMFreeItemsWiseSaleReportView)
                 _Reports_FOMIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForMFreeOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForMFreeOrderWiseSaleReportView)
                 _Reports_FOMOW_MI_.Visibility = Visibility.Collapsed;
 
             // Daily (D) checks start here, in the same order as the monthly (M) ones above and the
             // tiles in the XAML.
-            if (!new UsersM().GCUGP().ViewPermissionForDItemWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDItemWiseSaleReportView)
                 _Reports_DIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDOrderWiseSaleReportView)
                 _Reports_DOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDShiftItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDShiftItemsWiseSaleReportView)
                 _Reports_SDIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDShiftOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDShiftOrderWiseSaleReportView)
                 _Reports_SDOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDEmployeeItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDEmployeeItemsWiseSaleReportView)
                 _Reports_ECDIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDEmployeeOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDEmployeeOrderWiseSaleReportView)
                 _Reports_ECDOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDCustomerItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDCustomerItemsWiseSaleReportView)
                 _Reports_CDIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDCustomerOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDCustomerOrderWiseSaleReportView)
                 _Reports_CDOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDReturnedItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDReturnedItemsWiseSaleReportView)
                 _Reports_RDIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDReturnedOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDReturnedOrderWiseSaleReportView)
                 _Reports_RDOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDDiscountItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDDiscountItemsWiseSaleReportView)
                 _Reports_DDIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDDiscountOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDDiscountOrderWiseSaleReportView)
                 _Reports_DDOW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDFreeItemsWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDFreeItemsWiseSaleReportView)
                 _Reports_FODIW_MI_.Visibility = Visibility.Collapsed;
 
-            if (!new UsersM().GCUGP().ViewPermissionForDFreeOrderWiseSaleReportView)
+            if (!new UsersM().GetCurrentUserPermissions().ViewPermissionForDFreeOrderWiseSaleReportView)
                 _Reports_FODOW_MI_.Visibility = Visibility.Collapsed;
         }
 

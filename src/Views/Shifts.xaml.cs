@@ -89,7 +89,7 @@ namespace POS.Views
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
             // Delete permission is checked again on every click.
-            if (new Model.UsersM().GCUGP().DeletePermissionForShift)
+            if (new Model.UsersM().GetCurrentUserPermissions().DeletePermissionForShift)
             {
                 if (clist.Where(s => s.IsSelected == true).Count() > 0)
                 {
@@ -118,7 +118,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new Model.UsersM().GCUGP().AddPermissionForShift)
+            if (new Model.UsersM().GetCurrentUserPermissions().AddPermissionForShift)
             {
                 // Add passes 0 as the ID, while edit passes the row's ID. ShowDialog blocks until
                 // the window closes, so the reload shows its changes.
@@ -175,7 +175,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new Model.UsersM().GCUGP().EditPermissionForShift)
+            if (new Model.UsersM().GetCurrentUserPermissions().EditPermissionForShift)
             {
                 Model.Shift Shift = (Model.Shift)ListViewDetails.SelectedItem;
                 if (Shift != null)

@@ -54,7 +54,7 @@ namespace POS.Views
         private void _editContact_Click(object sender, RoutedEventArgs e)
         {
             // A null contact skips the permission check and falls through to the error message.
-            if (ee == null || EGCUGP(ee.ContactType))
+            if (ee == null || HasEditPermission(ee.ContactType))
             {
                 if (ee != null)
                 {
@@ -76,19 +76,19 @@ namespace POS.Views
         /// Maps the contact type to its edit permission by exact, case-sensitive match. Any other
         /// type returns false.
         /// </summary>
-        private bool EGCUGP(string ContactsType)
+        private bool HasEditPermission(string ContactsType)
         {
             if (ContactsType.Equals("Employee"))
             {
-                return new Model.UsersM().GCUGP().EditPermissionForEmployee;
+                return new Model.UsersM().GetCurrentUserPermissions().EditPermissionForEmployee;
             }
             else if (ContactsType.Equals("Customer"))
             {
-                return new Model.UsersM().GCUGP().EditPermissionForCustomer;
+                return new Model.UsersM().GetCurrentUserPermissions().EditPermissionForCustomer;
             }
             else if (ContactsType.Equals("Vendor"))
             {
-                return new Model.UsersM().GCUGP().EditPermissionForVendor;
+                return new Model.UsersM().GetCurrentUserPermissions().EditPermissionForVendor;
             }
 
             return false;

@@ -85,7 +85,7 @@ namespace POS.Views
         private void _editRecord_Click(object sender, RoutedEventArgs e)
         {
             // Edit permission is checked on every click, not once when the card loads.
-            if(new Model.UsersM().GCUGP().EditPermissionForPremises)
+            if(new Model.UsersM().GetCurrentUserPermissions().EditPermissionForPremises)
             {
                 if (pm!=null)
                 {

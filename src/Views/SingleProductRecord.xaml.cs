@@ -136,7 +136,7 @@ namespace POS.Views
 
             // Permissions are fetched again on every click, so a change takes effect without
             // reopening the panel.
-            var gcpr = up.GCUGP();
+            var gcpr = up.GetCurrentUserPermissions();
 
             if (gcpr.EditPermissionForProduct)
             {

@@ -51,7 +51,7 @@ namespace POS.Views
         private void _editPurchaseOrder_Click(object sender, RoutedEventArgs e)
         {
             var up = new UsersM();
-            var gcpr = up.GCUGP();
+            var gcpr = up.GetCurrentUserPermissions();
 
             // Checked on every click against the current user's edit permission for purchase
             // orders.

@@ -35,7 +35,7 @@ namespace POS.Views
         {
             // The permission is checked before the selected row is read. Without it the user only
             // gets the access error dialog.
-            if (new Model.UsersM().GCUGP().ViewPermissionForPurchaseOrder)
+            if (new Model.UsersM().GetCurrentUserPermissions().ViewPermissionForPurchaseOrder)
             {
                 Model.PurchaseOrder p = (Model.PurchaseOrder)ListViewDetails.SelectedItem;
                 if (p != null)

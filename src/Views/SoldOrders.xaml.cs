@@ -108,7 +108,7 @@ namespace POS.Views
         {
             // Rows are deleted one call at a time. An exception partway leaves the earlier rows
             // deleted and skips the reload.
-            if (new Model.UsersM().GCUGP().DeletePermissionForPosSale)
+            if (new Model.UsersM().GetCurrentUserPermissions().DeletePermissionForPosSale)
             {
                 int c = clist.Count(s => s.IsSelected == true);
 

@@ -85,7 +85,7 @@ namespace POS.Views
 
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().DeletePermissionForTable)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForTable)
             {
                 // Nothing ticked means no deletes and no reload.
                 if (this.clist.Count<Table>((Func<Table, bool>)(s => s.IsSelected)) <= 0)
@@ -112,7 +112,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForTable)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForTable)
             {
                 // ID 0 opens the dialog for a new record. ShowDialog blocks, so the reload runs
                 // after the dialog closes.
@@ -167,7 +167,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForTable)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForTable)
             {
                 // The Edit button click selects its row, and that selection identifies the record
                 // to edit.

@@ -85,7 +85,7 @@ namespace POS.Views
 
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().DeletePermissionForTax)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForTax)
             {
                 // Nothing ticked means no deletes and no reload.
                 if (this.clist.Count<Tax>((Func<Tax, bool>)(s => s.IsSelected)) <= 0)
@@ -112,7 +112,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForTax)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForTax)
             {
                 // ID 0 opens the dialog for a new tax. ShowDialog blocks, so the reload runs after
                 // the dialog closes.
@@ -167,7 +167,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForTax)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForTax)
             {
                 // The Edit button click selects its row, and that selection identifies the tax to
                 // edit.

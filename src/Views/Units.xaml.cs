@@ -109,7 +109,7 @@ namespace POS.Views
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
             // Permission is checked on every click rather than once when the view opens.
-            if (new UsersM().GCUGP().DeletePermissionForUnit)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForUnit)
             {
                 // clist only holds the current page, so checked rows on other pages are never
                 // deleted.
@@ -143,7 +143,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForUnit)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForUnit)
             {
                 UnitWindow UW = new UnitWindow(0);
                 // ShowDialog blocks until the window closes, so the reload below sees what was
@@ -210,7 +210,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForUnit)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForUnit)
             {
                 // The record comes from the grid's selected row. With no row selected, an error is
                 // shown instead.

@@ -109,7 +109,7 @@ namespace POS.Views
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
             // Permission is checked on every click rather than once when the view opens.
-            if (new UsersM().GCUGP().DeletePermissionForUserRole)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForUserRole)
             {
                 // clist only holds the current page, so checked rows on other pages are never
                 // deleted.
@@ -143,7 +143,7 @@ namespace POS.Views
 
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForUserRole)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForUserRole)
             {
                 UserRoleWindow UW = new UserRoleWindow(0);
                 // ShowDialog blocks until the window closes, so the reload below sees what was
@@ -210,7 +210,7 @@ namespace POS.Views
 
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForUserRole)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForUserRole)
             {
                 // The Edit button's Tag is bound to the row's ID in the XAML, so the record is
                 // found from the clicked button, not from the grid selection.

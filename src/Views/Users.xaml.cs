@@ -100,7 +100,7 @@ namespace POS.Views
         /// </summary>
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().DeletePermissionForUser == true)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForUser == true)
             {
                 if (clist.Count(s => s.IsSelected == true) > 0)
                 {
@@ -128,7 +128,7 @@ namespace POS.Views
         }
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForUser == true)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForUser == true)
             {
                 // An ID of 0 opens the window for a new record. ShowDialog blocks, so the reload
                 // runs after the window closes.
@@ -191,7 +191,7 @@ namespace POS.Views
         }
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForUser == true)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForUser == true)
             {
                 // The record is read again by the ID in the button Tag. A record that no longer
                 // exists comes back null and shows the error.

@@ -99,7 +99,7 @@ namespace POS.Views
         /// </summary>
         private void _multiRecordDelete_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().DeletePermissionForVMS == true)
+            if (new UsersM().GetCurrentUserPermissions().DeletePermissionForVMS == true)
             {
                 if (clist.Count(s => s.IsSelected == true) > 0)
                 {
@@ -126,7 +126,7 @@ namespace POS.Views
         }
         private void _addRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().AddPermissionForVMS == true)
+            if (new UsersM().GetCurrentUserPermissions().AddPermissionForVMS == true)
             {
                 // An ID of 0 opens the window for a new record. The reload runs after the modal
                 // window closes.
@@ -186,7 +186,7 @@ namespace POS.Views
         }
         private void _editSingleRecord_Click(object sender, RoutedEventArgs e)
         {
-            if (new UsersM().GCUGP().EditPermissionForVMS == true)
+            if (new UsersM().GetCurrentUserPermissions().EditPermissionForVMS == true)
             {
                 // The record comes from the grid's selected row. If no row is selected, the error
                 // message is shown.
