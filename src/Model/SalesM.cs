@@ -676,15 +676,6 @@ namespace POS.Model
                     new OleDbParameter("@endingDate", endingDate) 
                 });
             }
-            else if (orderType.Equals("-1") && firstPaymentMethod.Equals("0") && !secondPaymentMethod.Equals("0"))
-            {
-                cmd.CommandText = "select * from PoSSaleView where (PoSSaleView.SecondaryPaymentMethodID = @secondPaymentMethod) and (PoSSaleView.DateCreatedOn between @startingDate and @endingDate)";
-                cmd.Parameters.AddRange(new[] { 
-                    new OleDbParameter("@secondPaymentMethod", secondPaymentMethod),
-                    new OleDbParameter("@startingDate", startingDate), 
-                    new OleDbParameter("@endingDate", endingDate) 
-                });
-            }
             return CustomRecords(cmd);
         }
 
@@ -742,14 +733,6 @@ namespace POS.Model
             {
                 cmd.CommandText = "select * from PoSSaleView where (PoSSaleView.DateCreatedOn = @iDate)";
                 cmd.Parameters.AddRange(new[] { 
-                    new OleDbParameter("@saleDate", saleDate)
-                });
-            }
-            else if (orderType.Equals("-1") && firstPaymentMethod.Equals("0") && !secondPaymentMethod.Equals("0"))
-            {
-                cmd.CommandText = "select * from PoSSaleView where (PoSSaleView.SecondaryPaymentMethodID = @secondPaymentMethod) and (PoSSaleView.DateCreatedOn = @iDate)";
-                cmd.Parameters.AddRange(new[] { 
-                    new OleDbParameter("@secondPaymentMethod", secondPaymentMethod),
                     new OleDbParameter("@saleDate", saleDate)
                 });
             }
