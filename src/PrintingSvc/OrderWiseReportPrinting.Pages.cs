@@ -23,9 +23,10 @@ namespace POS.PrintingSvc
             Graphics g = e.Graphics;
             // Iterates over a copy so rows can be removed from psList inside the loop. A row is
             // removed only after all of it has been drawn. The first row that does not fit stays
-            // in the list and the loop stops, unless it is the page's first row. The next page call starts again at y = 0 from that
+            // in the list and the loop stops. The next page call starts again at y = 0 from that
             // row. Printing empties psList, so PopulateItemsToBePrint must run again before the
             // report is printed a second time.
+            // A page's first row is drawn even when it does not fit, so printing ends.
             foreach (var item in psList.ToList())
             {
                 // tempHeight tracks the tallest cell for the fit check. innerHeight is the drawn
