@@ -520,8 +520,8 @@ namespace POS.Model
             {
                 // This branch has no TOP, so it returns every match, newest first, and ignores
                 // CurrentPage and RecordsToLoad.
-                command.CommandText = "SELECT * FROM Productsview where pc_name like @CategoryName or psc_name like @SubCategoryName or  p_type like @Ptype or  p_name like @Pname or  p_sku like @Psku or  u_fullname like @PuName or  P_dimen like @Pdimen or  P_weight like @Pweight or  m_fullname like @PmName or  b_fullname like @PbName or  P_upc like @Pupc or  P_mpn like @Pmpn or  P_ean like @Pean or  P_isbn like @Pisbn or  P_ra like @Pra or  P_ca like @Pca or  P_salePrice like @PsalePrice or  P_saleDesc like @PsaleDesc or  P_purchasePrice like @PpurchasePrice or  P_purchaseDesc like @PpurchaseDesc or  t_fullname like @PtName or  P_openingStock like @PopeningStock or  P_openingStockValue like @PopeningStockValue or  P_reorderValue like @PreorderValue or  P_checkProductInStock like @PcheckProductInStock or  P_showSubCatCon like @PshowSubCatCon or  P_btnCustomStyle like @PbtnCustomStyle or  P_btnCustomPicStyle like @PbtnCustomPicStyle or  P_btnCustomBgClr like @PbtnCustomBgClr or  P_btnCustomBrdClr like @PbtnCustomBrdClr or  P_btnCustomTxtClr like @PbtnCustomTxtClr or  Date like @Date or Time like @Time or Year like @Year "+
-                    (string.IsNullOrEmpty(isActive) || isActive.Equals("") ? "" : (isActive.Equals("Yes") || isActive.Equals("yes")) ? " or P_status = '2' " : ((isActive.Equals("No")) || isActive.Equals("no")) ? " or P_status = '1' " : "") +
+                command.CommandText = "SELECT * FROM Productsview where (pc_name like @CategoryName or psc_name like @SubCategoryName or  p_type like @Ptype or  p_name like @Pname or  p_sku like @Psku or  u_fullname like @PuName or  P_dimen like @Pdimen or  P_weight like @Pweight or  m_fullname like @PmName or  b_fullname like @PbName or  P_upc like @Pupc or  P_mpn like @Pmpn or  P_ean like @Pean or  P_isbn like @Pisbn or  P_ra like @Pra or  P_ca like @Pca or  P_salePrice like @PsalePrice or  P_saleDesc like @PsaleDesc or  P_purchasePrice like @PpurchasePrice or  P_purchaseDesc like @PpurchaseDesc or  t_fullname like @PtName or  P_openingStock like @PopeningStock or  P_openingStockValue like @PopeningStockValue or  P_reorderValue like @PreorderValue or  P_checkProductInStock like @PcheckProductInStock or  P_showSubCatCon like @PshowSubCatCon or  P_btnCustomStyle like @PbtnCustomStyle or  P_btnCustomPicStyle like @PbtnCustomPicStyle or  P_btnCustomBgClr like @PbtnCustomBgClr or  P_btnCustomBrdClr like @PbtnCustomBrdClr or  P_btnCustomTxtClr like @PbtnCustomTxtClr or  Date like @Date or Time like @Time or Year like @Year) "+
+                    (string.IsNullOrEmpty(isActive) || isActive.Equals("") ? "" : (isActive.Equals("Yes") || isActive.Equals("yes")) ? " and P_status = '2' " : ((isActive.Equals("No")) || isActive.Equals("no")) ? " and P_status = '1' " : "") +
                     " ORDER BY p_id DESC";
                 // AllSearchParameters is the text searched here; SearchParameters is empty in this
                 // branch.
@@ -538,8 +538,8 @@ namespace POS.Model
                 // keeps the highest RecordsToLoad of them, and the page is listed newest first.
                 // Example: page 2 at 10 per page takes the 20 lowest p_id, keeps the 11th to 20th
                 // oldest, and lists them in descending order.
-                command.CommandText = "SELECT * FROM ( SELECT TOP " + take + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Productsview where pc_name like @CategoryName or psc_name like @SubCategoryName or  p_type like @Ptype or  p_name like @Pname or  p_sku like @Psku or  u_fullname like @PuName or  P_dimen like @Pdimen or  P_weight like @Pweight or  m_fullname like @PmName or  b_fullname like @PbName or  P_upc like @Pupc or  P_mpn like @Pmpn or  P_ean like @Pean or  P_isbn like @Pisbn or  P_ra like @Pra or  P_ca like @Pca or  P_salePrice like @PsalePrice or  P_saleDesc like @PsaleDesc or  P_purchasePrice like @PpurchasePrice or  P_purchaseDesc like @PpurchaseDesc or  t_fullname like @PtName or  P_openingStock like @PopeningStock or  P_openingStockValue like @PopeningStockValue or  P_reorderValue like @PreorderValue or  P_checkProductInStock like @PcheckProductInStock or  P_showSubCatCon like @PshowSubCatCon or  P_btnCustomStyle like @PbtnCustomStyle or  P_btnCustomPicStyle like @PbtnCustomPicStyle or  P_btnCustomBgClr like @PbtnCustomBgClr or  P_btnCustomBrdClr like @PbtnCustomBrdClr or  P_btnCustomTxtClr like @PbtnCustomTxtClr or  Date like @Date or Time like @Time or Year like @Year " +
-                    (string.IsNullOrEmpty(isActive) || isActive.Equals("") ? "" : (isActive.Equals("Yes") || isActive.Equals("yes")) ? " or P_status = '2' " : ((isActive.Equals("No")) || isActive.Equals("no")) ? " or P_status = '1' " : "") +
+                command.CommandText = "SELECT * FROM ( SELECT TOP " + take + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Productsview where (pc_name like @CategoryName or psc_name like @SubCategoryName or  p_type like @Ptype or  p_name like @Pname or  p_sku like @Psku or  u_fullname like @PuName or  P_dimen like @Pdimen or  P_weight like @Pweight or  m_fullname like @PmName or  b_fullname like @PbName or  P_upc like @Pupc or  P_mpn like @Pmpn or  P_ean like @Pean or  P_isbn like @Pisbn or  P_ra like @Pra or  P_ca like @Pca or  P_salePrice like @PsalePrice or  P_saleDesc like @PsaleDesc or  P_purchasePrice like @PpurchasePrice or  P_purchaseDesc like @PpurchaseDesc or  t_fullname like @PtName or  P_openingStock like @PopeningStock or  P_openingStockValue like @PopeningStockValue or  P_reorderValue like @PreorderValue or  P_checkProductInStock like @PcheckProductInStock or  P_showSubCatCon like @PshowSubCatCon or  P_btnCustomStyle like @PbtnCustomStyle or  P_btnCustomPicStyle like @PbtnCustomPicStyle or  P_btnCustomBgClr like @PbtnCustomBgClr or  P_btnCustomBrdClr like @PbtnCustomBrdClr or  P_btnCustomTxtClr like @PbtnCustomTxtClr or  Date like @Date or Time like @Time or Year like @Year) " +
+                    (string.IsNullOrEmpty(isActive) || isActive.Equals("") ? "" : (isActive.Equals("Yes") || isActive.Equals("yes")) ? " and P_status = '2' " : ((isActive.Equals("No")) || isActive.Equals("no")) ? " and P_status = '1' " : "") +
                     " ORDER BY p_id ASC ) AS foo ORDER BY p_id DESC )  AS bar INNER JOIN Productsview AS t ON bar.p_id = t.p_id ORDER BY bar.p_id DESC;";
                 command.Parameters.AddRange(AllParametersOfQuery(SearchParameters));
 
@@ -549,7 +549,9 @@ namespace POS.Model
                 // The category condition is put in brackets apart from the block of LIKE terms, so
                 // that it applies to every term in that block.
                 command.CommandText = "SELECT * FROM ( SELECT TOP " + take + " p_id FROM ( SELECT TOP " + (CurrentPage * RecordsToLoad) + " p_id FROM Productsview " +
-                    "where ([c_id] = " + categoryId + ") and (pc_name like @CategoryName or psc_name like @SubCategoryName or " +
+                    "where ([c_id] = " + categoryId + ") and " +
+                     (string.IsNullOrEmpty(isActive) || isActive.Equals("") ? "" : (isActive.Equals("Yes") || isActive.Equals("yes")) ? " P_status = '2' and " : ((isActive.Equals("No")) || isActive.Equals("no")) ? " P_status = '1' and " : "") +
+                    "(pc_name like @CategoryName or psc_name like @SubCategoryName or " +
                     " p_type like @Ptype or  p_name like @Pname or  p_sku like @Psku or " +
                     " u_fullname like @PuName or  P_dimen like @Pdimen or  P_weight like @Pweight or " +
                     " m_fullname like @PmName or  b_fullname like @PbName or  P_upc like @Pupc or " +
@@ -568,7 +570,6 @@ namespace POS.Model
                     " P_btnCustomBgClr like @PbtnCustomBgClr or " +
                     " P_btnCustomBrdClr like @PbtnCustomBrdClr or " +
                     " P_btnCustomTxtClr like @PbtnCustomTxtClr or " +
-                     (string.IsNullOrEmpty(isActive) || isActive.Equals("") ? "" : (isActive.Equals("Yes") || isActive.Equals("yes")) ? " P_status = '2' or " : ((isActive.Equals("No")) || isActive.Equals("no")) ? " P_status = '1' or " : "") +
                     " Date like @Date or Time like @Time or Year like @Year)  ORDER BY p_id ASC ) AS foo ORDER BY p_id DESC )  AS bar INNER JOIN Productsview AS t ON bar.p_id = t.p_id ORDER BY bar.p_id DESC;";
 
                 command.Parameters.AddRange(AllParametersOfQuery(SearchParameters));
@@ -660,7 +661,7 @@ namespace POS.Model
 
                 // The parameters added below are the same list that AllParametersOfQuery builds,
                 // and they are bound by position in the same way.
-                command.CommandText = " SELECT COUNT(*) FROM Productsview where pc_name like @CategoryName or psc_name like @SubCategoryName or" +
+                command.CommandText = " SELECT COUNT(*) FROM Productsview where " + (categoryId != 0 ? "([c_id] = " + categoryId + ") and " : "") + "(pc_name like @CategoryName or psc_name like @SubCategoryName or" +
                     " p_type like @Ptype or  p_name like @Pname or  p_sku like @Psku or" +
                     " u_fullname like @PuName or  P_dimen like @Pdimen or  P_weight like @Pweight or" +
                     " m_fullname like @PmName or  b_fullname like @PbName or  P_upc like @Pupc or" +
@@ -679,8 +680,8 @@ namespace POS.Model
                     " P_btnCustomBgClr like @PbtnCustomBgClr or" +
                     " P_btnCustomBrdClr like @PbtnCustomBrdClr or" +
                     " P_btnCustomTxtClr like @PbtnCustomTxtClr or" +
-                    " Date like @Date or Time like @Time or Year like @Year " +
-                     (string.IsNullOrEmpty(isActive) || isActive.Equals("") ? "" : (isActive.Equals("Yes") || isActive.Equals("yes")) ? " or P_status = '2' " : ((isActive.Equals("No")) || isActive.Equals("no")) ? " or P_status = '1' " : "");
+                    " Date like @Date or Time like @Time or Year like @Year) " +
+                     (string.IsNullOrEmpty(isActive) || isActive.Equals("") ? "" : (isActive.Equals("Yes") || isActive.Equals("yes")) ? " and P_status = '2' " : ((isActive.Equals("No")) || isActive.Equals("no")) ? " and P_status = '1' " : "");
                 command.Parameters.AddRange(new OleDbParameter[]
                 {
                 new OleDbParameter("@CategoryName", "%"+SearchParameters+"%")  ,
