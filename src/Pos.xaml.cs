@@ -2074,16 +2074,17 @@ namespace POS
             if (_pOSSaleOrder != null)
             {
 
-                // Printing runs off the UI thread so the window stays responsive. The lambda reads
-                // the _pOSSaleOrder field, not a local copy, so the field must stay set until the
-                // await returns; it is cleared only afterwards.
+                // Printing runs off the UI thread so the window stays responsive. The order is
+                // held in a local, so a sale completed meanwhile is not printed or shown in its
+                // place nor cleared below.
+                POSSaleOrder order = _pOSSaleOrder;
                 await Task.Run(() =>
                 {
                     if (_posSettings.EnableCustomerReceipt.Equals("True"))
                     {
                         for (int i = 0; i < _posSettings.NumberOfCustomerReceipts; i++)
                         {
-                            new OrderPrinting().PrintReceipt(_pOSSaleOrder, _posSettings.CustomerInvPrintOpt, _posSettings.CustomerInvPaperSize, _posSettings.NameOfCustomerInvPrinter, "Customer Invoice", false);
+                            new OrderPrinting().PrintReceipt(order, _posSettings.CustomerInvPrintOpt, _posSettings.CustomerInvPaperSize, _posSettings.NameOfCustomerInvPrinter, "Customer Invoice", false);
                             // There is a half-second pause between copies sent to the same
                             // printer.
                             Thread.Sleep(500);
@@ -2094,7 +2095,7 @@ namespace POS
 
                     // One kitchen receipt set is needed if any line's product has CookableProduct
                     // "Yes". Products are read one by one until the first match.
-                    foreach (PosSaleOrderProducts ps in _pOSSaleOrder.ProductsList)
+                    foreach (PosSaleOrderProducts ps in order.ProductsList)
                     {
                         Product _sProd = new ProductsM().SelectSingleRecord(Convert.ToInt32(ps.ProductId), null, null);
                         if (_sProd.CookableProduct.Equals("Yes"))
@@ -2110,7 +2111,7 @@ namespace POS
                     {
                         for (int i = 0; i < _posSettings.NumberOfKitchenReceipts; i++)
                         {
-                            new OrderPrinting().PrintReceipt(_pOSSaleOrder, _posSettings.KitchenInvPrintOpt, _posSettings.KitchenInvPaperSize, _posSettings.NameOfKitchenInvPrinter, "Kitchen Invoice", true);
+                            new OrderPrinting().PrintReceipt(order, _posSettings.KitchenInvPrintOpt, _posSettings.KitchenInvPaperSize, _posSettings.NameOfKitchenInvPrinter, "Kitchen Invoice", true);
                             Thread.Sleep(500);
                         }
                     }
@@ -2118,7 +2119,7 @@ namespace POS
 
 
 
-                FinalPOSSaleMessageWindow fpmw = new FinalPOSSaleMessageWindow(_pOSSaleOrder.BalanceOfCustomer.ToString(), _pOSSaleOrder.PremisesId);
+                FinalPOSSaleMessageWindow fpmw = new FinalPOSSaleMessageWindow(order.BalanceOfCustomer.ToString(), order.PremisesId);
                 fpmw.ShowDialog();
 
                 if (CustomerScreenWindow != null)
@@ -2128,7 +2129,8 @@ namespace POS
                 }
 
 
-                _pOSSaleOrder = null;
+                if (_pOSSaleOrder == order)
+                    _pOSSaleOrder = null;
 
             }
 
