@@ -209,7 +209,7 @@ namespace POS
             {
                 p.DiscountPercentage = discountValue;
                 p.DiscountAmount = p.TotalPrice * (p.DiscountPercentage / 100);
-                p.TaxAmount = (p.TotalPrice - p.DiscountAmount) * (p.TaxPercentage / 100);
+                p.TaxAmount = p.isTaxable ? (p.TotalPrice - p.DiscountAmount) * (p.TaxPercentage / 100) : 0;
 
                 TotalNetPriceOfSale += (p.isTaxIncludedInPrice) ?
                     p.TotalPrice - p.DiscountAmount : p.TotalPrice + p.TaxAmount - p.DiscountAmount;

@@ -1593,7 +1593,7 @@ namespace POS
                 else
                 {
                     ps.TotalPrice = ps.Quantity * ps.PricePerUnit;
-                    ps.TaxAmount = ps.TotalPrice * (ps.TaxPercentage / 100);
+                    ps.TaxAmount = (ps.isTaxable) ? ps.TotalPrice * (ps.TaxPercentage / 100) : 0;
                 }
 
                 if (CustomerScreenWindow != null)
@@ -1619,7 +1619,7 @@ namespace POS
             {
                 ps.Quantity = ps.Quantity + 1;
                 ps.TotalPrice = ps.Quantity * ps.PricePerUnit;
-                ps.TaxAmount = ps.TotalPrice * (ps.TaxPercentage / 100);
+                ps.TaxAmount = (ps.isTaxable) ? ps.TotalPrice * (ps.TaxPercentage / 100) : 0;
 
                 if (CustomerScreenWindow != null)
                 {
@@ -2797,7 +2797,7 @@ namespace POS
                         _ps_[searchIndex].PriceVarianceName = priceVariance.FullName.Length > 12 ? priceVariance.FullName.Substring(0, 12) : priceVariance.FullName;
                         _ps_[searchIndex].PricePerUnit = priceVariance.SellPrice;
                         _ps_[searchIndex].TotalPrice = (_ps_[searchIndex].Quantity) * (priceVariance.SellPrice);
-                        _ps_[searchIndex].TaxAmount = _ps_[searchIndex].TotalPrice * (ps.TaxPercentage / 100);
+                        _ps_[searchIndex].TaxAmount = (_ps_[searchIndex].isTaxable) ? _ps_[searchIndex].TotalPrice * (ps.TaxPercentage / 100) : 0;
 
                     }
                     else
