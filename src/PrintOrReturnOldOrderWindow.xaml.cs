@@ -529,6 +529,7 @@ namespace POS
                 oOrderPrinting.PrintReceipt(_pOSSaleOrder, _posSettings.CustomerInvPrintOpt, _posSettings.CustomerInvPaperSize, _posSettings.NameOfCustomerInvPrinter, "Duplicate Invoice", false);
                 // The order is cleared after printing, so Print and Return need a fresh lookup.
                 _pOSSaleOrder = null;
+                _ReturnOrderBtn.IsEnabled = false;
             }
         }
 
@@ -616,7 +617,8 @@ namespace POS
 
         private void _copySaleOrderNumber_Click(object sender, RoutedEventArgs e)
         {
-            Clipboard.SetText(_pOSSaleOrder.OrderNum);
+            if (_pOSSaleOrder != null)
+                Clipboard.SetText(_pOSSaleOrder.OrderNum);
         }
     }
 }
