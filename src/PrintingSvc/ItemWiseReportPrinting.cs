@@ -1656,7 +1656,7 @@ namespace POS.PrintingSvc
 
                 if (p.isUseFont)
                 {
-                    foreach (var _p in p.printingItems)
+                    foreach (var _p in p.printingItems.ToList())
                     {
                         using (Font f = new Font(p.fontName, p.fontSize, p.fontStyle, p.fontSizeUnit))
                         {
@@ -1669,8 +1669,8 @@ namespace POS.PrintingSvc
                             var itemHeight = (int)e.Graphics.MeasureString(" " + (string)_p.itemData + " ", f, _p.itemInnerWidth > 0 ? _p.itemInnerWidth : _p.itemWidth, StringFormat.GenericTypographic).Height;
                             itemMaxHeight = itemHeight > itemMaxHeight ? itemHeight : itemMaxHeight;
                             // If the tallest cell so far would pass reportHeight, the page stops.
-                            // The row stays in psList and is drawn again at the top of the next
-                            // page, unless it is the page's first row.
+                            // The row stays in psList without the cells already drawn, and its
+                            // other cells start the next page, unless it is the page's first row.
                             if ((yPos + itemMaxHeight) > reportHeight && !isFirstSection)
                             {
                                 // checkValue ends the outer loop once this row's padding is added,
@@ -1683,6 +1683,7 @@ namespace POS.PrintingSvc
                                 RectangleF rf = new RectangleF(_p.itemXPosition, yPos, _p.itemWidth, txtMaxHeight);
                                 graphic.DrawString((string)_p.itemData, f, Brushes.Blue, rf, sf);
                                 graphic.DrawRectangle(_p.itemBorder == null ? Pens.White : _p.itemBorder, Rectangle.Round(rf));
+                                p.printingItems.Remove(_p);
                                 // patternMaxHeight is added to yPos once after the whole row, so
                                 // all cells of a row share one top edge.
                                 patternMaxHeight = (int)rf.Height + 1;
@@ -1692,7 +1693,7 @@ namespace POS.PrintingSvc
                 }
                 else
                 {
-                    foreach (var _p in p.printingItems)
+                    foreach (var _p in p.printingItems.ToList())
                     {
                         // Rows without a font carry only images and separator lines. Any other
                         // itemDataType in such a row is skipped.
@@ -1712,6 +1713,7 @@ namespace POS.PrintingSvc
                                 // Images move yPos themselves, with a 3-unit gap, because
                                 // patternMaxHeight stays 0 for rows without a font.
                                 yPos = yPos + _p.itemHeight + 3;
+                                p.printingItems.Remove(_p);
                             }
                         }
                         else if (_p.itemDataType.Equals("line"))
@@ -1720,6 +1722,7 @@ namespace POS.PrintingSvc
                             // 2. Lines get no page-fit check.
                             graphic.DrawLine(Pens.Black, _p.itemXPosition, yPos, _p.itemWidth, yPos + 2);
                             yPos = yPos + 2;
+                            p.printingItems.Remove(_p);
                         }
                     }
                 }

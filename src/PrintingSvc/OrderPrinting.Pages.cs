@@ -32,7 +32,7 @@ namespace POS.PrintingSvc
                 itemTxtMaxHeight = itemTxtMaxHeight > 0 ? itemTxtMaxHeight + 1 : itemTxtMaxHeight;
                 if (ps.isUseFont)
                 {
-                    foreach (var pi in ps.printingItems)
+                    foreach (var pi in ps.printingItems.ToList())
                     {
                         using (var itemFont = new Font(ps.fontName, ps.fontSize, ps.fontStyle, ps.fontSizeUnit))
                         {
@@ -51,6 +51,7 @@ namespace POS.PrintingSvc
                             var itemRect = new RectangleF(pi.itemXPosition, itemCarriage, pi.itemWidth, itemTxtMaxHeight);
                             graph.DrawString((string)pi.itemData, itemFont, Brushes.Blue, itemRect, stringFormat);
                             graph.DrawRectangle(pi.itemBorder == null ? Pens.White : pi.itemBorder, Rectangle.Round(itemRect));
+                            ps.printingItems.Remove(pi);
                             itemRowHeight = (int)itemRect.Height + 1;
                         }
                     }
@@ -60,7 +61,7 @@ namespace POS.PrintingSvc
                 else
                 {
 
-                    foreach (var pi in ps.printingItems)
+                    foreach (var pi in ps.printingItems.ToList())
                     {
                         // In non-font sections, only "img" and "line" items are drawn; others are
                         // skipped.
@@ -75,11 +76,13 @@ namespace POS.PrintingSvc
                             // (280 - 200) / 2 = 40.
                             graph.DrawImage((Image)pi.itemData, ps.itemSA == StringAlignment.Center ? (receiptSize - pi.itemWidth) / 2 : pi.itemXPosition, itemCarriage, pi.itemWidth, pi.itemHeight);
                             itemCarriage = itemCarriage + pi.itemHeight + 3;
+                            ps.printingItems.Remove(pi);
                         }
                         else if (pi.itemDataType.Equals("line"))
                         {
                             graph.DrawLine(Pens.Black, pi.itemXPosition, itemCarriage, pi.itemWidth, itemCarriage + 2);
                             itemCarriage += 2;
+                            ps.printingItems.Remove(pi);
                         }
                     }
                 }
@@ -89,8 +92,9 @@ namespace POS.PrintingSvc
                 if (isMorePages)
                     break;
                 // Removing a finished section is what lets the next page resume; a section that
-                // overflowed stays in the list and starts the next page from its first item. The
-                // first section of a page is always drawn, even when taller than the page.
+                // overflowed stays in the list, without the items already drawn, and starts the
+                // next page from its first undrawn item. The first section of a page is always
+                // drawn, even when taller than the page.
                 psList.Remove(ps);
                 isFirstSection = false;
             }

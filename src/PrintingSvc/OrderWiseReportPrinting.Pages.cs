@@ -46,7 +46,7 @@ namespace POS.PrintingSvc
 
                 if (item.isUseFont)
                 {
-                    foreach (var item2 in item.printingItems)
+                    foreach (var item2 in item.printingItems.ToList())
                     {
                         using (Font font = new Font(item.fontName, item.fontSize, item.fontStyle, item.fontSizeUnit))
                         {
@@ -59,7 +59,8 @@ namespace POS.PrintingSvc
                             tempHeight = thisItemHeight > tempHeight ? thisItemHeight : tempHeight;
 
                             // When a row does not fit, no further cells are drawn. The row stays
-                            // in psList and is printed from its start on the next page.
+                            // in psList without the cells already drawn, and the rest is printed
+                            // on the next page.
                             if ((y + tempHeight) > reportHeight && !isFirstSection)
                             {
                                 isNeedNewPage = true;
@@ -71,6 +72,7 @@ namespace POS.PrintingSvc
                             g.DrawString((string)item2.itemData, font, Brushes.Blue, rect1, sf);
                             // Items without a border get a white rectangle.
                             g.DrawRectangle(item2.itemBorder == null ? Pens.White : item2.itemBorder, System.Drawing.Rectangle.Round(rect1));
+                            item.printingItems.Remove(item2);
 
                             // Cells sit side by side at the same y, so the row moves y only once,
                             // by its rectangle height plus one. A 15-high row moves y by 16.
@@ -83,7 +85,7 @@ namespace POS.PrintingSvc
                 }
                 else
                 {
-                    foreach (var item2 in item.printingItems)
+                    foreach (var item2 in item.printingItems.ToList())
                     {
 
                         if (item2.itemDataType.Equals("img"))
@@ -101,6 +103,7 @@ namespace POS.PrintingSvc
                                 // Leaves a 3-unit gap below the image. The fit check above does
                                 // not count this gap.
                                 y = y + (float)item2.itemHeight + 3;
+                                item.printingItems.Remove(item2);
                             }
                         }
                         else if (item2.itemDataType.Equals("line"))
@@ -109,6 +112,7 @@ namespace POS.PrintingSvc
                             // than the start. y then advances by those 2 units.
                             g.DrawLine(Pens.Black, item2.itemXPosition, y, item2.itemWidth, y + 2);
                             y += 2;
+                            item.printingItems.Remove(item2);
                         }
                     }
                 }

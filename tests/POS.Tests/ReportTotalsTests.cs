@@ -44,17 +44,18 @@ namespace POS.Tests
             Assert.Equal(50, report.pmList.Single(p => p.ID == "2").AmountValue);
         }
 
+        private static PrintingSchema Row(string text, int width) => new PrintingSchema
+        {
+            isUseFont = true, fontName = "", fontSize = 10, fontStyle = FontStyle.Regular, fontSizeUnit = GraphicsUnit.Point,
+            printingItems = new List<PrintingItems> { new PrintingItems { itemDataType = "txt", itemData = text, itemWidth = width } }
+        };
+
         [Theory]
         [InlineData(typeof(OrderPrinting))]
         [InlineData(typeof(ItemWiseReportPrinting))]
         [InlineData(typeof(OrderWiseReportPrinting))]
         public void ARowTallerThanThePageIsPrintedAndPrintingEnds(System.Type printer)
         {
-            PrintingSchema Row(string text, int width) => new PrintingSchema
-            {
-                isUseFont = true, fontName = "", fontSize = 10, fontStyle = FontStyle.Regular, fontSizeUnit = GraphicsUnit.Point,
-                printingItems = new List<PrintingItems> { new PrintingItems { itemDataType = "txt", itemData = text, itemWidth = width } }
-            };
             object target = System.Activator.CreateInstance(printer);
             var rows = new List<PrintingSchema> { Row(string.Concat(Enumerable.Repeat("word ", 60)), 50), Row("ok", 283) };
             printer.GetProperty("psList").SetValue(target, rows);
@@ -74,6 +75,33 @@ namespace POS.Tests
                 while (e.HasMorePages && ++pages < 3);
                 Assert.False(e.HasMorePages);
                 Assert.Empty(rows);
+            }
+        }
+
+        [Theory]
+        [InlineData(typeof(OrderPrinting))]
+        [InlineData(typeof(ItemWiseReportPrinting))]
+        [InlineData(typeof(OrderWiseReportPrinting))]
+        public void ASectionThatOverflowsKeepsOnlyItsUndrawnItemsForTheNextPage(System.Type printer)
+        {
+            // Under a text row, the first 50-high image fits on the 100-high page and the second does not.
+            var images = new PrintingSchema { printingItems = new List<PrintingItems>
+            {
+                new PrintingItems { itemDataType = "img", itemData = new Bitmap(10, 10), itemWidth = 10, itemHeight = 50 },
+                new PrintingItems { itemDataType = "img", itemData = new Bitmap(10, 10), itemWidth = 10, itemHeight = 50 }
+            } };
+            var second = images.printingItems[1];
+            object target = System.Activator.CreateInstance(printer);
+            printer.GetProperty("psList").SetValue(target, new List<PrintingSchema> { Row("ok", 283), images });
+            printer.GetProperty("reportHeight").SetValue(target, 100);
+            using (var bitmap = new Bitmap(300, 300))
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                var page = new Rectangle(0, 0, 300, 300);
+                var e = new PrintPageEventArgs(graphics, page, page, null);
+                printer.GetMethod("CreateReportWithMorePages", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(target, new object[] { null, e });
+                Assert.True(e.HasMorePages);
+                Assert.Equal(new[] { second }, images.printingItems);
             }
         }
     }
