@@ -5,6 +5,7 @@ namespace POS.ReportingSvc
     using POS.PrintingSvc;
     using System;
     using System.Collections.Generic;
+    using System.Linq;
     using System.Threading;
     using System.Threading.Tasks;
     using System.Windows;
@@ -56,8 +57,7 @@ namespace POS.ReportingSvc
             if (dfl != null && dfl.Count > 0)
             {
                 ItemWiseReportPrinting reportPrint = new ItemWiseReportPrinting();
-                // Discounts.Text is passed only as the filter label on the report. The fetched
-                // orders do not depend on it.
+                // Discounts.Text is also passed as the filter label on the report.
                 reportPrint.PrintReport(dfl, "Date Wise", "Discount", " Discount ", Discounts.Text, dateTimePickerFrom.Text, dateTimePickerTo.Text, false);
                 dfl.Clear();
             }
@@ -119,13 +119,15 @@ namespace POS.ReportingSvc
                     dfl = new List<POSSaleOrder>();
                     List<string> allDates = new CommonUE().GetDateListBtwRange(startDateTimeOffsetValue, endDateTimeOffsetValue);
                     // Runs one query per day off the UI thread, so the progress bar keeps
-                    // animating. Each day is selected by date alone.
+                    // animating. Each day's orders are kept when their discount is the one
+                    // entered; with no number entered, every discounted order is kept.
+                    bool anyDiscount = !double.TryParse(Discounts.Text, out double discount);
                     await Task.Run(() =>
                     {
                         foreach (string date in allDates)
                         {
                             List<POSSaleOrder> dateFilteredList = new SalesM().SelectDiscountedOrdersOnlyDateWiseStatic(date);
-                            dfl.AddRange(dateFilteredList);
+                            dfl.AddRange(dateFilteredList.Where(x => anyDiscount || x.Discount == discount));
                         }
                     });
 

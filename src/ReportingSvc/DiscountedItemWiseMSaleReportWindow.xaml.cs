@@ -3,6 +3,7 @@ using POS.Model;
 using POS.PrintingSvc;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Globalization;
 using System.Windows;
 
@@ -175,12 +176,13 @@ namespace POS.ReportingSvc
             // Runs one query per day off the UI thread. Only the task adds to dfl, and it adds in
             // sequence, so no locking is needed.
             List<string> allDates = new CommonUE().GetDateListBtwRange(startDateTimeOffsetValue, endDateTimeOffsetValue);
+            bool anyDiscount = !double.TryParse(Discounts.Text, out double discount);
             await System.Threading.Tasks.Task.Run(() =>
             {
                 foreach (string allDate in allDates)
                 {
                     List<POSSaleOrder> dfl2 = new SalesM().SelectDiscountedOrdersOnlyDateWiseStatic(allDate);
-                    dfl.AddRange(dfl2);
+                    dfl.AddRange(dfl2.Where(x => anyDiscount || x.Discount == discount));
                 }
             });
 
