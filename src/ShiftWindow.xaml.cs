@@ -107,7 +107,7 @@ namespace POS
                 _setShiftEndTime.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
                 return;
             }           
-            else if (this.setDateOptions.SelectedValue.ToString().Equals("-1"))
+            else if (this.setDateOptions.SelectedValue == null || this.setDateOptions.SelectedValue.ToString().Equals("-1"))
             {
                 _SaveBtn.IsEnabled = false;
                 this.Status.Focus();
