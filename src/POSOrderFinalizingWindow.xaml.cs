@@ -325,7 +325,7 @@ namespace POS
             if (Math.Round((amountPaidViaFPM + amountPaidViaSPM), 2) >= Math.Round(AmountToBeReceive, 2))
             {
                 orderComments = commentsOnOrder.Text;
-                BalanceAmount = (amountPaidViaFPM + amountPaidViaSPM) - AmountToBeReceive;
+                BalanceAmount = Math.Round((amountPaidViaFPM + amountPaidViaSPM), 2) - Math.Round(AmountToBeReceive, 2);
                 
                 Close();
             }
