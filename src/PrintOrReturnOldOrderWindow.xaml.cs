@@ -83,6 +83,7 @@ namespace POS
             if (_pOSSaleOrder == null)
             {
                 _SearchBtn.IsEnabled = false;
+                _ReturnOrderBtn.IsEnabled = false;
                 _OrderNumber.Focus();
                 POS.Model.DialogBox.ShowMDDialogBox("Error Message", "unable to find any order against this number.", "PrintOldOrder");
                 return;
@@ -105,6 +106,7 @@ namespace POS
             if (_pOSSaleOrder == null)
             {
                 _SearchBtn.IsEnabled = false;
+                _ReturnOrderBtn.IsEnabled = false;
                 _OrderNumber.Focus();
                 POS.Model.DialogBox.ShowMDDialogBox("Error Message", "unable to find any new or last order.", "PrintOldOrder");
                 return;
