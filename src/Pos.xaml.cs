@@ -1544,6 +1544,7 @@ namespace POS
             PosListViewDetails.Items.Refresh();
             if (PosListViewDetails.Items.Count <= 0)
             {
+                _posCancelOrder.RaiseEvent(new RoutedEventArgs(Button.ClickEvent));
                 _posPayForOrder.IsEnabled = false;
                 _posCancelOrder.IsEnabled = false;
                 discountBtn.IsEnabled = false;
