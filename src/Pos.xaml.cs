@@ -1369,7 +1369,8 @@ namespace POS
 
                     if (CustomerScreenWindow != null)
                     {
-                        CustomerScreenWindow._increaseQty(Convert.ToInt32(p.ID));
+                        for (int i = 0; i < quantity; i++)
+                            CustomerScreenWindow._increaseQty(Convert.ToInt32(p.ID));
                     }
 
                 }
